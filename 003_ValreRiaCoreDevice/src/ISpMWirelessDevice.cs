@@ -1,0 +1,8 @@
+namespace ValreRia.Core.Device
+{
+	public interface ISpMWirelessDevice
+	{
+		spmBatteryStatus GetBatteryStatus();
+		spmWirelessStatus GetWirelessStatus();
+	}
+}
