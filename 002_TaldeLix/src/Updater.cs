@@ -3,6 +3,7 @@ using ValreRia.Core.Device.RDP;
 using System;
 using System.Globalization;
 using System.IO;
+using File = System.IO.File;
 using System.Linq;
 using System.Reflection;
 using static ValreRia.Core.Device.Logging;
@@ -195,12 +196,12 @@ namespace TaldeLix
             {
             if (!UpdateId.HasValue)
                 {
-                Log (Level.Error, Topic.RdpUpd | Topic.Error, $"Updater.{MethodBase.GetCurrentMethod().Name}: Argument with UpdateId is missing.");
-                return unchecked((Result)((uint)Result.FailureFlag | (uint)Result.FileMissing));
+                Log (Level.Error, Topic.RDPDevice | Topic.Error, $"Updater.{MethodBase.GetCurrentMethod().Name}: Argument with UpdateId is missing.");
+                return unchecked((Result)((uint)Result.FailureFlag | (uint)Result.WrongUpdateId));
                 }
 
-            Log (Level.Error, Topic.RdpUpd, $"Updater.{MethodBase.GetCurrentMethod().Name}: #{UpdateId.Value.ToString ("X")} {StartWith}{(TempZipPath == null ? "" : " with temporary Zip file")}{(TempUpdateXmlPath == null ? "" : ", with temporary XML file")}");
-            Log (Level.Details, Topic.RdpUpd, $"Updater.{MethodBase.GetCurrentMethod().Name}: Own NorroRa version: {GetNorroRaVersionString()}");
+            Log (Level.Error, Topic.RDPDevice, $"Updater.{MethodBase.GetCurrentMethod().Name}: #{UpdateId.Value.ToString ("X")} {StartWith}{(TempZipPath == null ? "" : " with temporary Zip file")}{(TempUpdateXmlPath == null ? "" : ", with temporary XML file")}");
+            Log (Level.Details, Topic.RDPDevice, $"Updater.{MethodBase.GetCurrentMethod().Name}: Own NorroRa version: {GetNorroRaVersionString()}");
 
             ClientUpdate update;
 
@@ -210,14 +211,14 @@ namespace TaldeLix
                 }
             catch (Exception exc)
                 {
-                Log (Level.Details, Topic.RdpUpd | Topic.Error, $"Updater.{MethodBase.GetCurrentMethod().Name}: Error loading Update.xml{(TempUpdateXmlPath == null ? "" : " from " + TempUpdateXmlPath)}: {exc}");
-                return unchecked((Result)((uint)Result.FailureFlag | (uint)Result.XmlFileLoadFailed));
+                Log (Level.Details, Topic.RDPDevice | Topic.Error, $"Updater.{MethodBase.GetCurrentMethod().Name}: Error loading Update.xml{(TempUpdateXmlPath == null ? "" : " from " + TempUpdateXmlPath)}: {exc}");
+                return unchecked((Result)((uint)Result.FailureFlag | (uint)Result.LoadXmlFailed));
                 }
 
             if (update.UpdateId != UpdateId)
                 {
-                Log (Level.Details, Topic.RdpUpd | Topic.Error, $"Updater.{MethodBase.GetCurrentMethod().Name}: Abort because UpdateIds do not match: arg:#{UpdateId.Value.ToString ("X")} XML:#{update.UpdateId.ToString ("X")}");
-                return unchecked((Result)((uint)Result.FailureFlag | (uint)Result.FileMissing));
+                Log (Level.Details, Topic.RDPDevice | Topic.Error, $"Updater.{MethodBase.GetCurrentMethod().Name}: Abort because UpdateIds do not match: arg:#{UpdateId.Value.ToString ("X")} XML:#{update.UpdateId.ToString ("X")}");
+                return unchecked((Result)((uint)Result.FailureFlag | (uint)Result.WrongUpdateId));
                 }
 
             bool moveXmlFileFailed= true;
@@ -229,7 +230,7 @@ namespace TaldeLix
                 }
             catch (Exception exc1)
                 {
-                Log (Level.Details, Topic.RdpUpd | Topic.Error, $"Updater.{MethodBase.GetCurrentMethod().Name}: Error moving Update.xml from {TempUpdateXmlPath}: {exc1}");
+                Log (Level.Details, Topic.RDPDevice | Topic.Error, $"Updater.{MethodBase.GetCurrentMethod().Name}: Error moving Update.xml from {TempUpdateXmlPath}: {exc1}");
                 }
 
             Result result;
@@ -241,7 +242,7 @@ namespace TaldeLix
                     break;
 
                 case UpdateOperation.None:
-                        return moveXmlFileFailed ? unchecked((Result)((uint)Result.FailureFlag | (uint)Result.UpdateXmlNotSavedFlag)) : Result.ContinueUpdate;
+                        return moveXmlFileFailed ? unchecked((Result)((uint)Result.FailureFlag | (uint)Result.SaveXmlFailedFlag)) : Result.Undefined;
 
                 case UpdateOperation.Unzip:
                     result= StartWithUnzip (update);
@@ -262,15 +263,15 @@ namespace TaldeLix
                 }
             catch
                 {
-                return result | Result.UpdateXmlNotSavedFlag;
+                return result | Result.SaveXmlFailedFlag;
                 }
 
-            return result & ~Result.UpdateXmlNotSavedFlag;
+            return result & ~Result.SaveXmlFailedFlag;
             }
 
         static Result StartWithUnzip (ClientUpdate update)
             {
-            Result result= Result.ContinueUpdate;
+            Result result= Result.Undefined;
             DateTime? moveDateFailure= null;
 
             try
@@ -288,9 +289,9 @@ namespace TaldeLix
                     }
                 catch (Exception exc)
                     {
-                    Log (Level.Details, Topic.RdpUpd | Topic.Error, $"Updater.StartWithUnzip: Error reading zip file {TempZipPath ?? zipPath}: {exc}");
+                    Log (Level.Details, Topic.RDPDevice | Topic.Error, $"Updater.StartWithUnzip: Error reading zip file {TempZipPath ?? zipPath}: {exc}");
                     update.ErrorMessage= DateTime.Now.ToString (@"yyyy\-MM\-dd\ HH\:mm\:ss\.fff") + ": Error reading " + (TempZipPath == null ? "" : "(temporary) ") + "zip file (as admin).";
-                    result= unchecked((Result)((uint)Result.FailureFlag | (uint)Result.InvalidArguments));
+                    result= unchecked((Result)((uint)Result.FailureFlag | (uint)Result.UnzipFailed));
                     }
 
                 if (TempZipPath != null)
@@ -305,17 +306,17 @@ namespace TaldeLix
                     catch (Exception exc)
                         {
                         moveDateFailure= DateTime.Now;
-                        Log (Level.Details, Topic.RdpUpd | Topic.Error, $"Updater.StartWithUnzip: Error moving UpdatedFiles.zip from {TempZipPath}: {exc}");
+                        Log (Level.Details, Topic.RDPDevice | Topic.Error, $"Updater.StartWithUnzip: Error moving UpdatedFiles.zip from {TempZipPath}: {exc}");
                         }
                     }
 
-                if (result == Result.ContinueUpdate)
+                if (result == Result.Undefined)
                     {
                     string errMsg= update.UnzipReceivedFiles (zipData);
 
                     if (errMsg == null && TempZipPath == null)
                         {
-                        if (Log (Level.Informative, Topic.RdpUpd))
+                        if (Log (Level.Informative, Topic.RDPDevice))
                             Log ($"Updater.StartWithUnzip: All files unzipped successfully; deleting \"{zipPath}\".");
 
                         try
@@ -330,7 +331,7 @@ namespace TaldeLix
                         {
                         result= update.Execute();
                         if (update.FilesToDownload != null)
-                            Log (Level.Details, Topic.RdpUpd | Topic.Error, $"Updater.StartWithUnzip: Update aborted because some files are still missing: {string.Join (", ", update.FilesToDownload.Select (file => $"\"{file}\""))}");
+                            Log (Level.Details, Topic.RDPDevice | Topic.Error, $"Updater.StartWithUnzip: Update aborted because some files are still missing: {string.Join (", ", update.FilesToDownload.Select (file => $"\"{file}\""))}");
 
                         if (result.HasFlag (Result.FailureFlag))
                             update.ErrorMessage= (errMsg == null ? "" : errMsg + Environment.NewLine) + update.ErrorMessage;
@@ -345,8 +346,8 @@ namespace TaldeLix
                         if (update.ErrorMessage == null)
                             update.ErrorMessage= DateTime.Now.ToString (@"yyyy\-MM\-dd\ HH\:mm\:ss\.fff") + ": " + exc.GetType ().Name + " while executing update: " + exc.Message;
 
-                        Log (Level.Details, Topic.RdpUpd | Topic.Error, $"Updater.StartWithUnzip (Execute): {exc}");
-                        result= unchecked((Result)((uint)Result.FailureFlag | (uint)Result.InvalidArguments));
+                        Log (Level.Details, Topic.RDPDevice | Topic.Error, $"Updater.StartWithUnzip (Execute): {exc}");
+                        result= unchecked((Result)((uint)Result.FailureFlag | (uint)Result.UnzipFailed));
                         }
                     }
                 }
@@ -355,8 +356,8 @@ namespace TaldeLix
                 if (update.ErrorMessage == null)
                     update.ErrorMessage= DateTime.Now.ToString (@"yyyy\-MM\-dd\ HH\:mm\:ss\.fff") + ": " + exc.GetType ().Name + " while unzipping: " + exc.Message;
 
-                Log (Level.Details, Topic.RdpUpd | Topic.Error, $"Updater.StartWithUnzip (UnzipReceivedFiles): {exc}");
-                result= unchecked((Result)((uint)Result.FailureFlag | (uint)Result.InvalidArguments));
+                Log (Level.Details, Topic.RDPDevice | Topic.Error, $"Updater.StartWithUnzip (UnzipReceivedFiles): {exc}");
+                result= unchecked((Result)((uint)Result.FailureFlag | (uint)Result.UnzipFailed));
                 }
 
             if (moveDateFailure.HasValue)
@@ -369,7 +370,7 @@ namespace TaldeLix
                     }
                 catch {}
 
-                result|= Result.UpdateNotStoredFlag;
+                result|= Result.SaveZipFailedFlag;
                 }
 
             return result;
@@ -386,8 +387,8 @@ namespace TaldeLix
                 if (update.ErrorMessage == null)
                     update.ErrorMessage= DateTime.Now.ToString (@"yyyy\-MM\-dd\ HH\:mm\:ss\.fff") + ": " + exc.GetType ().Name + " while replacing: " + exc.Message;
 
-                Log (Level.Details, Topic.RdpUpd | Topic.Error, $"Updater.StartWithReplace: {exc}");
-                return unchecked((Result)((uint)Result.FailureFlag | (uint)Result.ReplaceFilesFailed));
+                Log (Level.Details, Topic.RDPDevice | Topic.Error, $"Updater.StartWithReplace: {exc}");
+                return unchecked((Result)((uint)Result.FailureFlag | (uint)Result.ReplaceAndUndoFailed));
                 }
             }
 
@@ -402,8 +403,8 @@ namespace TaldeLix
                 if (update.ErrorMessage == null)
                     update.ErrorMessage= DateTime.Now.ToString (@"yyyy\-MM\-dd\ HH\:mm\:ss\.fff") + ": " + exc.GetType ().Name + " while undoing replacements: " + exc.Message;
 
-                Log (Level.Details, Topic.RdpUpd | Topic.Error, $"Updater.StartWithUndo: {exc}");
-                return unchecked((Result)((uint)Result.FailureFlag | (uint)Result.ReplaceFilesFailed));
+                Log (Level.Details, Topic.RDPDevice | Topic.Error, $"Updater.StartWithUndo: {exc}");
+                return unchecked((Result)((uint)Result.FailureFlag | (uint)Result.ReplaceAndUndoFailed));
                 }
             }
         }

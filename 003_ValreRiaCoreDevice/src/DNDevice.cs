@@ -148,7 +148,7 @@ namespace ValreRia.Core.Device
 			new DeviceClass(EnumDevices.USB_DEVICE_OLYMPUS_RM4010P, typeof(RM4010P), true),
 			new DeviceClass(EnumDevices.USB_DEVICE_OLYMPUS_RM4110S, typeof(RM4110S), false),
 			new DeviceClass(EnumDevices.USB_DEVICE_OLYMPUS_RM4015P, typeof(RM4010P), true),
-			new DeviceClass(EnumDevices.USB_DEVICE_INFINITY_FS, typeof(InfinityFS), true),
+			new DeviceClass(EnumDevices.USB_DEVICE_INFINITY_FS, typeof(ValreRiaUSBFS), true),
 
             // New SpeechMike SABI CX PC Players
             new DeviceClass(EnumDevices.USB_DEVICE_SPEECHMIKE_3500, typeof(SpM3500_3700_3800), true),

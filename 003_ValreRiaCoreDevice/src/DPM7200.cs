@@ -1,4 +1,3 @@
-using ValreRia.Core.Kernel;
 
 namespace ValreRia.Core.Device
 {
@@ -24,7 +23,7 @@ namespace ValreRia.Core.Device
         protected override string DeviceThreadName { get { return "DPM7200-DeviceThread"; } }
 
         public DPM7200()
-            : base((EnumDevices)DeviceList.DPM7200, false)
+            : base(EnumDevices.USB_DEVICE_PHILIPS_DPM7200, false)
         {
         }
 

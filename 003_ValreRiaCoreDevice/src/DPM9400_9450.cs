@@ -1,4 +1,3 @@
-using RDPAddins.Common;
 
 namespace ValreRia.Core.Device
 {

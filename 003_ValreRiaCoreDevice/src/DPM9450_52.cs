@@ -1,4 +1,3 @@
-using HidLibrary;
 
 namespace ValreRia.Core.Device
 {
@@ -89,7 +88,7 @@ namespace ValreRia.Core.Device
         /// <summary>
         /// Konstruktor der Klasse
         /// </summary>
-		public DPM9450_52() : base(EnumDevices.DPM9450_52 ,false)
+		public DPM9450_52() : base(EnumDevices.USB_DEVICE_PHILIPS_DPM9450_52 ,false)
         {
 
 		}

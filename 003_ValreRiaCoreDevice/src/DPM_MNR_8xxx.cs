@@ -1,4 +1,3 @@
-using RDPAddins.Common;
 
 namespace ValreRia.Core.Device
 {
@@ -66,7 +65,7 @@ namespace ValreRia.Core.Device
         protected override string DeviceThreadName => "DPM8000/8500-DeviceThread";
 
         public DPM8000_8500(EnumDevices givenDevice)
-            : base(givenDevice, givenInsOvrSupport: false)
+            : base(givenDevice, enableTracing: false)
         {
         }
 
@@ -421,7 +420,7 @@ namespace ValreRia.Core.Device
         protected override string DeviceThreadName => "DPM8200_8300-DeviceThread";
 
         public DPM8200_8300(EnumDevices givenDevice)
-            : base(givenDevice, givenInsOvrSupport: false)
+            : base(givenDevice, enableTracing: false)
         {
         }
 

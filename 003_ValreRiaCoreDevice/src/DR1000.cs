@@ -1,4 +1,3 @@
-using HidLibrary;
 
 namespace ValreRia.Core.Device
 {
@@ -53,7 +52,7 @@ namespace ValreRia.Core.Device
         /// <summary>
         /// Konstruktor der Klasse
         /// </summary>
-		public DR1000() : base(EnumDevices.DR1000,false)
+		public DR1000() : base(EnumDevices.USB_DEVICE_OLYMPUS_DR1000,false)
         {
 		}
 

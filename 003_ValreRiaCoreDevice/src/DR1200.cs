@@ -1,4 +1,3 @@
-using HidLibrary;
 
 namespace ValreRia.Core.Device
 {
@@ -50,7 +49,7 @@ namespace ValreRia.Core.Device
         /// Konstruktor der Klasse
         /// </summary>
         public DR1200()
-            : base(EnumDevices.DR1200, false)
+            : base(EnumDevices.USB_DEVICE_OLYMPUS_DR1200, false)
         {
         }
 

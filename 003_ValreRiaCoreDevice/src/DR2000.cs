@@ -1,4 +1,3 @@
-using HidLibrary;
 
 namespace ValreRia.Core.Device
 {
@@ -58,7 +57,7 @@ namespace ValreRia.Core.Device
         /// <summary>
         /// Konstruktor der Klasse
         /// </summary>
-		public DR2000():base(EnumDevices.DR2000, false)
+		public DR2000():base(EnumDevices.USB_DEVICE_OLYMPUS_DR2000, false)
 		{
 
 		}

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using RDPAddins;
 using System.Runtime.InteropServices;
 using System.Threading;
 
@@ -107,7 +106,7 @@ namespace ValreRia.Core.Device
         {
             if (ThreadMessageEvent != null)
             {
-                if (Message != DNDeviceMessageID.NONE)
+                if (Message != DNDeviceMessageID.None)
                 {
                     ThreadMessageEvent(Message);
                 }

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
-using RDPAddins;
 using System.Threading;
 
 namespace ValreRia.Core.Device
@@ -105,7 +104,7 @@ namespace ValreRia.Core.Device
         {
             if (ThreadMessageEvent != null)
             {
-                if (Message != DNDeviceMessageID.NONE)
+                if (Message != DNDeviceMessageID.None)
                 {
                     ThreadMessageEvent(Message);
                 }

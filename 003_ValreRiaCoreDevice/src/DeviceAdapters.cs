@@ -23,6 +23,14 @@ namespace ValreRia.Core.Device
         {
         }
 
+        /// <summary>
+        /// For the foot controls that report their pedals like the ACC2320.
+        /// </summary>
+        protected ACC2320FS(EnumDevices givenDevice)
+            : base(givenDevice, false)
+        {
+        }
+
         protected override bool Matches(THidDevice hidDevice)
         {
             return HidDeviceBase.MatchesP_ACC2320(hidDevice);
@@ -109,7 +117,7 @@ namespace ValreRia.Core.Device
         /// Constructor
         /// </summary>
         public CordEx()
-            : base(EnumDevices.USB_DEVICE_PHILIPS_CORDEX, false)
+            : base(EnumDevices.USB_DEVICE_GRUNDIG_CORDEX, false)
         {
         }
 
@@ -528,7 +536,7 @@ namespace ValreRia.Core.Device
         /// DictaMike constructor
         /// </summary>
         public DictaMike()
-            : base(EnumDevices.USB_DEVICE_GRUNDIG_DICTAMIKE, false)
+            : base(EnumDevices.USB_DEVICE_DICTAMIKE, false)
         {
         }
 

@@ -166,7 +166,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_GRUNDIG_CORDEX_HelpIndex")));
 
             //                     --- Grundig SONICMIC ---
-              DeviceList.Add(new DeviceInformartion(2008, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Grundig, EnumDevices.Grundig_SonicMic,
+              DeviceList.Add(new DeviceInformartion(2008, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Grundig, EnumDevices.USB_DEVICE_GRUNDIG_SONICMIC,
                                 true, EnumDeviceType.RecorderDevice,
                                 GetResourceString("USB_DEVICE_GRUNDIG_SONICMIC_ShortName"),
                                 GetResourceString("USB_DEVICE_GRUNDIG_SONICMIC_LongName"),
@@ -177,7 +177,7 @@ namespace ValreRia.Core.Device
                                 GetResourceString("USB_DEVICE_GRUNDIG_SONICMIC_HelpIndex")));
 
             //                     --- Grundig SONICMIC II ---
-            DeviceList.Add(new DeviceInformartion(2009, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Grundig, EnumDevices.GRUNDIG_SM2,
+            DeviceList.Add(new DeviceInformartion(2009, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Grundig, EnumDevices.USB_DEVICE_GRUNDIG_SONICMIC_II,
                               true, EnumDeviceType.RecorderDevice,
                               GetResourceString("USB_DEVICE_GRUNDIG_SONICMIC_II_ShortName"),
                               GetResourceString("USB_DEVICE_GRUNDIG_SONICMIC_II_LongName"),
@@ -188,7 +188,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_GRUNDIG_SONICMIC_II_HelpIndex")));
 
             //                     --- Grundig SONICMIC II Classic ---
-            DeviceList.Add(new DeviceInformartion(2010, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Grundig, EnumDevices.GRUNDIG_SM2CLASSIC,
+            DeviceList.Add(new DeviceInformartion(2010, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Grundig, EnumDevices.USB_DEVICE_GRUNDIG_SONICMIC_II_CLASSIC,
                               true, EnumDeviceType.RecorderDevice,
                               GetResourceString("USB_DEVICE_GRUNDIG_SONICMIC_II_CLASSIC_ShortName"),
                               GetResourceString("USB_DEVICE_GRUNDIG_SONICMIC_II_CLASSIC_LongName"),
@@ -200,7 +200,7 @@ namespace ValreRia.Core.Device
 
 
             //                     --- Grundig SONICMIC III ---
-            DeviceList.Add(new DeviceInformartion(2011, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Grundig, EnumDevices.GRUNDIG_SM3,
+            DeviceList.Add(new DeviceInformartion(2011, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Grundig, EnumDevices.USB_DEVICE_GRUNDIG_SONICMIC_III,
                               true, EnumDeviceType.RecorderDevice,
                               GetResourceString("USB_DEVICE_GRUNDIG_SONICMIC_III_ShortName"),
                               GetResourceString("USB_DEVICE_GRUNDIG_SONICMIC_III_LongName"),
@@ -258,7 +258,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_GRUNDIG_DIGTA_7_HelpIndex")));
 
 			//                     --- Grundig Digta 7 md 5 push ---
-            DeviceList.Add(new DeviceInformartion(2003, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Grundig, EnumDevices.USB_DEVICE_GRUNDIG_DIGTA_7_Push,
+            DeviceList.Add(new DeviceInformartion(2003, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Grundig, EnumDevices.USB_DEVICE_GRUNDIG_DIGTA_7_PUSH,
                               true, EnumDeviceType.RecorderAndImportDevice,
                               GetResourceString("USB_DEVICE_GRUNDIG_DIGTA_7_Push_ShortName"),
                               GetResourceString("USB_DEVICE_GRUNDIG_DIGTA_7_Push_LongName"),
@@ -302,7 +302,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_GRUNDIG_FS536_830_HelpIndex")));
 
             //                     --- FootSwitch DeLock ---
-            DeviceList.Add(new DeviceInformartion(2014, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Grundig, EnumDevices.USB_DEVICE_GRUNDIG_FS540,
+            DeviceList.Add(new DeviceInformartion(2014, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Grundig, EnumDevices.USB_DEVICE_GRUNDIG_G540_FS,
                               true, EnumDeviceType.PlayerDevice,
                               GetResourceString("USB_DEVICE_GRUNDIG_FS540_ShortName"),
                               GetResourceString("USB_DEVICE_GRUNDIG_FS540_LongName"),
@@ -314,7 +314,7 @@ namespace ValreRia.Core.Device
 
 
             //                     --- OLYMPUS DR-1000 ---
-            DeviceList.Add(new DeviceInformartion(8001, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Olympus, EnumDevices.Olymp_DR1000,
+            DeviceList.Add(new DeviceInformartion(8001, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Olympus, EnumDevices.USB_DEVICE_OLYMPUS_DR1000,
                               false, EnumDeviceType.RecorderDevice,
                               GetResourceString("USB_DEVICE_OLYMPUS_DR1000_ShortName"),
                               GetResourceString("USB_DEVICE_OLYMPUS_DR1000_LongName"),
@@ -325,7 +325,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_OLYMPUS_DR1000_HelpIndex")));
 
             //                     --- OLYMPUS DR-1200 ---
-            DeviceList.Add(new DeviceInformartion(8002, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Olympus, EnumDevices.Olymp_DR1200,
+            DeviceList.Add(new DeviceInformartion(8002, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Olympus, EnumDevices.USB_DEVICE_OLYMPUS_DR1200,
                               true, EnumDeviceType.RecorderDevice,
                               GetResourceString("USB_DEVICE_OLYMPUS_DR1200_ShortName"),
                               GetResourceString("USB_DEVICE_OLYMPUS_DR1200_LongName"),
@@ -336,7 +336,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_OLYMPUS_DR1200_HelpIndex")));
 
             //                     --- OLYMPUS DR-2000 ---
-            DeviceList.Add(new DeviceInformartion(8003, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Olympus, EnumDevices.Olympus_DR2000,
+            DeviceList.Add(new DeviceInformartion(8003, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Olympus, EnumDevices.USB_DEVICE_OLYMPUS_DR2000,
                               false, EnumDeviceType.RecorderDevice,
                               GetResourceString("USB_DEVICE_OLYMPUS_DR2000_ShortName"),
                               GetResourceString("USB_DEVICE_OLYMPUS_DR2000_LongName"),
@@ -347,7 +347,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_OLYMPUS_DR2000_HelpIndex")));
 
             //                     --- OLYMPUS DR-2100 ---
-            DeviceList.Add(new DeviceInformartion(8004, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Olympus, EnumDevices.Olympus_DR2100,
+            DeviceList.Add(new DeviceInformartion(8004, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Olympus, EnumDevices.USB_DEVICE_OLYMPUS_DR2100,
                               true, EnumDeviceType.RecorderDevice,
                               GetResourceString("USB_DEVICE_OLYMPUS_DR2100_ShortName"),
                               GetResourceString("USB_DEVICE_OLYMPUS_DR2100_LongName"),
@@ -359,7 +359,7 @@ namespace ValreRia.Core.Device
 
 
             //                     --- OLYMPUS DR-2200 ---
-            DeviceList.Add(new DeviceInformartion(8005, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Olympus, EnumDevices.Olympus_DR2200,
+            DeviceList.Add(new DeviceInformartion(8005, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Olympus, EnumDevices.USB_DEVICE_OLYMPUS_DR2200,
                               true, EnumDeviceType.RecorderDevice,
                               GetResourceString("USB_DEVICE_OLYMPUS_DR2200_ShortName"),
                               GetResourceString("USB_DEVICE_OLYMPUS_DR2200_LongName"),
@@ -370,7 +370,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_OLYMPUS_DR2200_HelpIndex")));
 
             //                     --- OLYMPUS DR-2300 ---
-            DeviceList.Add(new DeviceInformartion(8006, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Olympus, EnumDevices.Olympus_DR2300,
+            DeviceList.Add(new DeviceInformartion(8006, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Olympus, EnumDevices.USB_DEVICE_OLYMPUS_DR2300,
                               true, EnumDeviceType.RecorderDevice,
                               GetResourceString("USB_DEVICE_OLYMPUS_DR2300_ShortName"),
                               GetResourceString("USB_DEVICE_OLYMPUS_DR2300_LongName"),
@@ -381,7 +381,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_OLYMPUS_DR2300_HelpIndex")));
 
             //                     --- OLYMPUS DS-5000 ---
-            DeviceList.Add(new DeviceInformartion(8011, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Olympus, EnumDevices.Olympus_DS5000,
+            DeviceList.Add(new DeviceInformartion(8011, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Olympus, EnumDevices.USB_DEVICE_OLYMPUS_DS5000,
                               true, EnumDeviceType.RecorderAndImportDevice,
                               GetResourceString("USB_DEVICE_OLYMPUS_DS5000_ShortName"),
                               GetResourceString("USB_DEVICE_OLYMPUS_DS5000_LongName"),
@@ -392,7 +392,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_OLYMPUS_DS5000_HelpIndex")));
 
             //                     --- OLYMPUS DS-5500 ---
-            DeviceList.Add(new DeviceInformartion(8012, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Olympus, EnumDevices.Olympus_DS5500,
+            DeviceList.Add(new DeviceInformartion(8012, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Olympus, EnumDevices.USB_DEVICE_OLYMPUS_DS5500,
                               true, EnumDeviceType.RecorderAndImportDevice,
                               GetResourceString("USB_DEVICE_OLYMPUS_DS5500_ShortName"),
                               GetResourceString("USB_DEVICE_OLYMPUS_DS5500_LongName"),
@@ -403,7 +403,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_OLYMPUS_DS5500_HelpIndex")));
 
             //                     --- OLYMPUS DS-7000 ---
-            DeviceList.Add(new DeviceInformartion(8013, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Olympus, EnumDevices.Olympus_DS7000,
+            DeviceList.Add(new DeviceInformartion(8013, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Olympus, EnumDevices.USB_DEVICE_OLYMPUS_DS7000,
                               true, EnumDeviceType.RecorderAndImportDevice,
                               GetResourceString("USB_DEVICE_OLYMPUS_DS7000_ShortName"),
                               GetResourceString("USB_DEVICE_OLYMPUS_DS7000_LongName"),
@@ -414,7 +414,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_OLYMPUS_DS7000_HelpIndex")));
 
             //                     --- OLYMPUS DS-9000 ---
-            DeviceList.Add(new DeviceInformartion(8014, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Olympus, EnumDevices.Olympus_DS9000,
+            DeviceList.Add(new DeviceInformartion(8014, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Olympus, EnumDevices.USB_DEVICE_OLYMPUS_DS9000,
                               false, EnumDeviceType.RecorderAndImportDevice,
                               GetResourceString("USB_DEVICE_OLYMPUS_DS9000_ShortName"),
                               GetResourceString("USB_DEVICE_OLYMPUS_DS9000_LongName"),
@@ -425,7 +425,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_OLYMPUS_DS9000_HelpIndex")));
 
             //                     --- OLYMPUS DS-9500 ---
-            DeviceList.Add(new DeviceInformartion(8015, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Olympus, EnumDevices.Olympus_DS9500,
+            DeviceList.Add(new DeviceInformartion(8015, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Olympus, EnumDevices.USB_DEVICE_OLYMPUS_DS9500,
                               true, EnumDeviceType.RecorderAndImportDevice,
                               GetResourceString("USB_DEVICE_OLYMPUS_DS9500_ShortName"),
                               GetResourceString("USB_DEVICE_OLYMPUS_DS9500_LongName"),
@@ -437,7 +437,7 @@ namespace ValreRia.Core.Device
 
 
             //                     --- OLYMPUS RS-24FS ---
-            DeviceList.Add(new DeviceInformartion(8019, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Olympus, EnumDevices.Olympus_RS24FS,
+            DeviceList.Add(new DeviceInformartion(8019, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Olympus, EnumDevices.USB_DEVICE_OLYMPUS_RS24_FS,
                               false, EnumDeviceType.PlayerDevice,
                               GetResourceString("USB_DEVICE_OLYMPUS_RS24FS_ShortName"),
                               GetResourceString("USB_DEVICE_OLYMPUS_RS24FS_LongName"),
@@ -448,7 +448,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_OLYMPUS_RS24FS_HelpIndex")));
 
             //                     --- OLYMPUS RS-26FS ---
-            DeviceList.Add(new DeviceInformartion(8020, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Olympus, EnumDevices.Olympus_RS26FS,
+            DeviceList.Add(new DeviceInformartion(8020, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Olympus, EnumDevices.USB_DEVICE_OLYMPUS_RS26_FS,
                               false, EnumDeviceType.PlayerDevice,
                               GetResourceString("USB_DEVICE_OLYMPUS_RS26FS_ShortName"),
                               GetResourceString("USB_DEVICE_OLYMPUS_RS26FS_LongName"),
@@ -459,7 +459,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_OLYMPUS_RS26FS_HelpIndex")));
 
             //                     --- OLYMPUS RS-28FS ---
-            DeviceList.Add(new DeviceInformartion(8021, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Olympus, EnumDevices.Olympus_RS28FS,
+            DeviceList.Add(new DeviceInformartion(8021, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Olympus, EnumDevices.USB_DEVICE_OLYMPUS_RS28_FS,
                               true, EnumDeviceType.PlayerDevice,
                               GetResourceString("USB_DEVICE_OLYMPUS_RS28FS_ShortName"),
                               GetResourceString("USB_DEVICE_OLYMPUS_RS28FS_LongName"),
@@ -470,7 +470,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_OLYMPUS_RS28FS_HelpIndex")));
 
             //                     --- OLYMPUS RS-31FS ---
-            DeviceList.Add(new DeviceInformartion(8022, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Olympus, EnumDevices.Olympus_RS31FS,
+            DeviceList.Add(new DeviceInformartion(8022, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Olympus, EnumDevices.USB_DEVICE_OLYMPUS_RS31_FS,
                               true, EnumDeviceType.PlayerDevice,
                               GetResourceString("USB_DEVICE_OLYMPUS_RS31FS_ShortName"),
                               GetResourceString("USB_DEVICE_OLYMPUS_RS31FS_LongName"),
@@ -482,7 +482,7 @@ namespace ValreRia.Core.Device
 
 
             //                     --- OLYMPUS DS-4000 ---
-            DeviceList.Add(new DeviceInformartion(8010, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Olympus, EnumDevices.Olympus_DS4000,
+            DeviceList.Add(new DeviceInformartion(8010, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Olympus, EnumDevices.USB_DEVICE_OLYMPUS_DS4000,
                               false, EnumDeviceType.RecorderAndImportDevice,
                               GetResourceString("USB_DEVICE_OLYMPUS_DS4000_ShortName"),
                               GetResourceString("USB_DEVICE_OLYMPUS_DS4000_LongName"),
@@ -493,7 +493,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_OLYMPUS_DS4000_HelpIndex")));
 
             //                     --- OLYMPUS DS-3500 ---
-            DeviceList.Add(new DeviceInformartion(8009, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Olympus, EnumDevices.Olympus_DS3500,
+            DeviceList.Add(new DeviceInformartion(8009, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Olympus, EnumDevices.USB_DEVICE_OLYMPUS_DS3500,
                               true, EnumDeviceType.RecorderAndImportDevice,
                               GetResourceString("USB_DEVICE_OLYMPUS_DS3500_ShortName"),
                               GetResourceString("USB_DEVICE_OLYMPUS_DS3500_LongName"),
@@ -504,7 +504,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_OLYMPUS_DS3500_HelpIndex")));
 
             //                     --- OLYMPUS DS-3400 ---
-            DeviceList.Add(new DeviceInformartion(8008, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Olympus, EnumDevices.Olympus_DS3400,
+            DeviceList.Add(new DeviceInformartion(8008, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Olympus, EnumDevices.USB_DEVICE_OLYMPUS_DS3400,
                               true, EnumDeviceType.RecorderAndImportDevice,
                               GetResourceString("USB_DEVICE_OLYMPUS_DS3400_ShortName"),
                               GetResourceString("USB_DEVICE_OLYMPUS_DS3400_LongName"),
@@ -515,7 +515,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_OLYMPUS_DS3400_HelpIndex")));
 
             //                     --- OLYMPUS DS-2400 ---
-            DeviceList.Add(new DeviceInformartion(8007, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Olympus, EnumDevices.Olympus_DS2400,
+            DeviceList.Add(new DeviceInformartion(8007, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Olympus, EnumDevices.USB_DEVICE_OLYMPUS_DS2400,
                               true, EnumDeviceType.RecorderAndImportDevice,
                               GetResourceString("USB_DEVICE_OLYMPUS_DS2400_ShortName"),
                               GetResourceString("USB_DEVICE_OLYMPUS_DS2400_LongName"),
@@ -527,7 +527,7 @@ namespace ValreRia.Core.Device
 
 
             //                     --- OLYMPUS RM-4010P ---
-            DeviceList.Add(new DeviceInformartion(8016, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Olympus, EnumDevices.Olympus_RM4010P,
+            DeviceList.Add(new DeviceInformartion(8016, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Olympus, EnumDevices.USB_DEVICE_OLYMPUS_RM4010P,
                               true, EnumDeviceType.RecorderDevice,
                               GetResourceString("USB_DEVICE_OLYMPUS_RM4010P_ShortName"),
                               GetResourceString("USB_DEVICE_OLYMPUS_RM4010P_LongName"),
@@ -538,7 +538,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_OLYMPUS_RM4010P_HelpIndex")));
 
             //                     --- OLYMPUS RM-4110S ---
-            DeviceList.Add(new DeviceInformartion(8018, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Olympus, EnumDevices.Olympus_RM4110S,
+            DeviceList.Add(new DeviceInformartion(8018, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Olympus, EnumDevices.USB_DEVICE_OLYMPUS_RM4110S,
                               true, EnumDeviceType.RecorderDevice,
                               GetResourceString("USB_DEVICE_OLYMPUS_RM4110S_ShortName"),
                               GetResourceString("USB_DEVICE_OLYMPUS_RM4110S_LongName"),
@@ -549,7 +549,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_OLYMPUS_RM4110S_HelpIndex")));
 
             //                     --- OLYMPUS RM-4015P ---
-            DeviceList.Add(new DeviceInformartion(8017, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Olympus, EnumDevices.Olympus_RM4015P,
+            DeviceList.Add(new DeviceInformartion(8017, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Olympus, EnumDevices.USB_DEVICE_OLYMPUS_RM4015P,
                               true, EnumDeviceType.RecorderDevice,
                               GetResourceString("USB_DEVICE_OLYMPUS_RM4015P_ShortName"),
                               GetResourceString("USB_DEVICE_OLYMPUS_RM4015P_LongName"),
@@ -561,7 +561,7 @@ namespace ValreRia.Core.Device
 
 
             //                     --- PHILIPS LFH210_FS_A ---
-            DeviceList.Add(new DeviceInformartion(9042, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.Philips_LFH210,
+            DeviceList.Add(new DeviceInformartion(9042, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.USB_DEVICE_PHILIPS_LFH210_FS_A,
                               true, EnumDeviceType.PlayerDevice,
                               GetResourceString("USB_DEVICE_PHILIPS_LFH210_FS_A_ShortName"),
                               GetResourceString("USB_DEVICE_PHILIPS_LFH210_FS_A_LongName"),
@@ -572,7 +572,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_PHILIPS_LFH2210_FS_A_HelpIndex")));
 
             //                     --- PHILIPS LFH2210_FS_A ---
-            DeviceList.Add(new DeviceInformartion(9043, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.Philips_LFH2210,
+            DeviceList.Add(new DeviceInformartion(9043, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.USB_DEVICE_PHILIPS_LFH2210_FS_A,
                               true, EnumDeviceType.PlayerDevice,
                               GetResourceString("USB_DEVICE_PHILIPS_LFH2210_FS_A_ShortName"),
                               GetResourceString("USB_DEVICE_PHILIPS_LFH2210_FS_A_LongName"),
@@ -583,7 +583,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_PHILIPS_LFH2210_FS_A_HelpIndex")));
 
             //                     --- PHILIPS LFH2310_FS ---
-            DeviceList.Add(new DeviceInformartion(9044, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.Philips_LFH2310,
+            DeviceList.Add(new DeviceInformartion(9044, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.USB_DEVICE_PHILIPS_LFH2310_FS,
                               true, EnumDeviceType.PlayerDevice,
                               GetResourceString("USB_DEVICE_PHILIPS_LFH2310_FS_ShortName"),
                               GetResourceString("USB_DEVICE_PHILIPS_LFH2310_FS_LongName"),
@@ -594,7 +594,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_PHILIPS_LFH2310_FS_HelpIndex")));
 
             //                     --- PHILIPS LFH2330_FS ---
-            DeviceList.Add(new DeviceInformartion(9045, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.Philips_LFH2330,
+            DeviceList.Add(new DeviceInformartion(9045, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.USB_DEVICE_PHILIPS_LFH2330_FS,
                               true, EnumDeviceType.PlayerDevice,
                               GetResourceString("USB_DEVICE_PHILIPS_LFH2330_FS_ShortName"),
                               GetResourceString("USB_DEVICE_PHILIPS_LFH2330_FS_LongName"),
@@ -605,7 +605,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_PHILIPS_LFH2330_FS_HelpIndex")));
 
             //                     --- PHILIPS LFH6212_FS ---
-            DeviceList.Add(new DeviceInformartion(9046, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.Philips_LFH6212,
+            DeviceList.Add(new DeviceInformartion(9046, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.USB_DEVICE_PHILIPS_LFH6212_FS,
                               true, EnumDeviceType.PlayerDevice,
                               GetResourceString("USB_DEVICE_PHILIPS_LFH6212_FS_ShortName"),
                               GetResourceString("USB_DEVICE_PHILIPS_LFH6212_FS_LongName"),
@@ -616,7 +616,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_PHILIPS_LFH6212_FS_HelpIndex")));
 
             //                     --- PHILIPS ACC2310_FS ---
-            DeviceList.Add(new DeviceInformartion(9047, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.GoPhone_ACC2310,
+            DeviceList.Add(new DeviceInformartion(9047, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.USB_DEVICE_PHILIPS_ACC2310_FS,
                               true, EnumDeviceType.PlayerDevice,
                               GetResourceString("USB_DEVICE_PHILIPS_ACC2310_FS_ShortName"),
                               GetResourceString("USB_DEVICE_PHILIPS_ACC2310_FS_LongName"),
@@ -627,7 +627,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_PHILIPS_ACC2310_FS_HelpIndex")));
 
             //                     --- PHILIPS ACC2320_FS ---
-            DeviceList.Add(new DeviceInformartion(9048, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.GoPhone_ACC2320,
+            DeviceList.Add(new DeviceInformartion(9048, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.USB_DEVICE_PHILIPS_ACC2320_FS,
                               true, EnumDeviceType.PlayerDevice,
                               GetResourceString("USB_DEVICE_PHILIPS_ACC2320_FS_ShortName"),
                               GetResourceString("USB_DEVICE_PHILIPS_ACC2320_FS_LongName"),
@@ -638,7 +638,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_PHILIPS_ACC2320_FS_HelpIndex")));
 
             //                     --- PHILIPS ACC2330_FS ---
-            DeviceList.Add(new DeviceInformartion(9049, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.GoPhone_ACC2330,
+            DeviceList.Add(new DeviceInformartion(9049, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.USB_DEVICE_PHILIPS_ACC2330_FS,
                               true, EnumDeviceType.PlayerDevice,
                               GetResourceString("USB_DEVICE_PHILIPS_ACC2330_FS_ShortName"),
                               GetResourceString("USB_DEVICE_PHILIPS_ACC2330_FS_LongName"),
@@ -649,7 +649,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_PHILIPS_ACC2330_FS_HelpIndex")));
 
             //                     --- PHILIPS DPM6000 ---
-            DeviceList.Add(new DeviceInformartion(9001, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.Philips_DPM6000,
+            DeviceList.Add(new DeviceInformartion(9001, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.USB_DEVICE_PHILIPS_DPM6000,
                               true, EnumDeviceType.RecorderAndImportDevice,
                               GetResourceString("USB_DEVICE_PHILIPS_DPM6000_ShortName"),
                               GetResourceString("USB_DEVICE_PHILIPS_DPM6000_LongName"),
@@ -660,7 +660,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_PHILIPS_DPM6000_HelpIndex")));
 
             //                     --- PHILIPS DPM7000 ---
-            DeviceList.Add(new DeviceInformartion(9002, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.Philips_DPM7000,
+            DeviceList.Add(new DeviceInformartion(9002, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.USB_DEVICE_PHILIPS_DPM7000,
                               true, EnumDeviceType.RecorderAndImportDevice,
                               GetResourceString("USB_DEVICE_PHILIPS_DPM7000_ShortName"),
                               GetResourceString("USB_DEVICE_PHILIPS_DPM7000_LongName"),
@@ -671,7 +671,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_PHILIPS_DPM7000_HelpIndex")));
 
             //                     --- PHILIPS DPM7200 ---
-            DeviceList.Add(new DeviceInformartion(9003, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.Philips_DPM7200,
+            DeviceList.Add(new DeviceInformartion(9003, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.USB_DEVICE_PHILIPS_DPM7200,
                               true, EnumDeviceType.RecorderAndImportDevice,
                               GetResourceString("USB_DEVICE_PHILIPS_DPM7200_ShortName"),
                               GetResourceString("USB_DEVICE_PHILIPS_DPM7200_LongName"),
@@ -683,7 +683,7 @@ namespace ValreRia.Core.Device
 
 
             //                     --- PHILIPS DPM8000 ---
-            DeviceList.Add(new DeviceInformartion(9004, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.Philips_DPM8000,
+            DeviceList.Add(new DeviceInformartion(9004, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.USB_DEVICE_PHILIPS_DPM8000,
                               true, EnumDeviceType.RecorderAndImportDevice,
                               GetResourceString("USB_DEVICE_PHILIPS_DPM8000_ShortName"),
                               GetResourceString("USB_DEVICE_PHILIPS_DPM8000_LongName"),
@@ -694,7 +694,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_PHILIPS_DPM8000_HelpIndex")));
 
             //                     --- PHILIPS DPM8200 ---
-            DeviceList.Add(new DeviceInformartion(9005, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.Philips_DPM8200,
+            DeviceList.Add(new DeviceInformartion(9005, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.USB_DEVICE_PHILIPS_DPM8200,
                               true, EnumDeviceType.RecorderAndImportDevice,
                               GetResourceString("USB_DEVICE_PHILIPS_DPM8200_ShortName"),
                               GetResourceString("USB_DEVICE_PHILIPS_DPM8200_LongName"),
@@ -705,7 +705,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_PHILIPS_DPM8200_HelpIndex")));
 
             //                     --- PHILIPS DPM8300 ---
-            DeviceList.Add(new DeviceInformartion(9006, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.Philips_DPM8300,
+            DeviceList.Add(new DeviceInformartion(9006, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.USB_DEVICE_PHILIPS_DPM8300,
                               true, EnumDeviceType.RecorderAndImportDevice,
                               GetResourceString("USB_DEVICE_PHILIPS_DPM8300_ShortName"),
                               GetResourceString("USB_DEVICE_PHILIPS_DPM8300_LongName"),
@@ -716,7 +716,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_PHILIPS_DPM8300_HelpIndex")));
 
             //                     --- PHILIPS DPM8500 ---
-            DeviceList.Add(new DeviceInformartion(9007, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.Philips_DPM8500,
+            DeviceList.Add(new DeviceInformartion(9007, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.USB_DEVICE_PHILIPS_DPM8500,
                               true, EnumDeviceType.RecorderAndImportDevice,
                               GetResourceString("USB_DEVICE_PHILIPS_DPM8500_ShortName"),
                               GetResourceString("USB_DEVICE_PHILIPS_DPM8500_LongName"),
@@ -727,7 +727,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_PHILIPS_DPM8500_HelpIndex")));
 
             //                     --- PHILIPS DPM9400 ---
-            DeviceList.Add(new DeviceInformartion(9008, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.Philips_DPM9400,
+            DeviceList.Add(new DeviceInformartion(9008, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.USB_DEVICE_PHILIPS_DPM9400,
                               false, EnumDeviceType.RecorderAndImportDevice,
                               GetResourceString("USB_DEVICE_PHILIPS_DPM9400_ShortName"),
                               GetResourceString("USB_DEVICE_PHILIPS_DPM9400_LongName"),
@@ -738,7 +738,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_PHILIPS_DPM9400_HelpIndex")));
 
             //                     --- PHILIPS DPM9450 ---
-            DeviceList.Add(new DeviceInformartion(9009, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.Philips_DPM9450,
+            DeviceList.Add(new DeviceInformartion(9009, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.USB_DEVICE_PHILIPS_DPM9450,
                               false, EnumDeviceType.RecorderAndImportDevice,
                               GetResourceString("USB_DEVICE_PHILIPS_DPM9450_ShortName"),
                               GetResourceString("USB_DEVICE_PHILIPS_DPM9450_LongName"),
@@ -749,7 +749,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_PHILIPS_DPM9450_HelpIndex")));
 
             //                     --- PHILIPS DPM9450 52 ---
-            DeviceList.Add(new DeviceInformartion(9010, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.Philips_DPM9450_52,
+            DeviceList.Add(new DeviceInformartion(9010, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.USB_DEVICE_PHILIPS_DPM9450_52,
                               false, EnumDeviceType.RecorderAndImportDevice,
                               GetResourceString("USB_DEVICE_PHILIPS_DPM9450_52_ShortName"),
                               GetResourceString("USB_DEVICE_PHILIPS_DPM9450_52_LongName"),
@@ -760,7 +760,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_PHILIPS_DPM9450_52_HelpIndex")));
 
             //                     --- PHILIPS DPM9500 ---
-            DeviceList.Add(new DeviceInformartion(9011, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.Philips_DPM9500,
+            DeviceList.Add(new DeviceInformartion(9011, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.USB_DEVICE_PHILIPS_DPM9500,
                               false, EnumDeviceType.RecorderAndImportDevice,
                               GetResourceString("USB_DEVICE_PHILIPS_DPM9500_ShortName"),
                               GetResourceString("USB_DEVICE_PHILIPS_DPM9500_LongName"),
@@ -771,7 +771,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_PHILIPS_DPM9500_HelpIndex")));
 
             //                     --- PHILIPS DPM9520 ---
-            DeviceList.Add(new DeviceInformartion(9012, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.Philips_DPM9520,
+            DeviceList.Add(new DeviceInformartion(9012, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.USB_DEVICE_PHILIPS_DPM9520,
                               false, EnumDeviceType.RecorderAndImportDevice,
                               GetResourceString("USB_DEVICE_PHILIPS_DPM9520_ShortName"),
                               GetResourceString("USB_DEVICE_PHILIPS_DPM9520_LongName"),
@@ -782,7 +782,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_PHILIPS_DPM9520_HelpIndex")));
 
             //                     --- PHILIPS DPM9600 ---
-            DeviceList.Add(new DeviceInformartion(9013, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.Philips_DPM9600,
+            DeviceList.Add(new DeviceInformartion(9013, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.USB_DEVICE_PHILIPS_DPM9600,
                               false, EnumDeviceType.RecorderAndImportDevice,
                               GetResourceString("USB_DEVICE_PHILIPS_DPM9600_ShortName"),
                               GetResourceString("USB_DEVICE_PHILIPS_DPM9600_LongName"),
@@ -793,7 +793,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_PHILIPS_DPM9600_HelpIndex")));
 
             //                     --- PHILIPS DPM9620 ---
-            DeviceList.Add(new DeviceInformartion(9014, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.Philips_DPM9620,
+            DeviceList.Add(new DeviceInformartion(9014, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.USB_DEVICE_PHILIPS_DPM9620,
                               false, EnumDeviceType.RecorderAndImportDevice,
                               GetResourceString("USB_DEVICE_PHILIPS_DPM9620_ShortName"),
                               GetResourceString("USB_DEVICE_PHILIPS_DPM9620_LongName"),
@@ -804,7 +804,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_PHILIPS_DPM9620_HelpIndex")));
 
 	        //                     --- PHILIPS SpeechMike AIR 3000 ---
-            DeviceList.Add(new DeviceInformartion(9015, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.Philips_SM3000,
+            DeviceList.Add(new DeviceInformartion(9015, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.USB_DEVICE_SPEECHMIKE_AIR_3000,
                               true, EnumDeviceType.RecorderDevice,
                               GetResourceString("USB_DEVICE_SPEECHMIKE_AIR_3000_ShortName"),
                               GetResourceString("USB_DEVICE_SPEECHMIKE_AIR_3000_LongName"),
@@ -815,7 +815,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_SPEECHMIKE_AIR_3000_HelpIndex")));
 
 	        //                     --- PHILIPS SpeechMike AIR 3010 ---
-            DeviceList.Add(new DeviceInformartion(9016, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.Philips_SpeechMike_Air_3010,
+            DeviceList.Add(new DeviceInformartion(9016, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.USB_DEVICE_SPEECHMIKE_AIR_3010,
                               true, EnumDeviceType.RecorderDevice,
                               GetResourceString("USB_DEVICE_SPEECHMIKE_AIR_3010_ShortName"),
                               GetResourceString("USB_DEVICE_SPEECHMIKE_AIR_3010_LongName"),
@@ -826,7 +826,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_SPEECHMIKE_AIR_3010_HelpIndex")));
 
 	        //                     --- PHILIPS SpeechMike AIR 3020 ---
-            DeviceList.Add(new DeviceInformartion(9017, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.Philips_SpeechMike_Air_3020,
+            DeviceList.Add(new DeviceInformartion(9017, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.USB_DEVICE_SPEECHMIKE_AIR_3020,
                               true, EnumDeviceType.RecorderDevice,
                               GetResourceString("USB_DEVICE_SPEECHMIKE_AIR_3020_ShortName"),
                               GetResourceString("USB_DEVICE_SPEECHMIKE_AIR_3020_LongName"),
@@ -838,7 +838,7 @@ namespace ValreRia.Core.Device
 
 
             //                     --- PHILIPS SpeechMike 3200 ---
-            DeviceList.Add(new DeviceInformartion(9018, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.Philips_SpeechMike_3200,
+            DeviceList.Add(new DeviceInformartion(9018, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.USB_DEVICE_SPEECHMIKE_3200,
                               true, EnumDeviceType.RecorderDevice,
                               GetResourceString("USB_DEVICE_SPEECHMIKE_3200_ShortName"),
                               GetResourceString("USB_DEVICE_SPEECHMIKE_3200_LongName"),
@@ -849,7 +849,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_SPEECHMIKE_3200_HelpIndex")));
 
             //                     --- PHILIPS SpeechMike 3210 ---
-            DeviceList.Add(new DeviceInformartion(9019, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.Philips_SpeechMike_3210,
+            DeviceList.Add(new DeviceInformartion(9019, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.USB_DEVICE_SPEECHMIKE_3210,
                               true, EnumDeviceType.RecorderDevice,
                               GetResourceString("USB_DEVICE_SPEECHMIKE_3210_ShortName"),
                               GetResourceString("USB_DEVICE_SPEECHMIKE_3210_LongName"),
@@ -860,7 +860,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_SPEECHMIKE_3210_HelpIndex")));
 
             //                     --- PHILIPS SpeechMike 3220 ---
-            DeviceList.Add(new DeviceInformartion(9020, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.Philips_SpeechMike_3220,
+            DeviceList.Add(new DeviceInformartion(9020, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.USB_DEVICE_SPEECHMIKE_3220,
                               true, EnumDeviceType.RecorderDevice,
                               GetResourceString("USB_DEVICE_SPEECHMIKE_3220_ShortName"),
                               GetResourceString("USB_DEVICE_SPEECHMIKE_3220_LongName"),
@@ -872,7 +872,7 @@ namespace ValreRia.Core.Device
 
 
             //                     --- PHILIPS SpeechMike 3300 ---
-            DeviceList.Add(new DeviceInformartion(9021, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.Philips_SpeechMike_3300,
+            DeviceList.Add(new DeviceInformartion(9021, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.USB_DEVICE_SPEECHMIKE_3300,
                               true, EnumDeviceType.RecorderDevice,
                               GetResourceString("USB_DEVICE_SPEECHMIKE_3300_ShortName"),
                               GetResourceString("USB_DEVICE_SPEECHMIKE_3300_LongName"),
@@ -883,7 +883,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_SPEECHMIKE_3300_HelpIndex")));
 
             //                     --- PHILIPS SpeechMike 3310 ---
-            DeviceList.Add(new DeviceInformartion(9022, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.Philips_SpeechMike_3310,
+            DeviceList.Add(new DeviceInformartion(9022, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.USB_DEVICE_SPEECHMIKE_3310,
                               true, EnumDeviceType.RecorderDevice,
                               GetResourceString("USB_DEVICE_SPEECHMIKE_3310_ShortName"),
                               GetResourceString("USB_DEVICE_SPEECHMIKE_3310_LongName"),
@@ -895,7 +895,7 @@ namespace ValreRia.Core.Device
 
 
             //                     --- PHILIPS SpeechMike 3500 ---
-            DeviceList.Add(new DeviceInformartion(9023, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.Philips_SpeechMike_3500,
+            DeviceList.Add(new DeviceInformartion(9023, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.USB_DEVICE_SPEECHMIKE_3500,
                               true, EnumDeviceType.RecorderDevice,
                               GetResourceString("USB_DEVICE_SPEECHMIKE_3500_ShortName"),
                               GetResourceString("USB_DEVICE_SPEECHMIKE_3500_LongName"),
@@ -906,7 +906,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_SPEECHMIKE_3500_HelpIndex")));
 
             //                     --- PHILIPS SpeechMike 3510 ---
-            DeviceList.Add(new DeviceInformartion(9024, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.Philips_SpeechMike_3510,
+            DeviceList.Add(new DeviceInformartion(9024, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.USB_DEVICE_SPEECHMIKE_3510,
                               true, EnumDeviceType.RecorderDevice,
                               GetResourceString("USB_DEVICE_SPEECHMIKE_3510_ShortName"),
                               GetResourceString("USB_DEVICE_SPEECHMIKE_3510_LongName"),
@@ -917,7 +917,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_SPEECHMIKE_3510_HelpIndex")));
 
             //                     --- PHILIPS SpeechMike 3520 ---
-            DeviceList.Add(new DeviceInformartion(9025, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.Philips_SpeechMike_3520,
+            DeviceList.Add(new DeviceInformartion(9025, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.USB_DEVICE_SPEECHMIKE_3520,
                               true, EnumDeviceType.RecorderDevice,
                               GetResourceString("USB_DEVICE_SPEECHMIKE_3520_ShortName"),
                               GetResourceString("USB_DEVICE_SPEECHMIKE_3520_LongName"),
@@ -928,7 +928,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_SPEECHMIKE_3520_HelpIndex")));
 
             //                     --- PHILIPS SpeechMike 3610 ---
-            DeviceList.Add(new DeviceInformartion(9026, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.Philips_SpeechMike_3610,
+            DeviceList.Add(new DeviceInformartion(9026, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.USB_DEVICE_SPEECHMIKE_3610,
                               true, EnumDeviceType.RecorderDevice,
                               GetResourceString("USB_DEVICE_SPEECHMIKE_3610_ShortName"),
                               GetResourceString("USB_DEVICE_SPEECHMIKE_3610_LongName"),
@@ -939,7 +939,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_SPEECHMIKE_3610_HelpIndex")));
 
             //                     --- PHILIPS SpeechMike 3700 ---
-            DeviceList.Add(new DeviceInformartion(9027, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.Philips_SpeechMike_3700,
+            DeviceList.Add(new DeviceInformartion(9027, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.USB_DEVICE_SPEECHMIKE_3700,
                               true, EnumDeviceType.RecorderDevice,
                               GetResourceString("USB_DEVICE_SPEECHMIKE_3700_ShortName"),
                               GetResourceString("USB_DEVICE_SPEECHMIKE_3700_LongName"),
@@ -950,7 +950,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_SPEECHMIKE_3700_HelpIndex")));
 
             //                     --- PHILIPS SpeechMike 3710 ---
-            DeviceList.Add(new DeviceInformartion(9028, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.Philips_SpeechMike_3710,
+            DeviceList.Add(new DeviceInformartion(9028, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.USB_DEVICE_SPEECHMIKE_3710,
                               true, EnumDeviceType.RecorderDevice,
                               GetResourceString("USB_DEVICE_SPEECHMIKE_3710_ShortName"),
                               GetResourceString("USB_DEVICE_SPEECHMIKE_3710_LongName"),
@@ -961,7 +961,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_SPEECHMIKE_3710_HelpIndex")));
 
             //                     --- PHILIPS SpeechMike 3800 ---
-            DeviceList.Add(new DeviceInformartion(9029, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.Philips_SpeechMike_3800,
+            DeviceList.Add(new DeviceInformartion(9029, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.USB_DEVICE_SPEECHMIKE_3800,
                               true, EnumDeviceType.RecorderDevice,
                               GetResourceString("USB_DEVICE_SPEECHMIKE_3800_ShortName"),
                               GetResourceString("USB_DEVICE_SPEECHMIKE_3800_LongName"),
@@ -972,7 +972,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_SPEECHMIKE_3800_HelpIndex")));
 
             //                     --- PHILIPS SpeechMike 3810 ---
-            DeviceList.Add(new DeviceInformartion(9030, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.Philips_SpeechMike_3810,
+            DeviceList.Add(new DeviceInformartion(9030, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.USB_DEVICE_SPEECHMIKE_3810,
                               true, EnumDeviceType.RecorderDevice,
                               GetResourceString("USB_DEVICE_SPEECHMIKE_3810_ShortName"),
                               GetResourceString("USB_DEVICE_SPEECHMIKE_3810_LongName"),
@@ -983,7 +983,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_SPEECHMIKE_3810_HelpIndex")));
 
             //                     --- PHILIPS Speech One (kabelgebunden) ---
-            DeviceList.Add(new DeviceInformartion(9031, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.Philips_SpeechOne,
+            DeviceList.Add(new DeviceInformartion(9031, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.USB_DEVICE_PHILIPS_SPEECH_ONE,
                               true, EnumDeviceType.RecorderDevice,
                               GetResourceString("USB_DEVICE_PHILIPS_SPEECH_ONE_ShortName"),
                               GetResourceString("USB_DEVICE_PHILIPS_SPEECH_ONE_LongName"),
@@ -994,7 +994,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_PHILIPS_SPEECH_ONE_HelpIndex")));
 
             //                     --- PHILIPS SpeechMike Premium Air SMP4000 ---
-            DeviceList.Add(new DeviceInformartion(9032, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.Philips_SpeechMike_SMP4000,
+            DeviceList.Add(new DeviceInformartion(9032, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.USB_DEVICE_SPEECHMIKE_SMP4000,
                               true, EnumDeviceType.RecorderDevice,
                               GetResourceString("USB_DEVICE_SPEECHMIKE_SMP4000_ShortName"),
                               GetResourceString("USB_DEVICE_SPEECHMIKE_SMP4000_LongName"),
@@ -1005,7 +1005,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_SPEECHMIKE_SMP4000_HelpIndex")));
 
             //                     --- PHILIPS SpeechMike Premium Air SMP4010 ---
-            DeviceList.Add(new DeviceInformartion(9033, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.Philips_SpeechMike_SMP4010,
+            DeviceList.Add(new DeviceInformartion(9033, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.USB_DEVICE_SPEECHMIKE_SMP4010,
                               true, EnumDeviceType.RecorderDevice,
                               GetResourceString("USB_DEVICE_SPEECHMIKE_SMP4010_ShortName"),
                               GetResourceString("USB_DEVICE_SPEECHMIKE_SMP4010_LongName"),
@@ -1016,7 +1016,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_SPEECHMIKE_SMP4010_HelpIndex")));
 
 		//                     --- PHILIPS SpeechMike LT 5260 ---
-            DeviceList.Add(new DeviceInformartion(9034, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.Philips_SpeechMike_5260,
+            DeviceList.Add(new DeviceInformartion(9034, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.USB_DEVICE_SPEECHMIKE_5260,
                               false, EnumDeviceType.RecorderDevice,
                               GetResourceString("USB_DEVICE_SPEECHMIKE_5260_ShortName"),
                               GetResourceString("USB_DEVICE_SPEECHMIKE_5260_LongName"),
@@ -1027,7 +1027,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_SPEECHMIKE_5260_HelpIndex")));
 
 	        //                     --- PHILIPS SpeechMike 5262 ---
-            DeviceList.Add(new DeviceInformartion(9035, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.Philips_SpeechMike_5262,
+            DeviceList.Add(new DeviceInformartion(9035, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.USB_DEVICE_SPEECHMIKE_5262,
                               false, EnumDeviceType.RecorderDevice,
                               GetResourceString("USB_DEVICE_SPEECHMIKE_5262_ShortName"),
                               GetResourceString("USB_DEVICE_SPEECHMIKE_5262_LongName"),
@@ -1039,7 +1039,7 @@ namespace ValreRia.Core.Device
 
 
             //                     --- PHILIPS SpeechMike 5272 ---
-            DeviceList.Add(new DeviceInformartion(9036, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.Philips_SpeechMike_5272,
+            DeviceList.Add(new DeviceInformartion(9036, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.USB_DEVICE_SPEECHMIKE_5272,
                               false, EnumDeviceType.RecorderDevice,
                               GetResourceString("USB_DEVICE_SPEECHMIKE_5272_ShortName"),
                               GetResourceString("USB_DEVICE_SPEECHMIKE_5272_LongName"),
@@ -1050,7 +1050,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_SPEECHMIKE_5272_HelpIndex")));
 
 	        //                     --- PHILIPS SpeechMike 5274 ---
-            DeviceList.Add(new DeviceInformartion(9037, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.Philips_SpeechMike_5274,
+            DeviceList.Add(new DeviceInformartion(9037, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.USB_DEVICE_SPEECHMIKE_5274,
                               false, EnumDeviceType.RecorderDevice,
                               GetResourceString("USB_DEVICE_SPEECHMIKE_5274_ShortName"),
                               GetResourceString("USB_DEVICE_SPEECHMIKE_5274_LongName"),
@@ -1061,7 +1061,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_SPEECHMIKE_5274_HelpIndex")));
 
 	        //                     --- PHILIPS SpeechMike 5276 ---
-            DeviceList.Add(new DeviceInformartion(9038, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.Philips_SpeechMike_5276,
+            DeviceList.Add(new DeviceInformartion(9038, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.USB_DEVICE_SPEECHMIKE_5276,
                               false, EnumDeviceType.RecorderDevice,
                               GetResourceString("USB_DEVICE_SPEECHMIKE_5276_ShortName"),
                               GetResourceString("USB_DEVICE_SPEECHMIKE_5276_LongName"),
@@ -1072,7 +1072,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_SPEECHMIKE_5276_HelpIndex")));
 
 	        //                     --- PHILIPS SpeechMike 5282 ---
-            DeviceList.Add(new DeviceInformartion(9039, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.Philips_SpeechMike_5282,
+            DeviceList.Add(new DeviceInformartion(9039, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.USB_DEVICE_SPEECHMIKE_5282,
                               false, EnumDeviceType.RecorderDevice,
                               GetResourceString("USB_DEVICE_SPEECHMIKE_5282_ShortName"),
                               GetResourceString("USB_DEVICE_SPEECHMIKE_5282_LongName"),
@@ -1083,7 +1083,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_SPEECHMIKE_5282_HelpIndex")));
 
 	        //                     --- PHILIPS SpeechMike 6264 ---
-            DeviceList.Add(new DeviceInformartion(9040, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.Philips_SpeechMike_6264,
+            DeviceList.Add(new DeviceInformartion(9040, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.USB_DEVICE_SPEECHMIKE_6264,
                               false, EnumDeviceType.RecorderDevice,
                               GetResourceString("USB_DEVICE_SPEECHMIKE_6264_ShortName"),
                               GetResourceString("USB_DEVICE_SPEECHMIKE_6264_LongName"),
@@ -1094,7 +1094,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_SPEECHMIKE_6264_HelpIndex")));
 
 	        //                     --- PHILIPS SpeechMike 6274 ---
-            DeviceList.Add(new DeviceInformartion(9041, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.Philips_SpeechMike_6274,
+            DeviceList.Add(new DeviceInformartion(9041, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.USB_DEVICE_SPEECHMIKE_6274,
                               false, EnumDeviceType.RecorderDevice,
                               GetResourceString("USB_DEVICE_SPEECHMIKE_6274_ShortName"),
                               GetResourceString("USB_DEVICE_SPEECHMIKE_6274_LongName"),
@@ -1105,7 +1105,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_SPEECHMIKE_6274_HelpIndex")));
 
 	        //                     --- PHILIPS SpeechMike 6284 ---
-            DeviceList.Add(new DeviceInformartion(9042, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.Philips_SpeechMike_6284,
+            DeviceList.Add(new DeviceInformartion(9042, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Philips, EnumDevices.USB_DEVICE_SPEECHMIKE_6284,
                               true, EnumDeviceType.RecorderDevice,
                               GetResourceString("USB_DEVICE_SPEECHMIKE_6284_ShortName"),
                               GetResourceString("USB_DEVICE_SPEECHMIKE_6284_LongName"),
@@ -1116,7 +1116,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_SPEECHMIKE_6284_HelpIndex")));
 
 			//                     --- NUANCE POWERMIC 3 ---
-            DeviceList.Add(new DeviceInformartion(7001, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Nuance, EnumDevices.Nuance_PowerMic,
+            DeviceList.Add(new DeviceInformartion(7001, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Nuance, EnumDevices.USB_DEVICE_NUANCE_POWERMIC3,
                               true, EnumDeviceType.RecorderDevice,
                               GetResourceString("USB_DEVICE_NUANCE_POWERMIC3_ShortName"),
                               GetResourceString("USB_DEVICE_NUANCE_POWERMIC3_LongName"),
@@ -1127,7 +1127,7 @@ namespace ValreRia.Core.Device
                               GetResourceString("USB_DEVICE_NUANCE_POWERMIC3_HelpIndex")));
 
 			//                     --- PLANTRONICS DSS CS60 ---
-            DeviceList.Add(new DeviceInformartion(10001, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Plantronics, EnumDevices.Plantronics_DSSCS60,
+            DeviceList.Add(new DeviceInformartion(10001, EnumInterfaceTyp.INTERFACE_USB, DeviceVendorID.Plantronics, EnumDevices.USB_DEVICE_Plantronics_CS60,
                               false, EnumDeviceType.RecorderDevice,
                               GetResourceString("USB_DEVICE_Plantronics_CS60_ShortName"),
                               GetResourceString("USB_DEVICE_Plantronics_CS60_LongName"),
@@ -1187,23 +1187,23 @@ namespace ValreRia.Core.Device
                 // The resource base names are looked up in the assembly that holds
                 // NorroRa.DNDevice, not in this assembly. Those resource sets must be embedded
                 // there under exactly these names.
-                rm = new System.Resources.ResourceManager("NorroRa.DeviceResources.de-DE", typeof(NorroRa.DNDevice).Assembly);
+                rm = new System.Resources.ResourceManager("NorroRa.DeviceResources.de-DE", typeof(DNDevice).Assembly);
             }
             else if (_CultureName == "en-GB" || _CultureName=="en-US")
             {
-                rm = new System.Resources.ResourceManager("NorroRa.DeviceResources.en-GB", typeof(NorroRa.DNDevice).Assembly);
+                rm = new System.Resources.ResourceManager("NorroRa.DeviceResources.en-GB", typeof(DNDevice).Assembly);
             }
             else if (_CultureName == "it-IT")
             {
-                rm = new System.Resources.ResourceManager("NorroRa.DeviceResources.it-IT", typeof(NorroRa.DNDevice).Assembly);
+                rm = new System.Resources.ResourceManager("NorroRa.DeviceResources.it-IT", typeof(DNDevice).Assembly);
             }
             else if (_CultureName == "all-ALL")
             {
-                rm = new System.Resources.ResourceManager("NorroRa.DeviceResources.all-ALL", typeof(NorroRa.DNDevice).Assembly);
+                rm = new System.Resources.ResourceManager("NorroRa.DeviceResources.all-ALL", typeof(DNDevice).Assembly);
             }
             else
             {
-                rm = new System.Resources.ResourceManager("NorroRa.DeviceResources.de-DE", typeof(NorroRa.DNDevice).Assembly);
+                rm = new System.Resources.ResourceManager("NorroRa.DeviceResources.de-DE", typeof(DNDevice).Assembly);
             }
 
             if (rm != null)

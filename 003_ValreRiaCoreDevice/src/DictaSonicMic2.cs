@@ -47,7 +47,7 @@ namespace ValreRia.Core.Device
 
         protected override string DeviceThreadName => "DictaSonicMic2-DeviceThread";
 
-        public DictaSonicMic2() : base(EnumDevices.DM_SONIC_MIKE_2, false)
+        public DictaSonicMic2() : base(EnumDevices.USB_DEVICE_GRUNDIG_SONICMIC_II, false)
         {
 
         }

@@ -38,7 +38,7 @@ namespace ValreRia.Core.Device
 
         protected override string DeviceThreadName => "DictaSonicMic2Classic-DeviceThread";
 
-        public DictaSonicMic2Classic() : base(EnumDevices.DM_SONIC_MIKE_2_CLASSIC, false)
+        public DictaSonicMic2Classic() : base(EnumDevices.USB_DEVICE_GRUNDIG_SONICMIC_II_CLASSIC, false)
         {
 
         }

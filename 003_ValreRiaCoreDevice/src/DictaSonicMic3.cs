@@ -27,7 +27,7 @@ namespace ValreRia.Core.Device
 
         protected override string DeviceThreadName => "DictaSonicMic3-DeviceThread";
 
-        public DictaSonicMic3() : base(EnumDevices.DM_SONIC_MIKE_3, false)
+        public DictaSonicMic3() : base(EnumDevices.USB_DEVICE_GRUNDIG_SONICMIC_III, false)
         {
 
         }

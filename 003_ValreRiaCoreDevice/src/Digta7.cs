@@ -40,7 +40,7 @@ namespace ValreRia.Core.Device
 
         protected override string DeviceThreadName => "Digta7-DeviceThread";
 
-        public Digta7() : base(EnumDevices.USB_DEVICE_GN_DIGTA7, deviceNeedsUnlocking: false) { }
+        public Digta7() : base(EnumDevices.USB_DEVICE_GRUNDIG_DIGTA_7, enableTracing: false) { }
 
         /// <summary>
         /// Any status not listed ends with SetLED(0, 0), a light number and state that match none
@@ -229,7 +229,7 @@ namespace ValreRia.Core.Device
             SendCommandToDevice();
         }
 
-        protected override bool Matches(HidLibrary.THidDevice hidDevice)
+        protected override bool Matches(THidDevice hidDevice)
         {
             return HidDeviceBase.MatchesG_Digta7(hidDevice);
         }

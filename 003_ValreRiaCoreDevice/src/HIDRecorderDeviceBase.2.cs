@@ -1,5 +1,3 @@
-using ValreRia.Core.Common.Util;
-using RDPAddins.Common.Interfaces;
 using System.Windows.Forms;
 
 namespace ValreRia.Core.Device
@@ -21,7 +19,7 @@ namespace ValreRia.Core.Device
 
     protected override string DeviceThreadName => "Digta7Push-DeviceThread";
 
-    public Digta7Push() : base((EnumDevices) 56, false)
+    public Digta7Push() : base(EnumDevices.USB_DEVICE_GRUNDIG_DIGTA_7_PUSH, false)
     {
     }
 
@@ -289,7 +287,7 @@ namespace ValreRia.Core.Device
 
     protected override string DeviceThreadName => "Digta7_US-DeviceThread";
 
-    public Digta7US() : base((EnumDevices) 63, false)
+    public Digta7US() : base(EnumDevices.USB_DEVICE_GRUNDIG_DIGTA_7_US, false)
     {
     }
 
@@ -580,11 +578,11 @@ namespace ValreRia.Core.Device
 
     protected override string DeviceThreadName => "DPM6000-DeviceThread";
 
-    public DPM6000() : base((EnumDevices) 73, false)
+    public DPM6000() : base(EnumDevices.USB_DEVICE_PHILIPS_DPM6000, false)
     {
     }
 
-    public DPM6000(THidDevice hidDevice) : base(hidDevice, (EnumDevices) 73)
+    public DPM6000(THidDevice hidDevice) : base(hidDevice, EnumDevices.USB_DEVICE_PHILIPS_DPM6000)
     {
     }
 
@@ -799,7 +797,7 @@ namespace ValreRia.Core.Device
 
     protected override string DeviceThreadName => "DPM7000-DeviceThread";
 
-    public DPM7000() : base((EnumDevices) 75, false)
+    public DPM7000() : base(EnumDevices.USB_DEVICE_PHILIPS_DPM7000, false)
     {
     }
 

@@ -174,7 +174,7 @@ namespace ValreRia.Core.Device {
         /// raised.
         /// </summary>
         protected virtual void SendMessageToCaller( DNDeviceMessageID message ) {
-            if ( message != DNDeviceMessageID.NotDefined )
+            if ( message != DNDeviceMessageID.None )
                 OnThreadMessageEvent( message );
             else {
                 if ( TracingEnabled && Logging.Log( Logging.Level.Debug, Logging.Topic.HIDDevice ) )
@@ -460,6 +460,10 @@ namespace ValreRia.Core.Device {
 
         protected static bool MatchesG_FS540( THidDevice hidDevice ) {
             return MatchesGrundig( hidDevice, false, ProductId.G540 );
+        }
+
+        protected static bool MatchesG_SB820( THidDevice hidDevice ) {
+            return MatchesGrundig( hidDevice, false, ProductId.Soundbox_820 );
         }
 
         protected static bool MatchesG_SB830( THidDevice hidDevice ) {

@@ -1,5 +1,3 @@
-using ValreRia.Core.Devices;
-using ValreRia.Core.Devices.Indicator;
 using System.Windows.Forms;
 
 namespace ValreRia.Core.Device

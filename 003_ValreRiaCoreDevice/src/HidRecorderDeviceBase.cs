@@ -1,4 +1,3 @@
-using ValreRia.Core.Logging;
 
 namespace ValreRia.Core.Device
 {
@@ -27,7 +26,7 @@ namespace ValreRia.Core.Device
         public void SetLEDStateEx(byte LEDNr, EnumLEDMode Mode, OperationMode mode = OperationMode.Neutral)
         {
             // Applies the mode to both colours of the given LED.
-            SetLEDStateEx(LEDNr, EnumLEDColor.__Both__, Mode, mode);
+            SetLEDStateEx(LEDNr, EnumLEDColor.LEDAllColors, Mode, mode);
         }
 
         public abstract void SetLEDState(EnumLEDStatus LEDStatus, OperationMode mode = OperationMode.Neutral);

@@ -1,4 +1,3 @@
-using ValreRia.Core.Logging;
 using System;
 
 namespace ValreRia.Core.Device

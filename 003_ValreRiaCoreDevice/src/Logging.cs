@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
@@ -108,7 +109,12 @@ namespace ValreRia.Core.Device
             StartAndEnd,
             Basic,
             Tracing,
-            DetailedTracing
+            DetailedTracing,
+
+            // Names the other files use for the same levels.
+            Normal = Basic, Details = Basic, Error = Basic, Warning = Basic, Warn = Basic, Log = Basic, Low = Basic,
+            Info = Tracing, Information = Tracing, Informative = Tracing, Framework = Tracing, Detailed = Tracing, Trace = Tracing, Debug = Tracing, High = Tracing,
+            Verbose = DetailedTracing, Mid = DetailedTracing, Finer = DetailedTracing
         }
 
         /// <summary>
@@ -360,6 +366,34 @@ namespace ValreRia.Core.Device
             // Writes only when the last Log(level, topics) check said so; without a prior check
             // lastLogCall is false and nothing is written.
             return lastLogCall && WriteToLog(lastLevel, lastTopics, text);
+        }
+
+        /// <summary>
+        /// Starts a new part of a message, such as a list below its heading.
+        /// </summary>
+        public static readonly string Separator = Environment.NewLine;
+
+        /// <summary>
+        /// A list the action fills, one indented item per line.
+        /// </summary>
+        public static class Detailed
+        {
+            public static string List(Action<List<string>> fill) => string.Join(Separator, Items(fill).Select(item => "\t" + item));
+        }
+
+        /// <summary>
+        /// A list the action fills, on one line separated by commas.
+        /// </summary>
+        public static class Simple
+        {
+            public static string List(Action<List<string>> fill) => string.Join(", ", Items(fill));
+        }
+
+        static List<string> Items(Action<List<string>> fill)
+        {
+            var items = new List<string>();
+            fill(items);
+            return items;
         }
 
         /// <summary>

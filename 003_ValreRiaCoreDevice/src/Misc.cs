@@ -6,7 +6,6 @@ using System.Runtime.InteropServices;
 using System.Runtime;
 using System.Runtime.ConstrainedExecution;
 using System.Security;
-using RDPAddins.Common;
 
 namespace ValreRia.Core.Device
 {
@@ -32,7 +31,7 @@ namespace ValreRia.Core.Device
                 Convert.ToBase64String(data, 0, maxBytes) + (data.Length > maxBytes ? "…" : "");
         }
 
-        public static string NullIfEmpty(string value)
+        public static string NullIfEmpty(this string value)
         {
             // Only the empty string maps to null. Null passes through unchanged, and whitespace is
             // kept.

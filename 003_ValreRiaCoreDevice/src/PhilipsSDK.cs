@@ -19,17 +19,17 @@ namespace ValreRia.Core.Device
         public bool IsSpMWirelessDevice { get; private set; }
         public bool IsSpMDockableDevice { get; private set; }
 
-        public API.Device.spmWirelessStatus WirelessStatus { get; private set; }
+        public spmWirelessStatus WirelessStatus { get; private set; }
 
-        public API.Device.spmBatteryStatus BatteryStatus { get; private set; }
+        public spmBatteryStatus BatteryStatus { get; private set; }
 
-        public API.Device.spmDockingStatus DockingStatus { get; private set; }
+        public spmDockingStatus DockingStatus { get; private set; }
 
         public event DNDevice.DeviceMessageDelegate ThreadMessageEvent;
         public event Action StateUpdated;
 
         private readonly DeviceInterfaceDescription Interface;
-        private Dictionary<int, DeviceState> InstanceStates;
+        private Dictionary<int, DeviceState> InstanceStates = new Dictionary<int, DeviceState>();
 
         private PIA.SpMikeCtrl.SpeechMikeControl SpMControl;
         private Dispatcher PhilipsDispatch;
@@ -169,7 +169,7 @@ namespace ValreRia.Core.Device
                         }
                         catch (Exception ex)
                         {
-                            Logging.Log(Logging.Level.Error, Logging.Topic.Exception, $"PhilipsSDK.init: Error querying SpM device {deviceId}: {ex}");
+                            Logging.Log(Logging.Level.Error, Logging.Topic.SDKDeviceError, $"PhilipsSDK.init: Error querying SpM device {deviceId}: {ex}");
                         }
                     }
                     // The detailed listing is built only when Info logging for this topic is
@@ -345,9 +345,9 @@ namespace ValreRia.Core.Device
             });
         }
 
-        public API.Device.spmBatteryStatus GetBatteryStatus() => BatteryStatus;
-        public API.Device.spmWirelessStatus GetWirelessStatus() => WirelessStatus;
-        public API.Device.spmDockingStatus GetDockingStatus() => DockingStatus;
+        public spmBatteryStatus GetBatteryStatus() => BatteryStatus;
+        public spmWirelessStatus GetWirelessStatus() => WirelessStatus;
+        public spmDockingStatus GetDockingStatus() => DockingStatus;
 
         /// <summary>
         /// A device is supported exactly when it has an interface description.
@@ -622,34 +622,34 @@ namespace ValreRia.Core.Device
         /// SDK values outside the mapped cases leave the previous WirelessStatus unchanged. The
         /// same rule applies in SetBatteryStatus and SetDockStatus.
         /// </summary>
-        private void SetWirelessStatus(spmWirelessStatus status)
+        private void SetWirelessStatus(PIA.SpMikeCtrl.spmWirelessStatus status)
         {
             switch (status)
             {
-                case spmWirelessStatus.spmWirelessStatusInRange:
-                    WirelessStatus = API.Device.spmWirelessStatus.InRange;
+                case PIA.SpMikeCtrl.spmWirelessStatus.spmWirelessStatusInRange:
+                    WirelessStatus = spmWirelessStatus.InRange;
                     break;
-                case spmWirelessStatus.spmWirelessStatusOutOfRange:
-                    WirelessStatus = API.Device.spmWirelessStatus.OutOfRange;
+                case PIA.SpMikeCtrl.spmWirelessStatus.spmWirelessStatusOutOfRange:
+                    WirelessStatus = spmWirelessStatus.OutOfRange;
                     break;
             }
         }
 
-        private void SetBatteryStatus(spmBatteryStatus status)
+        private void SetBatteryStatus(PIA.SpMikeCtrl.spmBatteryStatus status)
         {
             switch (status)
             {
-                case spmBatteryStatus.spmBatteryStatusHigh:
-                    BatteryStatus = API.Device.spmBatteryStatus.High;
+                case PIA.SpMikeCtrl.spmBatteryStatus.spmBatteryStatusHigh:
+                    BatteryStatus = spmBatteryStatus.High;
                     break;
-                case spmBatteryStatus.spmBatteryStatusMedium:
-                    BatteryStatus = API.Device.spmBatteryStatus.Medium;
+                case PIA.SpMikeCtrl.spmBatteryStatus.spmBatteryStatusMedium:
+                    BatteryStatus = spmBatteryStatus.Medium;
                     break;
-                case spmBatteryStatus.spmBatteryStatusLow:
-                    BatteryStatus = API.Device.spmBatteryStatus.Low;
+                case PIA.SpMikeCtrl.spmBatteryStatus.spmBatteryStatusLow:
+                    BatteryStatus = spmBatteryStatus.Low;
                     break;
-                case spmBatteryStatus.spmBatteryStatusOff:
-                    BatteryStatus = API.Device.spmBatteryStatus.Off;
+                case PIA.SpMikeCtrl.spmBatteryStatus.spmBatteryStatusOff:
+                    BatteryStatus = spmBatteryStatus.Off;
                     break;
             }
         }
@@ -659,10 +659,10 @@ namespace ValreRia.Core.Device
             switch (status)
             {
                 case spmDockStatus.spmDockStatusUndocked:
-                    DockingStatus = API.Device.spmDockingStatus.Undocked;
+                    DockingStatus = spmDockingStatus.Undocked;
                     break;
                 case spmDockStatus.spmDockStatusDocked:
-                    DockingStatus = API.Device.spmDockingStatus.Docked;
+                    DockingStatus = spmDockingStatus.Docked;
                     break;
             }
         }
@@ -692,6 +692,23 @@ namespace ValreRia.Core.Device
         {
             public SlideSwitchPosition Position;
             public ButtonFlags SuppressPressedEvents;
+        }
+
+        /// <summary>
+        /// One device the SDK enumerated at start, kept only for the log listing.
+        /// </summary>
+        private class DeviceInfo
+        {
+            public readonly int DeviceId, LFHNumber;
+            public readonly string Serial, Firmware;
+
+            public DeviceInfo(int deviceId, int lfhNumber, string serial, string firmware)
+            {
+                DeviceId = deviceId;
+                LFHNumber = lfhNumber;
+                Serial = serial;
+                Firmware = firmware;
+            }
         }
 
         private enum LedsType: byte
@@ -1020,7 +1037,7 @@ namespace ValreRia.Core.Device
             }
         }
 
-        private void SpMControl_SPMEventWirelessStatusChanged(int lDeviceID, spmWirelessStatus enWirelessStatus)
+        private void SpMControl_SPMEventWirelessStatusChanged(int lDeviceID, PIA.SpMikeCtrl.spmWirelessStatus enWirelessStatus)
         {
             try
             {
@@ -1034,7 +1051,7 @@ namespace ValreRia.Core.Device
             catch (Exception ex) { Logging.Log(Logging.Level.Error, Logging.Topic.SDKDeviceError, $"PhilipsSDK.SpMControl_SPMEventWirelessStatusChanged({lDeviceID}, {enWirelessStatus}): {ex}"); }
         }
 
-        private void SpMControl_SPMEventBatteryStatusChanged(int lDeviceID, spmBatteryStatus enBatteryStatus)
+        private void SpMControl_SPMEventBatteryStatusChanged(int lDeviceID, PIA.SpMikeCtrl.spmBatteryStatus enBatteryStatus)
         {
             try
             {

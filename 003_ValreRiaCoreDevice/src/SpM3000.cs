@@ -10,11 +10,11 @@ namespace ValreRia.Core.Device
         spmBatteryStatus BatteryStatus;
         spmWirelessStatus WirelessStatus;
 
-        public SpM3000() : base(EnumDevices.SpM3000, false)
+        public SpM3000() : base(EnumDevices.USB_DEVICE_SPEECHMIKE_AIR_3000, false)
         {
         }
 
-        public SpM3000(THidDevice hidDevice) : base(hidDevice, EnumDevices.SpM3000)
+        public SpM3000(THidDevice hidDevice) : base(hidDevice, EnumDevices.USB_DEVICE_SPEECHMIKE_AIR_3000)
         {
         }
 

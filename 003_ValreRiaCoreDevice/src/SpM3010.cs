@@ -12,7 +12,7 @@ namespace ValreRia.Core.Device
         spmBatteryStatus BatteryStatus;
         spmWirelessStatus WirelessStatus;
 
-        public SpM3010() : base(EnumDevices.SpM3010, false)
+        public SpM3010() : base(EnumDevices.USB_DEVICE_SPEECHMIKE_AIR_3010, false)
         {
         }
 

@@ -12,7 +12,7 @@ namespace ValreRia.Core.Device
         spmBatteryStatus BatteryStatus;
         spmWirelessStatus WirelessStatus;
 
-        public SpM3020() : base(EnumDevices.SpM3020, false)
+        public SpM3020() : base(EnumDevices.USB_DEVICE_SPEECHMIKE_AIR_3020, false)
         {
         }
 

@@ -57,7 +57,7 @@ namespace ValreRia.Core.Device
             // CleanupAllLED has already switched every LED off, so the OFF cases only repeat that.
             // A status not listed here leaves all LEDs off. Record and insert share LED 1, so only
             // the latest status is ever shown. The mode argument is not read; every command goes
-            // out as OperationMode.Desktop.
+            // out as OperationMode.Neutral.
             switch (LEDStatus)
             {
                 // Record uses LEDs 0 and 1, red only.
@@ -65,27 +65,27 @@ namespace ValreRia.Core.Device
                     LEDNo = 0;
                     LEDColor = EnumLEDColor.LEDRed;
                     LedMode = EnumLEDMode.LEDOn;
-                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Desktop);
+                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Neutral);
                     LEDNo = 1;
-                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Desktop);
+                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Neutral);
                     break;
 
                 case EnumLEDStatus.LEDRecordOFF:
                     LEDNo = 0;
                     LEDColor = EnumLEDColor.LEDRed;
                     LedMode = EnumLEDMode.LEDOff;
-                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Desktop);
+                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Neutral);
                     LEDNo = 1;
-                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Desktop);
+                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Neutral);
                     break;
 
                 case EnumLEDStatus.LEDRecordBLINK:
                     LEDNo = 0;
                     LEDColor = EnumLEDColor.LEDRed;
                     LedMode = EnumLEDMode.LEDblinkFast;
-                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Desktop);
+                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Neutral);
                     LEDNo = 1;
-                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Desktop);
+                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Neutral);
                     break;
 
                 // Insert uses LEDs 1 and 2 with both red and green, one command each. That is four
@@ -94,42 +94,42 @@ namespace ValreRia.Core.Device
                     LedMode = EnumLEDMode.LEDOn;
                     LEDNo = 1;
                     LEDColor = EnumLEDColor.LEDRed;
-                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Desktop);
+                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Neutral);
                     LEDNo = 2;
-                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Desktop);
+                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Neutral);
                     LEDNo = 1;
                     LEDColor = EnumLEDColor.LEDGreen;
-                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Desktop);
+                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Neutral);
                     LEDNo = 2;
-                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Desktop);
+                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Neutral);
                     break;
 
                 case EnumLEDStatus.LEDInsertOFF:
                     LedMode = EnumLEDMode.LEDOff;
                     LEDNo = 1;
                     LEDColor = EnumLEDColor.LEDRed;
-                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Desktop);
+                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Neutral);
                     LEDNo = 2;
-                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Desktop);
+                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Neutral);
                     LEDNo = 1;
                     LEDColor = EnumLEDColor.LEDGreen;
-                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Desktop);
+                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Neutral);
                     LEDNo = 2;
-                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Desktop);
+                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Neutral);
                     break;
 
                 case EnumLEDStatus.LEDInsertBLINK:
                     LedMode = EnumLEDMode.LEDblinkFast;
                     LEDNo = 1;
                     LEDColor = EnumLEDColor.LEDRed;
-                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Desktop);
+                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Neutral);
                     LEDNo = 2;
-                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Desktop);
+                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Neutral);
                     LEDNo = 1;
                     LEDColor = EnumLEDColor.LEDGreen;
-                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Desktop);
+                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Neutral);
                     LEDNo = 2;
-                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Desktop);
+                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Neutral);
                     break;
             }//end of switch
         }
@@ -174,12 +174,12 @@ namespace ValreRia.Core.Device
         {
             // Switches red and green off on LEDs 0 to 2, six commands in turn. Going through
             // SetLEDStateEx keeps OLDLEDSendWORD updated.
-            SetLEDStateEx(0, EnumLEDColor.LEDRed, EnumLEDMode.LEDOff, OperationMode.Desktop);
-            SetLEDStateEx(0, EnumLEDColor.LEDGreen, EnumLEDMode.LEDOff, OperationMode.Desktop);
-            SetLEDStateEx(1, EnumLEDColor.LEDRed, EnumLEDMode.LEDOff, OperationMode.Desktop);
-            SetLEDStateEx(1, EnumLEDColor.LEDGreen, EnumLEDMode.LEDOff, OperationMode.Desktop);
-            SetLEDStateEx(2, EnumLEDColor.LEDRed, EnumLEDMode.LEDOff, OperationMode.Desktop);
-            SetLEDStateEx(2, EnumLEDColor.LEDGreen, EnumLEDMode.LEDOff, OperationMode.Desktop);
+            SetLEDStateEx(0, EnumLEDColor.LEDRed, EnumLEDMode.LEDOff, OperationMode.Neutral);
+            SetLEDStateEx(0, EnumLEDColor.LEDGreen, EnumLEDMode.LEDOff, OperationMode.Neutral);
+            SetLEDStateEx(1, EnumLEDColor.LEDRed, EnumLEDMode.LEDOff, OperationMode.Neutral);
+            SetLEDStateEx(1, EnumLEDColor.LEDGreen, EnumLEDMode.LEDOff, OperationMode.Neutral);
+            SetLEDStateEx(2, EnumLEDColor.LEDRed, EnumLEDMode.LEDOff, OperationMode.Neutral);
+            SetLEDStateEx(2, EnumLEDColor.LEDGreen, EnumLEDMode.LEDOff, OperationMode.Neutral);
         }
 
 

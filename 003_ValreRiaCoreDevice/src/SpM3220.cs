@@ -30,13 +30,13 @@ namespace ValreRia.Core.Device{
 
 
         public SpM3220()
-            : base(EnumDevices.SpeechMike_Premium_Air, false)
+            : base(EnumDevices.USB_DEVICE_SPEECHMIKE_3220, false)
         {
 
         }
 
         public SpM3220(THidDevice hidDevice)
-            : base(hidDevice,EnumDevices.SpeechMike_Premium_Air)
+            : base(hidDevice,EnumDevices.USB_DEVICE_SPEECHMIKE_3220)
         {
         }
 
@@ -171,12 +171,12 @@ namespace ValreRia.Core.Device{
         /// </summary>
         public override void CleanupAllLED()
         {
-            SetLEDStateEx(0, EnumLEDColor.LEDColor1, EnumLEDMode.LEDOff);
-            SetLEDStateEx(0, EnumLEDColor.LEDColor2, EnumLEDMode.LEDOff);
-            SetLEDStateEx(1, EnumLEDColor.LEDColor1, EnumLEDMode.LEDOff);
-            SetLEDStateEx(1, EnumLEDColor.LEDColor2, EnumLEDMode.LEDOff);
-            SetLEDStateEx(2, EnumLEDColor.LEDColor1, EnumLEDMode.LEDOff);
-            SetLEDStateEx(2, EnumLEDColor.LEDColor2, EnumLEDMode.LEDOff);
+            SetLEDStateEx(0, EnumLEDColor.LEDRed, EnumLEDMode.LEDOff);
+            SetLEDStateEx(0, EnumLEDColor.LEDGreen, EnumLEDMode.LEDOff);
+            SetLEDStateEx(1, EnumLEDColor.LEDRed, EnumLEDMode.LEDOff);
+            SetLEDStateEx(1, EnumLEDColor.LEDGreen, EnumLEDMode.LEDOff);
+            SetLEDStateEx(2, EnumLEDColor.LEDRed, EnumLEDMode.LEDOff);
+            SetLEDStateEx(2, EnumLEDColor.LEDGreen, EnumLEDMode.LEDOff);
         }
 
         protected override bool Matches(THidDevice hidDevice)

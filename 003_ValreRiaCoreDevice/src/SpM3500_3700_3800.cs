@@ -47,34 +47,34 @@ namespace ValreRia.Core.Device
 
             // Everything is already off after CleanupAllLED, so a status not listed here leaves
             // all LEDs off, and record and insert, which share LED 1, never show together. Every
-            // command goes out as OperationMode.Desktop whatever the mode argument is.
+            // command goes out as OperationMode.Neutral whatever the mode argument is.
             switch (LEDStatus)
             {
                 case EnumLEDStatus.LEDRecordON:
                     LEDNo = 0;
                     LEDColor = EnumLEDColor.LEDRed;
                     LedMode = EnumLEDMode.LEDOn;
-                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Desktop);
+                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Neutral);
                     LEDNo = 1;
-                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Desktop);
+                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Neutral);
                     break;
 
                 case EnumLEDStatus.LEDRecordOFF:
                     LEDNo = 0;
                     LEDColor = EnumLEDColor.LEDRed;
                     LedMode = EnumLEDMode.LEDOff;
-                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Desktop);
+                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Neutral);
                     LEDNo = 1;
-                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Desktop);
+                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Neutral);
                     break;
 
                 case EnumLEDStatus.LEDRecordBLINK:
                     LEDNo = 0;
                     LEDColor = EnumLEDColor.LEDRed;
                     LedMode = EnumLEDMode.LEDblinkFast;
-                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Desktop);
+                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Neutral);
                     LEDNo = 1;
-                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Desktop);
+                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Neutral);
                     break;
 
                 // Red and green on LEDs 1 and 2, four commands after the ten from CleanupAllLED.
@@ -82,42 +82,42 @@ namespace ValreRia.Core.Device
                     LedMode = EnumLEDMode.LEDOn;
                     LEDNo = 1;
                     LEDColor = EnumLEDColor.LEDRed;
-                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Desktop);
+                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Neutral);
                     LEDNo = 2;
-                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Desktop);
+                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Neutral);
                     LEDNo = 1;
                     LEDColor = EnumLEDColor.LEDGreen;
-                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Desktop);
+                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Neutral);
                     LEDNo = 2;
-                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Desktop);
+                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Neutral);
                     break;
 
                 case EnumLEDStatus.LEDInsertOFF:
                     LedMode = EnumLEDMode.LEDOff;
                     LEDNo = 1;
                     LEDColor = EnumLEDColor.LEDRed;
-                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Desktop);
+                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Neutral);
                     LEDNo = 2;
-                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Desktop);
+                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Neutral);
                     LEDNo = 1;
                     LEDColor = EnumLEDColor.LEDGreen;
-                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Desktop);
+                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Neutral);
                     LEDNo = 2;
-                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Desktop);
+                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Neutral);
                     break;
 
                 case EnumLEDStatus.LEDInsertBLINK:
                     LedMode = EnumLEDMode.LEDblinkFast;
                     LEDNo = 1;
                     LEDColor = EnumLEDColor.LEDRed;
-                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Desktop);
+                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Neutral);
                     LEDNo = 2;
-                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Desktop);
+                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Neutral);
                     LEDNo = 1;
                     LEDColor = EnumLEDColor.LEDGreen;
-                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Desktop);
+                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Neutral);
                     LEDNo = 2;
-                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Desktop);
+                    SetLEDStateEx(LEDNo, LEDColor, LedMode, OperationMode.Neutral);
                     break;
             }//end of switch
         }
@@ -161,16 +161,16 @@ namespace ValreRia.Core.Device
         {
             // Red and green go off on LEDs 0 to 2 and blue on LEDs 3 to 6, ten commands that run
             // before every SetLEDState.
-            SetLEDStateEx(0, EnumLEDColor.LEDRed, EnumLEDMode.LEDOff, OperationMode.Desktop);
-            SetLEDStateEx(0, EnumLEDColor.LEDGreen, EnumLEDMode.LEDOff, OperationMode.Desktop);
-            SetLEDStateEx(1, EnumLEDColor.LEDRed, EnumLEDMode.LEDOff, OperationMode.Desktop);
-            SetLEDStateEx(1, EnumLEDColor.LEDGreen, EnumLEDMode.LEDOff, OperationMode.Desktop);
-            SetLEDStateEx(2, EnumLEDColor.LEDRed, EnumLEDMode.LEDOff, OperationMode.Desktop);
-            SetLEDStateEx(2, EnumLEDColor.LEDGreen, EnumLEDMode.LEDOff, OperationMode.Desktop);
-            SetLEDStateEx(3, EnumLEDColor.LEDBlue, EnumLEDMode.LEDOff, OperationMode.Desktop);
-            SetLEDStateEx(4, EnumLEDColor.LEDBlue, EnumLEDMode.LEDOff, OperationMode.Desktop);
-            SetLEDStateEx(5, EnumLEDColor.LEDBlue, EnumLEDMode.LEDOff, OperationMode.Desktop);
-            SetLEDStateEx(6, EnumLEDColor.LEDBlue, EnumLEDMode.LEDOff, OperationMode.Desktop);
+            SetLEDStateEx(0, EnumLEDColor.LEDRed, EnumLEDMode.LEDOff, OperationMode.Neutral);
+            SetLEDStateEx(0, EnumLEDColor.LEDGreen, EnumLEDMode.LEDOff, OperationMode.Neutral);
+            SetLEDStateEx(1, EnumLEDColor.LEDRed, EnumLEDMode.LEDOff, OperationMode.Neutral);
+            SetLEDStateEx(1, EnumLEDColor.LEDGreen, EnumLEDMode.LEDOff, OperationMode.Neutral);
+            SetLEDStateEx(2, EnumLEDColor.LEDRed, EnumLEDMode.LEDOff, OperationMode.Neutral);
+            SetLEDStateEx(2, EnumLEDColor.LEDGreen, EnumLEDMode.LEDOff, OperationMode.Neutral);
+            SetLEDStateEx(3, EnumLEDColor.LEDBlue, EnumLEDMode.LEDOff, OperationMode.Neutral);
+            SetLEDStateEx(4, EnumLEDColor.LEDBlue, EnumLEDMode.LEDOff, OperationMode.Neutral);
+            SetLEDStateEx(5, EnumLEDColor.LEDBlue, EnumLEDMode.LEDOff, OperationMode.Neutral);
+            SetLEDStateEx(6, EnumLEDColor.LEDBlue, EnumLEDMode.LEDOff, OperationMode.Neutral);
         }
 
         /// <summary>

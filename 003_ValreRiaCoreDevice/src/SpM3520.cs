@@ -9,7 +9,7 @@ namespace ValreRia.Core.Device
 		protected override string DeviceThreadName => "SpM3520-DeviceThread";
 
 		public SpM3520()
-			: base((EnumDevices)72, false)
+			: base(EnumDevices.USB_DEVICE_SPEECHMIKE_3520, false)
 		{
 		}
 

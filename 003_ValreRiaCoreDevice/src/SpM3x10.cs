@@ -1,5 +1,4 @@
 using System;
-using DNDevice;
 
 namespace ValreRia.Core.Device
 {

@@ -38,7 +38,7 @@ namespace ValreRia.Core.Device
             get { return "SpM4010-DeviceThread"; }
         }
 
-        public SpM4010() : base(EnumDevices.SpM4010, false)
+        public SpM4010() : base(EnumDevices.USB_DEVICE_SPEECHMIKE_SMP4010, false)
         {
         }
 
@@ -175,16 +175,16 @@ namespace ValreRia.Core.Device
         /// </summary>
         public override void CleanupAllLED()
         {
-            SetLEDStateEx(0x00, EnumLEDColor.LEDRed);
-            SetLEDStateEx(0x00, EnumLEDColor.LEDGreen);
-            SetLEDStateEx(0x01, EnumLEDColor.LEDRed);
-            SetLEDStateEx(0x01, EnumLEDColor.LEDGreen);
-            SetLEDStateEx(0x02, EnumLEDColor.LEDRed);
-            SetLEDStateEx(0x02, EnumLEDColor.LEDGreen);
-            SetLEDStateEx(0x03, EnumLEDColor.LEDBlue);
-            SetLEDStateEx(0x04, EnumLEDColor.LEDBlue);
-            SetLEDStateEx(0x05, EnumLEDColor.LEDBlue);
-            SetLEDStateEx(0x06, EnumLEDColor.LEDBlue);
+            SetLEDStateEx(0x00, EnumLEDColor.LEDRed, EnumLEDMode.LEDOff);
+            SetLEDStateEx(0x00, EnumLEDColor.LEDGreen, EnumLEDMode.LEDOff);
+            SetLEDStateEx(0x01, EnumLEDColor.LEDRed, EnumLEDMode.LEDOff);
+            SetLEDStateEx(0x01, EnumLEDColor.LEDGreen, EnumLEDMode.LEDOff);
+            SetLEDStateEx(0x02, EnumLEDColor.LEDRed, EnumLEDMode.LEDOff);
+            SetLEDStateEx(0x02, EnumLEDColor.LEDGreen, EnumLEDMode.LEDOff);
+            SetLEDStateEx(0x03, EnumLEDColor.LEDBlue, EnumLEDMode.LEDOff);
+            SetLEDStateEx(0x04, EnumLEDColor.LEDBlue, EnumLEDMode.LEDOff);
+            SetLEDStateEx(0x05, EnumLEDColor.LEDBlue, EnumLEDMode.LEDOff);
+            SetLEDStateEx(0x06, EnumLEDColor.LEDBlue, EnumLEDMode.LEDOff);
         }
 
         /// <summary>

@@ -37,7 +37,7 @@ namespace ValreRia.Core.Device
         /// Initializes a new instance of the <see cref="SpM5260"/> class.
         /// </summary>
         public SpM5260()
-            : base(Common.EnumDevices.SpM5260, false)
+            : base(EnumDevices.USB_DEVICE_SPEECHMIKE_5260, false)
         {
         }
 
@@ -46,7 +46,7 @@ namespace ValreRia.Core.Device
         /// </summary>
         /// <param name="hidDevice">A <see cref="THidDevice"/> instance, representing the HID device that is used as a device.</param>
         public SpM5260(THidDevice hidDevice)
-            : base(hidDevice, Common.EnumDevices.SpM5260)
+            : base(hidDevice, EnumDevices.USB_DEVICE_SPEECHMIKE_5260)
         {
         }
 
@@ -176,14 +176,13 @@ namespace ValreRia.Core.Device
         /// </summary>
         public override void CleanupAllLED()
         {
-            // Passing 0, 0 means colour value 0 and mode value 0. Each LED 0–2 is cleared once
-            // with colour 0 and once with green. The calls are made one after another through the
-            // shared LED word.
-            SetLEDStateEx(0, 0, 0);
+            // Each LED 0–2 is cleared once in red and once in green, with mode value 0 (off).
+            // The calls are made one after another through the shared LED word.
+            SetLEDStateEx(0, EnumLEDColor.LEDRed, EnumLEDMode.LEDOff);
             SetLEDStateEx(0, EnumLEDColor.LEDGreen, 0);
-            SetLEDStateEx(1, 0, 0);
+            SetLEDStateEx(1, EnumLEDColor.LEDRed, EnumLEDMode.LEDOff);
             SetLEDStateEx(1, EnumLEDColor.LEDGreen, 0);
-            SetLEDStateEx(2, 0, 0);
+            SetLEDStateEx(2, EnumLEDColor.LEDRed, EnumLEDMode.LEDOff);
             SetLEDStateEx(2, EnumLEDColor.LEDGreen, 0);
         }
 

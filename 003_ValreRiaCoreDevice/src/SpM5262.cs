@@ -44,7 +44,7 @@ namespace ValreRia.Core.Device
         /// Initializes a new instance of the <see cref="SpM5262"/> class.
         /// </summary>
         public SpM5262()
-            : base(Common.EnumDevices.SpM5262, false)
+            : base(EnumDevices.USB_DEVICE_SPEECHMIKE_5262, false)
         {
         }
 
@@ -165,13 +165,13 @@ namespace ValreRia.Core.Device
         /// </summary>
         public override void CleanupAllLED()
         {
-            // LEDs 0–2 are cleared in colour 0 and in green, and LEDs 3–6 in blue only. Mode 0 is
+            // LEDs 0–2 are cleared in red and in green, and LEDs 3–6 in blue only. Mode 0 is
             // passed for each of them.
-            SetLEDStateEx(0, 0, 0);
+            SetLEDStateEx(0, EnumLEDColor.LEDRed, EnumLEDMode.LEDOff);
             SetLEDStateEx(0, EnumLEDColor.LEDGreen, 0);
-            SetLEDStateEx(1, 0, 0);
+            SetLEDStateEx(1, EnumLEDColor.LEDRed, EnumLEDMode.LEDOff);
             SetLEDStateEx(1, EnumLEDColor.LEDGreen, 0);
-            SetLEDStateEx(2, 0, 0);
+            SetLEDStateEx(2, EnumLEDColor.LEDRed, EnumLEDMode.LEDOff);
             SetLEDStateEx(2, EnumLEDColor.LEDGreen, 0);
 
             SetLEDStateEx(3, EnumLEDColor.LEDBlue, 0);

@@ -2,9 +2,7 @@ using System.Runtime.Remoting.Messaging;
 using System;
 using System.Linq;
 
-using Philips.Device.Tools;
 using System.Drawing;
-using ValreRia.Lib.Helpers;
 
 namespace ValreRia.Core.Device {
     // Interface specification of SpM5272 and SpM5282
@@ -190,18 +188,18 @@ namespace ValreRia.Core.Device {
         }
 
         /// <summary>
-        /// This clears LED numbers 0 to 6. LEDs 0 to 2 are cleared in the colour with enum value 0
+        /// This clears LED numbers 0 to 6. LEDs 0 to 2 are cleared in red
         /// and in green, and LEDs 3 to 6 in blue only. Each call sends at least one report of its
         /// own.
         /// </summary>
         public override void CleanupAllLED() {
-            SetLEDStateEx(0, 0, 0);
+            SetLEDStateEx(0, EnumLEDColor.LEDRed, EnumLEDMode.LEDOff);
             SetLEDStateEx(0, EnumLEDColor.LEDGreen, 0);
 
-            SetLEDStateEx(1, 0, 0);
+            SetLEDStateEx(1, EnumLEDColor.LEDRed, EnumLEDMode.LEDOff);
             SetLEDStateEx(1, EnumLEDColor.LEDGreen, 0);
 
-            SetLEDStateEx(2, 0, 0);
+            SetLEDStateEx(2, EnumLEDColor.LEDRed, EnumLEDMode.LEDOff);
             SetLEDStateEx(2, EnumLEDColor.LEDGreen, 0);
 
             // state-LEDs do not have a GreenLED so we only clean the red or blue one

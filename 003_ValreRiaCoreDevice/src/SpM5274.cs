@@ -42,7 +42,7 @@ namespace ValreRia.Core.Device
         private uint OLDLEDSendWORD;
 
         public SpM5274()
-            : base(EnumDevices.SpM5274, false)
+            : base(EnumDevices.USB_DEVICE_SPEECHMIKE_5274, false)
         {
         }
 

@@ -43,7 +43,7 @@ namespace ValreRia.Core.Device
         private uint OLDLEDSendWORD;
 
         public SpM5276()
-            : base(EnumDevices.SpM5276, false)
+            : base(EnumDevices.USB_DEVICE_SPEECHMIKE_5276, false)
         {
         }
 

@@ -1,4 +1,3 @@
-using RDPAddins.Common;
 
 namespace ValreRia.Core.Device
 {
@@ -42,7 +41,7 @@ namespace ValreRia.Core.Device
 				/// <summary>
 				/// Handcontrol constructor for Philips SpM6264 devices.
 				/// </summary>
-				public SpM6264() : base(EnumDevices.Philips_SpeechMikeProvisio_6264, false)
+				public SpM6264() : base(EnumDevices.USB_DEVICE_SPEECHMIKE_6264, false)
 				{
 				}
 

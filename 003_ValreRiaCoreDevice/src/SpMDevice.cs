@@ -1,4 +1,3 @@
-using PIA.SpMikeCtrl;
 
 namespace ValreRia.Core.Device
 {

@@ -26,11 +26,11 @@ namespace ValreRia.Core.Device
         UInt32 OLDLEDSendWORD;
         protected override String DeviceThreadName { get { return "SpeechOne-DeviceThread"; } }
 
-        public SpeechOne() : base(EnumDevices.USB_DEVICE_OLYMPUS_SPEECHONE, false) { }
+        public SpeechOne() : base(EnumDevices.USB_DEVICE_PHILIPS_SPEECH_ONE, false) { }
         /// <summary>
         /// The hidDevice argument is ignored; both constructors produce the same object.
         /// </summary>
-        public SpeechOne(THidDevice hidDevice) : base(EnumDevices.USB_DEVICE_OLYMPUS_SPEECHONE, false) { }    
+        public SpeechOne(THidDevice hidDevice) : base(EnumDevices.USB_DEVICE_PHILIPS_SPEECH_ONE, false) { }    
 
         spmBatteryStatus BatteryStatus;
         spmWirelessStatus WirelessStatus;

@@ -7,9 +7,7 @@ namespace ValreRia.Core.Device
     using System.Linq;
     using System.Runtime.ExceptionServices;
     using System.Runtime.InteropServices;
-    using ValreRia.Core.Device.WPF;
     using Microsoft.Win32.SafeHandles;
-    using hid = RDPAddins.Common.Hid.Hid;
     
     /// <summary>
     /// Wraps one HID device path. It holds one plain handle and separate overlapped read and write

@@ -1,5 +1,4 @@
 using System;
-using HidLibrary;
 namespace ValreRia.Core.Device
 {
     /// <summary>

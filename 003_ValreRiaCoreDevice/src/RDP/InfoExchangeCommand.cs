@@ -121,4 +121,55 @@ namespace ValreRia.Core.Device.RDP
 				(NorroRaVersionDate == 0 ? "" : " " + NorroRaVersionDate.ToString().Insert(6, "-").Insert(4, "-")) + (UpdatingIsEssentialBeforeVersion == 0 ? "" : " !<" + UpdatingIsEssentialBeforeVersion) + " " + VersionsToString + ")";
 		}
 	}
+
+	/// <summary>
+	/// The reply of the client to an <see cref="InfoExchangeCommand"/>.
+	/// </summary>
+	public class InfoExchangeResponse : ClientMessage
+	{
+		/// <summary>
+		/// The current version of the message.
+		/// </summary>
+		public const ushort CurrentVersion = 0;
+
+		/// <summary>
+		/// The oldest version that this version of the class is compatible with. See <see cref="InfoExchangeCommand.CompatibleFromVersion"/>.
+		/// </summary>
+		public const ushort CompatibleFromVersion = 0;
+
+		/// <summary>
+		/// The <see cref="InfoExchangeCommand.RequestId"/> of the command answered.
+		/// </summary>
+		public uint RequestId;
+
+		public override ClientMessageId MessageId
+		{
+			get { return ClientMessageId.InfoExchange; }
+		}
+
+		protected override int DataLengthHighEstimate
+		{
+			get { return 4; }
+		}
+
+		public InfoExchangeResponse(uint requestId):base(CurrentVersion, CompatibleFromVersion)
+		{
+			RequestId = requestId;
+		}
+
+		protected override void WriteData(BinaryWriter writer)
+		{
+			writer.Write(RequestId);
+		}
+
+		public static new InfoExchangeResponse Parse(BinaryReader reader, ClientMessageId messageId, ushort messageVersion, ushort minimumCompatibleVersion)
+		{
+			return new InfoExchangeResponse(reader.ReadUInt32()) { MessageVersion = messageVersion, MinimumCompatibleVersion = minimumCompatibleVersion };
+		}
+
+		public override string ToString()
+		{
+			return "InfoExchangeResponse(#" + RequestId.ToString("X") + " " + VersionsToString + ")";
+		}
+	}
 }

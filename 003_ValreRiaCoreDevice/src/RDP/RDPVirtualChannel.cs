@@ -136,7 +136,7 @@ namespace ValreRia.Core.Device.RDP
             }
             catch (Exception e)
             {
-                Logging.Log(Logging.Level.Error, Logging.Topic.Exception, $"Failed to open virtual channel {VirtualChannelName}: " + e);
+                Logging.Log(Logging.Level.Error, Logging.Topic.RDPDeviceError, $"Failed to open virtual channel {VirtualChannelName}: " + e);
                 return false;
             }
             return true;

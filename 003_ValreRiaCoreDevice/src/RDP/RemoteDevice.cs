@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using System.Threading;
-using static ValreRia.Core.Device.RDP.Logging;
+using static ValreRia.Core.Device.Logging;
 using static ValreRia.Core.Device.RDP.RemoteDeviceServer;
 
 namespace ValreRia.Core.Device.RDP
@@ -187,7 +187,7 @@ namespace ValreRia.Core.Device.RDP
         public void SetLEDStateEx(byte LEDNr, EnumLEDMode Mode, OperationMode mode = OperationMode.Neutral)
         {
             // When no color is given, red is used.
-            this.SetLEDStateEx(LEDNr, EnumLEDColor.LED_COLOR_RED, Mode, OperationMode.Neutral);
+            this.SetLEDStateEx(LEDNr, EnumLEDColor.LEDRed, Mode, OperationMode.Neutral);
         }
 
         public void CleanupAllLED()
@@ -296,7 +296,7 @@ namespace ValreRia.Core.Device.RDP
                 // device once WaitOne returns. On every early return above it stays
                 // USB_DEVICE_NONE, and Open treats that as a failed open.
                 this.UsedDevice = e.Message.DeviceOpened;
-                this.OpenResult = e.Message.ResponseCode.HasFlag(OpenDeviceResponseCode.BypassedSDK) ? DNDevice.EnumErrors.ERROR_USB_SDK_BYPASSED : DNDevice.EnumErrors.ERROR_SUCCESS;
+                this.OpenResult = e.Message.ResponseCode.HasFlag(OpenDeviceResponseCode.BypassedSDK) ? DNDevice.EnumErrors.BypassedSDK : DNDevice.EnumErrors.ERROR_NOERROR;
                 this.IsLEDDevice = e.Message.IsLEDDevice;
                 this.IsStatefulDevice = e.Message.IsStatefulDevice;
                 this.IsSpMWirelessDevice = e.Message.IsSpMWirelessDevice;
@@ -421,8 +421,8 @@ namespace ValreRia.Core.Device.RDP
             {
                 switch (e.Context)
                 {
-                    case DisconnectionReason.Failure:
-                    case DisconnectionReason.RemoteDesktopDisconnected:
+                    case DisconnectionReason.CommunicationError:
+                    case DisconnectionReason.ChannelClosed:
                     case DisconnectionReason.Dispose:
                         if (TracingEnabled && Log(Level.Verbose, Topic.RDPDevice))
                             Log("RemoteDevice.Server_Disconnected: Context=" + e.Context.ToString() + (e.Exception == null ? "" : " " + e.Exception?.ToString()));

@@ -1,5 +1,6 @@
 using ValreRia.Core.Device.RDP;
 using RDPAddins.Common;
+using FenmeLia = ValreRia.Core.Device.DNDevice; using FenmeLiaMessageID = ValreRia.Core.Device.DNDeviceMessageID;
 using System;
 using System.Drawing;
 using System.IO;
@@ -461,7 +462,7 @@ namespace ValreRia.Core.Device.RDP
             ClientUpdate curUpdate;
             try
             {
-                curUpdate = ClientUpdate.LoadFromXml(updaterOperation: false, filePath: null);
+                curUpdate = ClientUpdate.LoadFromXml(enableRetryAsAdmin: false, xmlPath: null);
                 if (curUpdate == null)
                     return UpdateState.Undefined;
             }
@@ -505,7 +506,7 @@ namespace ValreRia.Core.Device.RDP
                 SetLogging(Logging.Level.StartAndEnd, Logging.Level.Basic, Logging.Level.Basic, passOnExceptions: false);
 
             ClientUpdate curUpdate = null;
-            try { curUpdate = ClientUpdate.LoadFromXml(updaterOperation: true, filePath: null); }
+            try { curUpdate = ClientUpdate.LoadFromXml(enableRetryAsAdmin: true, xmlPath: null); }
             catch { }
             if (curUpdate == null)
             {
@@ -687,7 +688,7 @@ namespace ValreRia.Core.Device.RDP
                     "RemoteDeviceAddin.ProcessOpenDeviceCommand: Error opening " + command.Device +
                     (command.COMPort == null ? "" : " on " + command.COMPort) + ": " + ex);
 
-                Send(new OpenDeviceResponse(command.Device, totalServerProcessingTime: (received - command.Sent),
+                Send(new OpenDeviceResponse(command.Device, serverToClient: (received - command.Sent),
                     ex.GetType().Name + ": " + ex.Message, EnumDevices.USB_DEVICE_NONE, OpenDeviceResponseFlags.None));
                 Close();
                 return;
@@ -700,8 +701,8 @@ namespace ValreRia.Core.Device.RDP
                     (command.COMPort == null ? "" : " with COM port \"" + command.COMPort + "\"") +
                     ": " + openErrors);
 
-                Send(new OpenDeviceResponse(command.Device, totalServerProcessingTime: (received - command.Sent),
-                    OpenDeviceResponseCode.DeviceOpenFailed));
+                Send(new OpenDeviceResponse(command.Device, serverToClient: (received - command.Sent),
+                    OpenDeviceResponseCode.CantOpen));
                 Close();
                 return;
             }
@@ -709,12 +710,12 @@ namespace ValreRia.Core.Device.RDP
             OnDeviceOpened(command.Device);
 
             Send(new OpenDeviceResponse(command.Device,
-                totalServerProcessingTime: (received - command.Sent),
-                flags: (FenmeLia.LEDController == null ? 0 : OpenDeviceResponseFlags.LEDController)
-                       | (FenmeLia.StatefulDevice == null ? 0 : OpenDeviceResponseFlags.NotificationSupport)
-                       | (FenmeLia.SpMWirelessDevice == null ? 0 : OpenDeviceResponseFlags.SpMWireless)
-                       | (FenmeLia.SpMDockableDevice == null ? 0 : OpenDeviceResponseFlags.SpMDocking),
-                usedDevice: FenmeLia.UsedDevice,
+                serverToClient: (received - command.Sent),
+                flags: (FenmeLia.LEDController == null ? 0 : OpenDeviceResponseFlags.IsLEDDevice)
+                       | (FenmeLia.StatefulDevice == null ? 0 : OpenDeviceResponseFlags.IsStatefulDevice)
+                       | (FenmeLia.SpMWirelessDevice == null ? 0 : OpenDeviceResponseFlags.IsSpMWirelessDevice)
+                       | (FenmeLia.SpMDockableDevice == null ? 0 : OpenDeviceResponseFlags.IsSpMDockableDevice),
+                deviceOpened: FenmeLia.UsedDevice,
                 (command.MessageVersion > 0 && openErrors.HasFlag(FenmeLia.EnumErrors.BypassedSDK)
                     ? OpenDeviceResponseCode.BypassedSDK : OpenDeviceResponseCode.NoError)));
         }
@@ -771,7 +772,7 @@ namespace ValreRia.Core.Device.RDP
                     "RemoteDeviceAddin.ProcessCloseDeviceCommand: " + FenmeLia.UsedDevice + " is open; executing received " + command);
                 Send(new DeviceErrorNotification(FenmeLia.UsedDevice,
                     "Closed device " + FenmeLia.UsedDevice + " differs from device in " + command,
-                    DeviceErrorFlags.NoDevOpen | DeviceErrorFlags.DeviceMismatch));
+                    DeviceErrorFlags.DeviceClosed | DeviceErrorFlags.IsJustAWarning));
             }
             else if (Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDevice))
                 Logging.Log("RemoteDeviceAddin.ProcessCloseDeviceCommand: Received " + command);
@@ -803,7 +804,7 @@ namespace ValreRia.Core.Device.RDP
                 Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceWarning,
                     "RemoteDeviceAddin.PreprocessLEDCommand: Device does not support LED control; ignoring received " + command);
                 Send(new DeviceErrorNotification(FenmeLia.UsedDevice,
-                    "Device does not support LED control; ignoring " + command, DeviceErrorFlags.NoLEDSupport));
+                    "Device does not support LED control; ignoring " + command, DeviceErrorFlags.IsJustAWarning));
                 return ledController;
             }
 
@@ -852,7 +853,7 @@ namespace ValreRia.Core.Device.RDP
                                     string.Format("{0}.{1}: {2} is open, but received {3}; cannot open {4} because there is no previous OpenDeviceCommand",
                                         nameof(RemoteDeviceAddin), nameof(ProcessServerHeartbeat), previousDevice, heartbeat, heartbeat.OpenDevice));
                                 Send(new DeviceErrorNotification(heartbeat.OpenDevice,
-                                    $"Device named in {heartbeat} is not open because no {nameof(OpenDeviceCommand)} was received", DeviceErrorFlags.NoDevOpen));
+                                    $"Device named in {heartbeat} is not open because no {nameof(OpenDeviceCommand)} was received", DeviceErrorFlags.DeviceClosed));
                                 return;
                             }
 
@@ -878,7 +879,7 @@ namespace ValreRia.Core.Device.RDP
                                 Send(new DeviceErrorNotification(heartbeat.OpenDevice,
                                     (heartbeat.OpenDevice == LastOpenDeviceCommand.Device
                                         ? $"Error re-opening device named in {heartbeat}"
-                                        : $"Error opening device named in {heartbeat} which differs from previously opened {LastOpenDeviceCommand.Device}") + ": " + ex.GetType().Name + ": " + ex.Message, DeviceErrorFlags.NoDevOpen));
+                                        : $"Error opening device named in {heartbeat} which differs from previously opened {LastOpenDeviceCommand.Device}") + ": " + ex.GetType().Name + ": " + ex.Message, DeviceErrorFlags.DeviceClosed));
                                 Close();
                                 return;
                             }
@@ -893,7 +894,7 @@ namespace ValreRia.Core.Device.RDP
                                     heartbeat.OpenDevice == LastOpenDeviceCommand.Device
                                         ? $"Failed to re-open device named in {heartbeat}"
                                         : $"Failed to open device named in {heartbeat} which differs from previously opened {LastOpenDeviceCommand.Device}",
-                                    DeviceErrorFlags.NoDevOpen));
+                                    DeviceErrorFlags.DeviceClosed));
                                 Close();
                                 return;
                             }
@@ -903,7 +904,7 @@ namespace ValreRia.Core.Device.RDP
                                 heartbeat.OpenDevice == LastOpenDeviceCommand.Device
                                     ? $"Re-opened device named in {heartbeat} because it differs from previously open {previousDevice}"
                                     : $"Opened device named in {heartbeat} which differs from previously opened {LastOpenDeviceCommand.Device} as well as from previously open {previousDevice}",
-                                DeviceErrorFlags.DeviceMismatch));
+                                DeviceErrorFlags.IsJustAWarning));
                         }
                         finally
                         {
@@ -998,7 +999,7 @@ namespace ValreRia.Core.Device.RDP
         {
             if (ClientUpdate.RestartPending)
             {
-                var restartRequired = new UpdateClientResponse(command.UpdateId, UpdateClientResponseCode.RestartRequired);
+                var restartRequired = new UpdateClientResponse(command.UpdateId, UpdateClientResponseCode.NeedMstscRestart);
                 Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDevice,
                     "RemoteDeviceAddin.DetermineUpdateClientResponse: Restart is still pending from previous update, sending " + restartRequired);
                 return restartRequired;
@@ -1032,7 +1033,7 @@ namespace ValreRia.Core.Device.RDP
             else if (curUpdate.FilesToDownload == null)
             {
                 SetUpdateState(UpdateState.NeedsRestart, curUpdate.ToVersionString);
-                response = new UpdateClientResponse(curUpdate.UpdateId, UpdateClientResponseCode.RestartRequired);
+                response = new UpdateClientResponse(curUpdate.UpdateId, UpdateClientResponseCode.NeedMstscRestart);
             }
             else
             {
@@ -1074,7 +1075,7 @@ namespace ValreRia.Core.Device.RDP
         {
             if (ClientUpdate.RestartPending)
             {
-                var restartRequired = new UpdateClientResponse(package.UpdateId, UpdateClientResponseCode.RestartRequired);
+                var restartRequired = new UpdateClientResponse(package.UpdateId, UpdateClientResponseCode.NeedMstscRestart);
                 Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDevice,
                     "RemoteDeviceAddin.DetermineUpdateClientResponse: Restart is still pending from previous update, sending " + restartRequired);
                 return restartRequired;
@@ -1090,7 +1091,7 @@ namespace ValreRia.Core.Device.RDP
                 curUpdate = atNextRestart;
             else
             {   //Occurs with the initial UpdatedFiles response: Load from Update.xml
-                try { curUpdate = ClientUpdate.LoadFromXml(updaterOperation: true, filePath: null); }
+                try { curUpdate = ClientUpdate.LoadFromXml(enableRetryAsAdmin: true, xmlPath: null); }
                 catch
                 {
                     return new UpdateClientResponse(package.UpdateId, DateTime.Now.ToString(RemoteDeviceAddin.detailedLogFileTimestampFormat) + ": Error loading update progress from Update.xml.");
@@ -1151,7 +1152,7 @@ namespace ValreRia.Core.Device.RDP
                     ClientUpdate.Result result = curUpdate.RunUpdaterAsAdmin(ClientUpdate.UpdaterOperation.Unzip, saveXmlWarning, saveZipWarning);
                     UpdateClientResponse response = result.HasFlag(ClientUpdate.Result.FailureFlag)
                         ? new UpdateClientResponse(package.UpdateId, curUpdate.ErrorMessage)
-                        : new UpdateClientResponse(package.UpdateId, UpdateClientResponseCode.RestartRequired); //To stop the TabServer.exe since downloading and unzipping files will likely make it consume increasingly much memory
+                        : new UpdateClientResponse(package.UpdateId, UpdateClientResponseCode.NeedMstscRestart); //To stop the TabServer.exe since downloading and unzipping files will likely make it consume increasingly much memory
 
                     Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDevice,
                         "RemoteDeviceAddin.DetermineUpdatedFilesPackageResponse after unzipping temporary zip file as admin: Sending " + response);
@@ -1192,7 +1193,7 @@ namespace ValreRia.Core.Device.RDP
                     ClientUpdate.Result result = curUpdate.RunUpdaterAsAdmin(ClientUpdate.UpdaterOperation.Unzip, saveXmlWarning, null);
                     UpdateClientResponse response = result.HasFlag(ClientUpdate.Result.FailureFlag)
                         ? new UpdateClientResponse(package.UpdateId, curUpdate.ErrorMessage)
-                        : new UpdateClientResponse(package.UpdateId, UpdateClientResponseCode.RestartRequired); //To stop the TabServer.exe since downloading and unzipping files will likely make it consume increasingly much memory
+                        : new UpdateClientResponse(package.UpdateId, UpdateClientResponseCode.NeedMstscRestart); //To stop the TabServer.exe since downloading and unzipping files will likely make it consume increasingly much memory
 
                     Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDevice,
                         "RemoteDeviceAddin.DetermineUpdatedFilesPackageResponse after unzipping as admin: Sending " + response);
@@ -1234,7 +1235,7 @@ namespace ValreRia.Core.Device.RDP
                 else
                 {
                     SetUpdateState(UpdateState.NeedsRestart, curUpdate.ToVersionString);
-                    response2 = new UpdateClientResponse(package.UpdateId, UpdateClientResponseCode.RestartRequired);
+                    response2 = new UpdateClientResponse(package.UpdateId, UpdateClientResponseCode.NeedMstscRestart);
                 }
 
                 Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDevice,

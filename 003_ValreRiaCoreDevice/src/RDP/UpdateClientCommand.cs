@@ -101,31 +101,31 @@ namespace ValreRia.Core.Device.RDP
 		public UpdateClientCommand(FileSet norroRaFiles, FileSet[] productlessFiles = null, Product[] products = null) : 
 			this(norroRaFiles, productlessFiles, products, Logging.LogLevel, Logging.WarningsLogLevel, Logging.ErrorsLogLevel) { }
 
-		public UpdateClientCommand(FileSet norroRaFiles, ValreRia.Core.Device.RDP.Logging.Level logLevel) : 
+		public UpdateClientCommand(FileSet norroRaFiles, ValreRia.Core.Device.Logging.Level logLevel) : 
 			this(norroRaFiles, null, null, logLevel, logLevel, logLevel) { }
 
-		public UpdateClientCommand(FileSet norroRaFiles, ValreRia.Core.Device.RDP.Logging.Level logLevel, ValreRia.Core.Device.RDP.Logging.Level warningsLogLevel, ValreRia.Core.Device.RDP.Logging.Level errorsLogLevel) : 
+		public UpdateClientCommand(FileSet norroRaFiles, ValreRia.Core.Device.Logging.Level logLevel, ValreRia.Core.Device.Logging.Level warningsLogLevel, ValreRia.Core.Device.Logging.Level errorsLogLevel) : 
 			this(norroRaFiles, null, null, logLevel, warningsLogLevel, errorsLogLevel) { }
 
-		public UpdateClientCommand(FileSet norroRaFiles, FileSet[] productlessFiles, ValreRia.Core.Device.RDP.Logging.Level logLevel) :
+		public UpdateClientCommand(FileSet norroRaFiles, FileSet[] productlessFiles, ValreRia.Core.Device.Logging.Level logLevel) :
 			this (norroRaFiles, productlessFiles, null, logLevel, logLevel, logLevel) { }
 
-		public UpdateClientCommand(FileSet norroRaFiles, FileSet[] productlessFiles, ValreRia.Core.Device.RDP.Logging.Level logLevel, ValreRia.Core.Device.RDP.Logging.Level warningsLogLevel, ValreRia.Core.Device.RDP.Logging.Level errorsLogLevel) : 
+		public UpdateClientCommand(FileSet norroRaFiles, FileSet[] productlessFiles, ValreRia.Core.Device.Logging.Level logLevel, ValreRia.Core.Device.Logging.Level warningsLogLevel, ValreRia.Core.Device.Logging.Level errorsLogLevel) : 
 			this(norroRaFiles, productlessFiles, null, logLevel, warningsLogLevel, errorsLogLevel) { }
 
 		public UpdateClientCommand(FileSet norroRaFiles, Product[] products) : 
 			this (norroRaFiles, null, products) { }
 
-		public UpdateClientCommand(FileSet norroRaFiles, Product[] products, ValreRia.Core.Device.RDP.Logging.Level logLevel) : 
+		public UpdateClientCommand(FileSet norroRaFiles, Product[] products, ValreRia.Core.Device.Logging.Level logLevel) : 
 			this(norroRaFiles, null, products, logLevel, logLevel, logLevel) { }
 
-		public UpdateClientCommand(FileSet norroRaFiles, Product[] products, ValreRia.Core.Device.RDP.Logging.Level logLevel, ValreRia.Core.Device.RDP.Logging.Level warningsLogLevel, ValreRia.Core.Device.RDP.Logging.Level errorsLogLevel) : 
+		public UpdateClientCommand(FileSet norroRaFiles, Product[] products, ValreRia.Core.Device.Logging.Level logLevel, ValreRia.Core.Device.Logging.Level warningsLogLevel, ValreRia.Core.Device.Logging.Level errorsLogLevel) : 
 			this(norroRaFiles, null, products, logLevel, warningsLogLevel, errorsLogLevel) { }
 
-		public UpdateClientCommand(FileSet norroRaFiles, FileSet[] productlessFiles, Product[] products, ValreRia.Core.Device.RDP.Logging.Level logLevel) : 
+		public UpdateClientCommand(FileSet norroRaFiles, FileSet[] productlessFiles, Product[] products, ValreRia.Core.Device.Logging.Level logLevel) : 
 			this(norroRaFiles, productlessFiles, products, logLevel, logLevel, logLevel) { }
 
-		public UpdateClientCommand(FileSet norroRaFiles, FileSet[] productlessFiles, Product[] products, ValreRia.Core.Device.RDP.Logging.Level logLevel, ValreRia.Core.Device.RDP.Logging.Level warningsLogLevel, ValreRia.Core.Device.RDP.Logging.Level errorsLogLevel) : base(0, 0)
+		public UpdateClientCommand(FileSet norroRaFiles, FileSet[] productlessFiles, Product[] products, ValreRia.Core.Device.Logging.Level logLevel, ValreRia.Core.Device.Logging.Level warningsLogLevel, ValreRia.Core.Device.Logging.Level errorsLogLevel) : base(0, 0)
 		{
 			// TickCount wraps and can be negative; the cast keeps its bits, so the id is only
 			// distinct between commands built at different ticks.
@@ -645,14 +645,14 @@ namespace ValreRia.Core.Device.RDP
 		/// </summary>
 		/// <param name="updateId"></param>
 		/// <param name="zippedFiles">A zip file, GZipped.</param>
-		public UpdatedFilesPackage(uint updateId, byte[] zippedFiles, ValreRia.Core.Device.RDP.Logging.Level logLevel) :
+		public UpdatedFilesPackage(uint updateId, byte[] zippedFiles, ValreRia.Core.Device.Logging.Level logLevel) :
 			this(updateId, zippedFiles, logLevel, logLevel, logLevel) { }
 		/// <summary>
 		/// Adds zipped files to the packages.
 		/// </summary>
 		/// <param name="updateId"></param>
 		/// <param name="zippedFiles">A zip file, GZipped.</param>
-		public UpdatedFilesPackage(uint updateId, byte[] zippedFiles, ValreRia.Core.Device.RDP.Logging.Level logLevel, ValreRia.Core.Device.RDP.Logging.Level warningsLogLevel, ValreRia.Core.Device.RDP.Logging.Level errorsLogLevel) : this()
+		public UpdatedFilesPackage(uint updateId, byte[] zippedFiles, ValreRia.Core.Device.Logging.Level logLevel, ValreRia.Core.Device.Logging.Level warningsLogLevel, ValreRia.Core.Device.Logging.Level errorsLogLevel) : this()
 		{
 			UpdateId = updateId;
 			this.LogLevels = new LogLevels(logLevel, warningsLogLevel, errorsLogLevel);

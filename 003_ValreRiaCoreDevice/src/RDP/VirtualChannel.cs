@@ -15,6 +15,8 @@ namespace ValreRia.Core.Device.RDP {
     /// </summary>
     internal class VirtualChannel : IDisposable {
 		protected const string Win32ErrorMessageTemplate = "Win32-error 0x{0:X} in {1}: {2}";
+		public const uint WTS_CURRENT_SESSION = 0xFFFFFFFF;
+		public const int CHANNEL_CHUNK_LENGTH = 1600;
 
 		public SafeChannelHandle  Channel     { get; private set; }
 		public FileStream         Stream      { get; private set; }

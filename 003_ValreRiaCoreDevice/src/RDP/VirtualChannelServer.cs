@@ -241,6 +241,4 @@ namespace ValreRia.Core.Device.RDP
         public Exception Exception { get; private set; }
         public DisconnectedEventArgs(DisconnectionReason context, Exception exception) { Context = context; Exception = exception; }
     }
-
-    public enum DisconnectionReason { Dispose, DisconnectCommand, EndOfStream, ChannelClosed, DataReceivedCanceled, CommunicationError };
 }

@@ -1,0 +1,61 @@
+using System;
+using ValreRia.Core.Device;
+
+namespace DeviceExample
+{
+    /// <summary>
+    /// Opens a device through DNDevice and prints every DeviceMessageEvent until Enter is pressed.
+    /// Usage: DeviceExample [auto|&lt;EnumDevices name&gt;] [COMx] [remote] [sdk]
+    /// While open, "led LEDRecordON" (an EnumLEDStatus), "led 1 LEDRed LEDOn" (number, colour, mode)
+    /// and "cleanup" drive the LEDs.
+    /// </summary>
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            string deviceName = args.Length > 0 ? args[0] : "auto";
+            EnumDevices device = deviceName == "auto"
+                ? DNDevice.AutoDetectOne(d => true)
+                : (EnumDevices)Enum.Parse(typeof(EnumDevices), deviceName, true);
+            string comPort = Array.Find(args, a => a.StartsWith("COM", StringComparison.OrdinalIgnoreCase));
+
+            using (var dnDevice = new DNDevice("en-GB")
+            {
+                EnableRDPRemoteDevices = Array.IndexOf(args, "remote") >= 0,
+                EnableSDK = Array.IndexOf(args, "sdk") >= 0
+            })
+            {
+                dnDevice.DeviceMessageEvent += message => Console.WriteLine("Message: " + message);
+                DNDevice.EnumErrors result = dnDevice.Open(device, comPort);
+                Console.WriteLine("Open " + device + ": " + result + ", used device " + dnDevice.UsedDevice);
+                if ((result & DNDevice.EnumErrors.ERROR_CANT_OPEN) != 0)
+                    return 1;
+                if (dnDevice.StatefulDevice != null)
+                    dnDevice.StatefulDevice.StateUpdated += () => Console.WriteLine("State updated" + (dnDevice.SpMWirelessDevice == null ? "" :
+                        ": battery " + dnDevice.SpMWirelessDevice.GetBatteryStatus() + ", wireless " + dnDevice.SpMWirelessDevice.GetWirelessStatus()));
+                if (dnDevice.LFHNumberedDevice != null)
+                    Console.WriteLine("LFH number: " + dnDevice.LFHNumberedDevice.LFHNumber);
+
+                string line;
+                while (!string.IsNullOrEmpty(line = Console.ReadLine()))
+                {
+                    string[] words = line.Split(' ');
+                    ILEDDevice leds = dnDevice.LEDController;
+                    if (leds == null)
+                        Console.WriteLine("This device has no LEDs.");
+                    else if (words[0] == "cleanup")
+                        leds.CleanupAllLED();
+                    else if (words[0] == "led" && words.Length == 2)
+                        leds.SetLEDState((EnumLEDStatus)Enum.Parse(typeof(EnumLEDStatus), words[1]));
+                    else if (words[0] == "led" && words.Length == 4)
+                        leds.SetLEDStateEx(byte.Parse(words[1]), (EnumLEDColor)Enum.Parse(typeof(EnumLEDColor), words[2]),
+                            (EnumLEDMode)Enum.Parse(typeof(EnumLEDMode), words[3]));
+                    else
+                        Console.WriteLine("Commands: led <EnumLEDStatus> | led <nr> <EnumLEDColor> <EnumLEDMode> | cleanup; Enter ends.");
+                }
+                dnDevice.Close();
+            }
+            return 0;
+        }
+    }
+}

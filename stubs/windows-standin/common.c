@@ -1,0 +1,101 @@
+/* Windows API stand-in, common part: paths below WINDOWS_STANDIN_DIR, and descriptors handed to
+   Mono. Mono only accepts in new FileStream(SafeFileHandle, ...) a descriptor that its own I/O
+   layer opened, so mono_fd has Mono open /dev/null (a character device: not seekable) through
+   its embedding API and moves the stand-in's descriptor onto that number. Closing then goes
+   through Mono (SafeFileHandle or the kept stream), which keeps Mono's descriptor table right. */
+#define _GNU_SOURCE
+#include "winstandin.h"
+#include <dlfcn.h>
+#include <fcntl.h>
+#include <pthread.h>
+#include <stdarg.h>
+#include <stdio.h>
+#include <stdlib.h>
+#include <unistd.h>
+
+char *standin_path(char *buf, size_t size, const char *fmt, ...)
+{
+    const char *root = getenv("WINDOWS_STANDIN_DIR");
+    va_list ap;
+    if (!root || !*root) return NULL;
+    int n = snprintf(buf, size, "%s/", root);
+    va_start(ap, fmt);
+    int m = n < (int)size ? vsnprintf(buf + n, size - n, fmt, ap) : 0;
+    va_end(ap);
+    return n + m < (int)size ? buf : NULL;
+}
+
+/* Mono embedding API, looked up in the running process (exported by the mono binary). */
+typedef void *P;
+static struct {
+    P (*domain_get)(void); P (*get_corlib)(void);
+    P (*class_from_name)(P image, const char *ns, const char *name);
+    P (*method_desc_new)(const char *desc, int include_namespace);
+    P (*method_desc_search_in_class)(P desc, P klass);
+    void (*method_desc_free)(P desc);
+    P (*runtime_invoke)(P method, P obj, P *params, P *exc);
+    P (*string_new)(P domain, const char *text);
+    P (*object_unbox)(P obj);
+    uint32_t (*gchandle_new)(P obj, int pinned);
+    P (*gchandle_get_target)(uint32_t handle);
+    void (*gchandle_free)(uint32_t handle);
+} mono;
+static P m_open, m_handle, m_value, m_invalid, m_suppress, m_dispose;
+static pthread_once_t once = PTHREAD_ONCE_INIT;
+
+static P method(const char *ns, const char *cls, const char *desc)
+{
+    P klass = mono.class_from_name(mono.get_corlib(), ns, cls), d = mono.method_desc_new(desc, 1);
+    P m = klass ? mono.method_desc_search_in_class(d, klass) : NULL;
+    mono.method_desc_free(d);
+    return m;
+}
+
+static void init(void)
+{
+    static const char *names[] = { "mono_domain_get", "mono_get_corlib", "mono_class_from_name",
+        "mono_method_desc_new", "mono_method_desc_search_in_class", "mono_method_desc_free",
+        "mono_runtime_invoke", "mono_string_new", "mono_object_unbox", "mono_gchandle_new",
+        "mono_gchandle_get_target", "mono_gchandle_free" };
+    void **slot = (void **)&mono;
+    for (size_t i = 0; i < sizeof names / sizeof *names; i++)
+        if (!(slot[i] = dlsym(RTLD_DEFAULT, names[i]))) { mono.domain_get = NULL; return; }
+    if (!mono.domain_get()) { mono.domain_get = NULL; return; }
+    m_open = method("System.IO", "File", "System.IO.File:Open(string,System.IO.FileMode,System.IO.FileAccess,System.IO.FileShare)");
+    m_handle = method("System.IO", "FileStream", "System.IO.FileStream:get_SafeFileHandle()");
+    m_value = method("System.Runtime.InteropServices", "SafeHandle", "System.Runtime.InteropServices.SafeHandle:DangerousGetHandle()");
+    m_invalid = method("System.Runtime.InteropServices", "SafeHandle", "System.Runtime.InteropServices.SafeHandle:SetHandleAsInvalid()");
+    m_suppress = method("System", "GC", "System.GC:SuppressFinalize(object)");
+    m_dispose = method("System.IO", "Stream", "System.IO.Stream:Dispose()");
+}
+
+int mono_fd(int fd, uint32_t *keep)
+{
+    pthread_once(&once, init);
+    if (keep) *keep = 0;
+    if (!mono.domain_get) return fd;
+    int mode = 3, access = 3, share = 3; /* FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite */
+    P exc = NULL, args[4] = { mono.string_new(mono.domain_get(), "/dev/null"), &mode, &access, &share };
+    P stream = mono.runtime_invoke(m_open, NULL, args, &exc);
+    if (exc || !stream) { close(fd); errno = ERROR_GEN_FAILURE; return -1; }
+    P safe = mono.runtime_invoke(m_handle, stream, NULL, &exc);
+    int num = (int)*(intptr_t *)mono.object_unbox(mono.runtime_invoke(m_value, safe, NULL, &exc));
+    if (keep)
+        *keep = mono.gchandle_new(stream, 0);
+    else {
+        mono.runtime_invoke(m_invalid, safe, NULL, &exc);
+        args[0] = stream;
+        mono.runtime_invoke(m_suppress, NULL, args, &exc);
+    }
+    dup3(fd, num, O_CLOEXEC);
+    close(fd);
+    return num;
+}
+
+void mono_close(uint32_t keep)
+{
+    P exc = NULL;
+    if (!keep) return;
+    mono.runtime_invoke(m_dispose, mono.gchandle_get_target(keep), NULL, &exc);
+    mono.gchandle_free(keep);
+}
