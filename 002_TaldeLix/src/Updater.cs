@@ -196,12 +196,12 @@ namespace TaldeLix
             {
             if (!UpdateId.HasValue)
                 {
-                Log (Level.Error, Topic.RDPDevice | Topic.Error, $"Updater.{MethodBase.GetCurrentMethod().Name}: Argument with UpdateId is missing.");
+                Log (Level.Basic, Topic.RDPDevice | Topic.Error, $"Updater.{MethodBase.GetCurrentMethod().Name}: Argument with UpdateId is missing.");
                 return unchecked((Result)((uint)Result.FailureFlag | (uint)Result.WrongUpdateId));
                 }
 
-            Log (Level.Error, Topic.RDPDevice, $"Updater.{MethodBase.GetCurrentMethod().Name}: #{UpdateId.Value.ToString ("X")} {StartWith}{(TempZipPath == null ? "" : " with temporary Zip file")}{(TempUpdateXmlPath == null ? "" : ", with temporary XML file")}");
-            Log (Level.Details, Topic.RDPDevice, $"Updater.{MethodBase.GetCurrentMethod().Name}: Own NorroRa version: {GetNorroRaVersionString()}");
+            Log (Level.Basic, Topic.RDPDevice, $"Updater.{MethodBase.GetCurrentMethod().Name}: #{UpdateId.Value.ToString ("X")} {StartWith}{(TempZipPath == null ? "" : " with temporary Zip file")}{(TempUpdateXmlPath == null ? "" : ", with temporary XML file")}");
+            Log (Level.Basic, Topic.RDPDevice, $"Updater.{MethodBase.GetCurrentMethod().Name}: Own NorroRa version: {GetNorroRaVersionString()}");
 
             ClientUpdate update;
 
@@ -211,13 +211,13 @@ namespace TaldeLix
                 }
             catch (Exception exc)
                 {
-                Log (Level.Details, Topic.RDPDevice | Topic.Error, $"Updater.{MethodBase.GetCurrentMethod().Name}: Error loading Update.xml{(TempUpdateXmlPath == null ? "" : " from " + TempUpdateXmlPath)}: {exc}");
+                Log (Level.Basic, Topic.RDPDevice | Topic.Error, $"Updater.{MethodBase.GetCurrentMethod().Name}: Error loading Update.xml{(TempUpdateXmlPath == null ? "" : " from " + TempUpdateXmlPath)}: {exc}");
                 return unchecked((Result)((uint)Result.FailureFlag | (uint)Result.LoadXmlFailed));
                 }
 
-            if (update.UpdateId != UpdateId)
+            if (update?.UpdateId != UpdateId)
                 {
-                Log (Level.Details, Topic.RDPDevice | Topic.Error, $"Updater.{MethodBase.GetCurrentMethod().Name}: Abort because UpdateIds do not match: arg:#{UpdateId.Value.ToString ("X")} XML:#{update.UpdateId.ToString ("X")}");
+                Log (Level.Basic, Topic.RDPDevice | Topic.Error, $"Updater.{MethodBase.GetCurrentMethod().Name}: Abort because UpdateIds do not match: arg:#{UpdateId.Value.ToString ("X")} XML:#{update?.UpdateId.ToString ("X")}");
                 return unchecked((Result)((uint)Result.FailureFlag | (uint)Result.WrongUpdateId));
                 }
 
@@ -230,7 +230,7 @@ namespace TaldeLix
                 }
             catch (Exception exc1)
                 {
-                Log (Level.Details, Topic.RDPDevice | Topic.Error, $"Updater.{MethodBase.GetCurrentMethod().Name}: Error moving Update.xml from {TempUpdateXmlPath}: {exc1}");
+                Log (Level.Basic, Topic.RDPDevice | Topic.Error, $"Updater.{MethodBase.GetCurrentMethod().Name}: Error moving Update.xml from {TempUpdateXmlPath}: {exc1}");
                 }
 
             Result result;
@@ -289,7 +289,7 @@ namespace TaldeLix
                     }
                 catch (Exception exc)
                     {
-                    Log (Level.Details, Topic.RDPDevice | Topic.Error, $"Updater.StartWithUnzip: Error reading zip file {TempZipPath ?? zipPath}: {exc}");
+                    Log (Level.Basic, Topic.RDPDevice | Topic.Error, $"Updater.StartWithUnzip: Error reading zip file {TempZipPath ?? zipPath}: {exc}");
                     update.ErrorMessage= DateTime.Now.ToString (@"yyyy\-MM\-dd\ HH\:mm\:ss\.fff") + ": Error reading " + (TempZipPath == null ? "" : "(temporary) ") + "zip file (as admin).";
                     result= unchecked((Result)((uint)Result.FailureFlag | (uint)Result.UnzipFailed));
                     }
@@ -306,7 +306,7 @@ namespace TaldeLix
                     catch (Exception exc)
                         {
                         moveDateFailure= DateTime.Now;
-                        Log (Level.Details, Topic.RDPDevice | Topic.Error, $"Updater.StartWithUnzip: Error moving UpdatedFiles.zip from {TempZipPath}: {exc}");
+                        Log (Level.Basic, Topic.RDPDevice | Topic.Error, $"Updater.StartWithUnzip: Error moving UpdatedFiles.zip from {TempZipPath}: {exc}");
                         }
                     }
 
@@ -316,7 +316,7 @@ namespace TaldeLix
 
                     if (errMsg == null && TempZipPath == null)
                         {
-                        if (Log (Level.Informative, Topic.RDPDevice))
+                        if (Log (Level.Tracing, Topic.RDPDevice))
                             Log ($"Updater.StartWithUnzip: All files unzipped successfully; deleting \"{zipPath}\".");
 
                         try
@@ -331,7 +331,7 @@ namespace TaldeLix
                         {
                         result= update.Execute();
                         if (update.FilesToDownload != null)
-                            Log (Level.Details, Topic.RDPDevice | Topic.Error, $"Updater.StartWithUnzip: Update aborted because some files are still missing: {string.Join (", ", update.FilesToDownload.Select (file => $"\"{file}\""))}");
+                            Log (Level.Basic, Topic.RDPDevice | Topic.Error, $"Updater.StartWithUnzip: Update aborted because some files are still missing: {string.Join (", ", update.FilesToDownload.Select (file => $"\"{file}\""))}");
 
                         if (result.HasFlag (Result.FailureFlag))
                             update.ErrorMessage= (errMsg == null ? "" : errMsg + Environment.NewLine) + update.ErrorMessage;
@@ -346,7 +346,7 @@ namespace TaldeLix
                         if (update.ErrorMessage == null)
                             update.ErrorMessage= DateTime.Now.ToString (@"yyyy\-MM\-dd\ HH\:mm\:ss\.fff") + ": " + exc.GetType ().Name + " while executing update: " + exc.Message;
 
-                        Log (Level.Details, Topic.RDPDevice | Topic.Error, $"Updater.StartWithUnzip (Execute): {exc}");
+                        Log (Level.Basic, Topic.RDPDevice | Topic.Error, $"Updater.StartWithUnzip (Execute): {exc}");
                         result= unchecked((Result)((uint)Result.FailureFlag | (uint)Result.UnzipFailed));
                         }
                     }
@@ -356,7 +356,7 @@ namespace TaldeLix
                 if (update.ErrorMessage == null)
                     update.ErrorMessage= DateTime.Now.ToString (@"yyyy\-MM\-dd\ HH\:mm\:ss\.fff") + ": " + exc.GetType ().Name + " while unzipping: " + exc.Message;
 
-                Log (Level.Details, Topic.RDPDevice | Topic.Error, $"Updater.StartWithUnzip (UnzipReceivedFiles): {exc}");
+                Log (Level.Basic, Topic.RDPDevice | Topic.Error, $"Updater.StartWithUnzip (UnzipReceivedFiles): {exc}");
                 result= unchecked((Result)((uint)Result.FailureFlag | (uint)Result.UnzipFailed));
                 }
 
@@ -387,7 +387,7 @@ namespace TaldeLix
                 if (update.ErrorMessage == null)
                     update.ErrorMessage= DateTime.Now.ToString (@"yyyy\-MM\-dd\ HH\:mm\:ss\.fff") + ": " + exc.GetType ().Name + " while replacing: " + exc.Message;
 
-                Log (Level.Details, Topic.RDPDevice | Topic.Error, $"Updater.StartWithReplace: {exc}");
+                Log (Level.Basic, Topic.RDPDevice | Topic.Error, $"Updater.StartWithReplace: {exc}");
                 return unchecked((Result)((uint)Result.FailureFlag | (uint)Result.ReplaceAndUndoFailed));
                 }
             }
@@ -403,7 +403,7 @@ namespace TaldeLix
                 if (update.ErrorMessage == null)
                     update.ErrorMessage= DateTime.Now.ToString (@"yyyy\-MM\-dd\ HH\:mm\:ss\.fff") + ": " + exc.GetType ().Name + " while undoing replacements: " + exc.Message;
 
-                Log (Level.Details, Topic.RDPDevice | Topic.Error, $"Updater.StartWithUndo: {exc}");
+                Log (Level.Basic, Topic.RDPDevice | Topic.Error, $"Updater.StartWithUndo: {exc}");
                 return unchecked((Result)((uint)Result.FailureFlag | (uint)Result.ReplaceAndUndoFailed));
                 }
             }

@@ -122,7 +122,7 @@ namespace ValreRia.Core.Device
                     }
                     catch (Exception e)
                     {
-                        Logging.Log(Logging.Level.Warning, Logging.Topic.COMMDeviceError, "ComBase.ReceiveThread: " + e);
+                        Logging.Log(Logging.Level.Basic, Logging.Topic.COMMDeviceError, "ComBase.ReceiveThread: " + e);
                     }
                 }
             }

@@ -350,7 +350,7 @@ namespace ValreRia.Core.Device
 				// unknown device yields an empty info whose Interface is the enum default.
 				if (GetDeviceInformation(givenDevice).Interface == EnumInterfaceTyp.INTERFACE_COM)
 					{
-					Logging.Log(Logging.Level.Verbose, Logging.Topic.COMMDevice,
+					Logging.Log(Logging.Level.DetailedTracing, Logging.Topic.COMMDevice,
 						"DNDevice.GetApplicableDeviceObject: Instantiating class " +
 						dc.Class.Name +
 						(ComPort != null ? " using COM Port \"" + ComPort + "\"" : ""));
@@ -360,7 +360,7 @@ namespace ValreRia.Core.Device
 					}
 				else
 					{
-					Logging.Log(Logging.Level.Verbose, Logging.Topic.HIDDevice,
+					Logging.Log(Logging.Level.DetailedTracing, Logging.Topic.HIDDevice,
 						"DNDevice.GetApplicableDeviceObject: Instantiating class " +
 						dc.Class.Name);
 					return (ICoreDevice)Activator.CreateInstance(dc.Class, dc.Parameter);
@@ -411,7 +411,7 @@ namespace ValreRia.Core.Device
 
 				if (oDevice != null)
 					{
-					if (Logging.Log(Logging.Level.Trace, topic))
+					if (Logging.Log(Logging.Level.Tracing, topic))
 						Logging.Log($"DNDevice.Open: Closing {oDevice.UsedDevice} before opening {device}");
 					}
 
@@ -444,7 +444,7 @@ namespace ValreRia.Core.Device
 						try
 							{
 							Close_Internal();
-							if (Logging.Log(Logging.Level.Trace, topic))
+							if (Logging.Log(Logging.Level.Tracing, topic))
 								Logging.Log($"DNDevice.Open: Trying to open {device} remotely"
 									+ (comPort is null ? "" : $" (using COM Port \"{comPort}\")"));
 							remdevice = new RemoteDevice(device, comPort, true, EnableSDK);
@@ -490,7 +490,7 @@ namespace ValreRia.Core.Device
 								{
 								// we could open the device, but during the call to Philips SDK
 								// nothing was returned - set oDevice to null
-								if (Logging.Log(Logging.Level.Warning, topic | Logging.Topic.Warning))
+								if (Logging.Log(Logging.Level.Basic, topic | Logging.Topic.Warning))
 									Logging.Log($"DNDevice.Open: Failed to open device {device} with Philips SDK: maybe not connected.");
 								oDevice = null;
 								}
@@ -498,7 +498,7 @@ namespace ValreRia.Core.Device
 						catch (Exception e) // cope with any exception thrown
 							{
 							// we couldn't open the device
-							if (Logging.Log(Logging.Level.Warning, topic | Logging.Topic.Error))
+							if (Logging.Log(Logging.Level.Basic, topic | Logging.Topic.Error))
 								Logging.Log($"DNDevice.Open: Failed to open device with Philips SDK: {e}");
 							}
 						}
@@ -513,7 +513,7 @@ namespace ValreRia.Core.Device
 					//
 					// if the device is not returned remote: open it the standard way local
 					//
-					if (Logging.Log(Logging.Level.Trace, topic))
+					if (Logging.Log(Logging.Level.Tracing, topic))
 						Logging.Log($"DNDevice.Open: Opening {device}"
 							+ (comPort is null ? "" : $" (using COM Port \"{comPort}\")"));
 					oDevice = GetApplicableDeviceObject(device, comPort);
@@ -525,7 +525,7 @@ namespace ValreRia.Core.Device
 				if ((oDevice is null || oDevice.UsedDevice != device)
 					&& EnableRDPRemoteDevices && isRDPSession && EnableSDK && isPhilipsSDKSupported)
 					{
-					if (Logging.Log(Logging.Level.Warning, topic))
+					if (Logging.Log(Logging.Level.Basic, topic))
 						Logging.Log("DNDevice.Open: Trying to open WebConnector channel");
 					try
 						{
@@ -533,7 +533,7 @@ namespace ValreRia.Core.Device
 						}
 					catch (Exception e)
 						{
-						if (Logging.Log(Logging.Level.Warning, topic | Logging.Topic.Error))
+						if (Logging.Log(Logging.Level.Basic, topic | Logging.Topic.Error))
 							Logging.Log($"DNDevice.Open: Failed to open WebConnector channel: {e}");
 						}
 					// Set even when the constructor threw; in that case oDevice is null and the
@@ -551,14 +551,14 @@ namespace ValreRia.Core.Device
 			//
 			if (oDevice == null)
 				{
-				if (Logging.Log(Logging.Level.Warning, topic | Logging.Topic.Error))
+				if (Logging.Log(Logging.Level.Basic, topic | Logging.Topic.Error))
 					Logging.Log("DNDevice.Open: Failed to open device");
 				// Assignment, not OR, so all other flags are dropped on failure.
 				errors = EnumErrors.ERROR_CANT_OPEN;
 				}
 			else
 				{
-				if (Logging.Log(Logging.Level.Trace, topic))
+				if (Logging.Log(Logging.Level.Tracing, topic))
 					Logging.Log("DNDevice.Open: Opened device is not null");
 				//
 				// store the port used for reopen on RDS reconnect event
@@ -570,7 +570,7 @@ namespace ValreRia.Core.Device
 				//
 				if (oDevice.UsedDevice != device)
 					{
-					if (Logging.Log(Logging.Level.Warning, topic | Logging.Topic.Error))
+					if (Logging.Log(Logging.Level.Basic, topic | Logging.Topic.Error))
 						Logging.Log($"DNDevice.Open: Opened device {oDevice.UsedDevice} differs from device to open ({device}); calling Close");
 
 					if (EnableRDPRemoteDevices)
@@ -590,7 +590,7 @@ namespace ValreRia.Core.Device
 					//
 					// add Callback function to get Messages from the Thread
 					//
-					if (Logging.Log(Logging.Level.Finer, topic))
+					if (Logging.Log(Logging.Level.DetailedTracing, topic))
 						Logging.Log("DNDevice.Open: Subscribing FireMessageToCaller to ThreadMessageEvent");
 					// Subscribed only on a matching open; Close_Internal unsubscribes before
 					// dropping the reference.
@@ -628,15 +628,15 @@ namespace ValreRia.Core.Device
 			var topic = Logging.Topic.HIDDevice | Logging.Topic.COMMDevice
 				| (oDevice is RemoteDevice || oDevice is WebConnectorDevice ? Logging.Topic.RDPDevice : 0)
 				| (oDevice is PhilipsSDK || oDevice is WebConnectorDevice ? Logging.Topic.SDKDevice : 0);
-			if (Logging.Log(Logging.Level.Trace, topic))
+			if (Logging.Log(Logging.Level.Tracing, topic))
 				Logging.Log("DNDevice.Close: Closing oDevice");
 			oDevice.Close();
-			if (Logging.Log(Logging.Level.Finer, topic))
+			if (Logging.Log(Logging.Level.DetailedTracing, topic))
 				Logging.Log("DNDevice.Close: oDevice closed; unsubscribing FireMessageToCaller from ThreadMessageEvent");
-			else if (Logging.Log(Logging.Level.Verbose, topic))
+			else if (Logging.Log(Logging.Level.DetailedTracing, topic))
 				Logging.Log("DNDevice.Close: oDevice closed");
 			oDevice.ThreadMessageEvent -= FireMessageToCaller;
-			if (Logging.Log(Logging.Level.Finer, topic))
+			if (Logging.Log(Logging.Level.DetailedTracing, topic))
 				Logging.Log("DNDevice.Close: FireMessageToCaller unsubscribed from ThreadMessageEvent");
 
 			oDevice = null;

@@ -82,16 +82,16 @@ namespace ValreRia.Core.Device
             // UsedDevice as USB_DEVICE_NONE and oSerial null.
             try // Have error handling since USBSerial uses a return for errors
             {
-                if (Logging.Log(Logging.Level.Debug, Logging.Topic.COMMDevice))
+                if (Logging.Log(Logging.Level.Tracing, Logging.Topic.COMMDevice))
                     Logging.Log("ValreRiaCOMFS constructor: Opening device at \"" + ComPort + "\"");
                 if (oSerial.Open(COMPort))
                 {
-                    if (Logging.Log(Logging.Level.Info, Logging.Topic.COMMDevice))
+                    if (Logging.Log(Logging.Level.Tracing, Logging.Topic.COMMDevice))
                         Logging.Log("ValreRiaCOMFS constructor: Device opened successfully");
                     // DTR is raised after opening the port; the code sets it before any status is
                     // read.
                     oSerial.SetSignal(1, true);
-                    if (Logging.Log(Logging.Level.Debug, Logging.Topic.COMMDevice))
+                    if (Logging.Log(Logging.Level.Tracing, Logging.Topic.COMMDevice))
                         Logging.Log("ValreRiaCOMFS constructor: Signal 1 (DTR) set to true");
                     UsedDevice = EnumDevices.COM_DEVICE_VALRERIA_FS;
                     // This footswitch reverses the base defaults: left gives FF, center Listen,
@@ -102,7 +102,7 @@ namespace ValreRia.Core.Device
                 }
                 else
                 {
-                    if (Logging.Log(Logging.Level.Warn, Logging.Topic.COMMDeviceWarning))
+                    if (Logging.Log(Logging.Level.Basic, Logging.Topic.COMMDeviceWarning))
                         Logging.Log("ValreRiaCOMFS constructor: Device not found, maybe not connected");
                     UsedDevice = EnumDevices.USB_DEVICE_NONE;
                     oSerial = null;
@@ -110,7 +110,7 @@ namespace ValreRia.Core.Device
             }
             catch (Exception e)
             {
-                if (Logging.Log(Logging.Level.Warn, Logging.Topic.COMMDeviceWarning))
+                if (Logging.Log(Logging.Level.Basic, Logging.Topic.COMMDeviceWarning))
                     Logging.Log("ValreRiaCOMFS constructor: " + e);
                 UsedDevice = EnumDevices.USB_DEVICE_NONE;
                 oSerial = null;

@@ -146,7 +146,7 @@ namespace ValreRia.Core.Device
 					{
 						// An exception here ends the scan early, but the partial results gathered
 						// so far are still published below.
-						Logging.Log(Logging.Level.Log, Logging.Topic.HIDDevice,
+						Logging.Log(Logging.Level.Basic, Logging.Topic.HIDDevice,
 							"HidDeviceAutoDetector.AutoDetect: " + fatal);
 					}
 
@@ -159,7 +159,7 @@ namespace ValreRia.Core.Device
 			}
 			catch (Exception fatal)
 			{
-				Logging.Log(Logging.Level.Log, Logging.Topic.HIDDevice,
+				Logging.Log(Logging.Level.Basic, Logging.Topic.HIDDevice,
 					"HidDeviceAutoDetector.AutoDetect: " + fatal);
 			}
 
@@ -572,7 +572,7 @@ namespace ValreRia.Core.Device
 					return candidates;
 				if (candidates.Contains(lfhCandidate))
 					return new[] { lfhCandidate };
-				Logging.Log(Logging.Level.Log, Logging.Topic.HIDDeviceWarning,
+				Logging.Log(Logging.Level.Basic, Logging.Topic.HIDDeviceWarning,
 					$"{nameof(HidDeviceBase)}.{nameof(DetectByLfhNumber)}: Detected device {lfhCandidate} (by {device.UsedDevice}) does not match pre-determined candidates: {string.Join(", ", candidates)}");
 				return candidates;
 			}

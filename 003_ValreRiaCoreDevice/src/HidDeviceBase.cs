@@ -66,29 +66,29 @@ namespace ValreRia.Core.Device {
         protected HidDeviceBase( EnumDevices useDevice, bool enableTracing = false ) {
             TracingEnabled = enableTracing || EnableTracingGlobally;
 
-            if ( TracingEnabled && Logging.Log( Logging.Level.Verbose, Logging.Topic.HIDDevice ) )
+            if ( TracingEnabled && Logging.Log( Logging.Level.DetailedTracing, Logging.Topic.HIDDevice ) )
                 Logging.Log( "HidDeviceBase constructor: Creating MyHidDeviceController" );
             MyHidDeviceController = new THidDeviceController();
-            if ( TracingEnabled && Logging.Log( Logging.Level.Verbose, Logging.Topic.HIDDevice ) )
+            if ( TracingEnabled && Logging.Log( Logging.Level.DetailedTracing, Logging.Topic.HIDDevice ) )
                 Logging.Log( "HidDeviceBase constructor: MyHidDeviceController created; searching for device " + useDevice.ToString() );
             // HidDeviceCheck has already started the read thread when it returns true, so
             // InitDevice runs while reports may already be arriving.
             if ( HidDeviceCheck( useDevice ) ) {
                 UsedDevice = useDevice;
-                if ( TracingEnabled && Logging.Log( Logging.Level.Debug, Logging.Topic.HIDDevice ) )
+                if ( TracingEnabled && Logging.Log( Logging.Level.Tracing, Logging.Topic.HIDDevice ) )
                     Logging.Log( "HidDeviceBase constructor: Device " + useDevice.ToString() + " found; calling InitDevice" );
                 InitDevice();
-                if ( TracingEnabled && Logging.Log( Logging.Level.Verbose, Logging.Topic.HIDDevice ) )
+                if ( TracingEnabled && Logging.Log( Logging.Level.DetailedTracing, Logging.Topic.HIDDevice ) )
                     Logging.Log( "HidDeviceBase constructor: InitDevice done" );
             }
             else {
-                Logging.Log( Logging.Level.Warning, Logging.Topic.HIDDeviceWarning, "HidDeviceBase constructor: Device " + useDevice.ToString() + " not found, maybe not connected" );
+                Logging.Log( Logging.Level.Basic, Logging.Topic.HIDDeviceWarning, "HidDeviceBase constructor: Device " + useDevice.ToString() + " not found, maybe not connected" );
                 UsedDevice = EnumDevices.USB_DEVICE_NONE;
-                if ( TracingEnabled && Logging.Log( Logging.Level.Verbose, Logging.Topic.HIDDevice ) )
+                if ( TracingEnabled && Logging.Log( Logging.Level.DetailedTracing, Logging.Topic.HIDDevice ) )
                     Logging.Log( "HidDeviceBase constructor: Disposing MyHidDeviceController" );
                 MyHidDeviceController.Dispose();
                 MyHidDeviceController = null;
-                if ( TracingEnabled && Logging.Log( Logging.Level.Verbose, Logging.Topic.HIDDevice ) )
+                if ( TracingEnabled && Logging.Log( Logging.Level.DetailedTracing, Logging.Topic.HIDDevice ) )
                     Logging.Log( "HidDeviceBase constructor: MyHidDeviceController disposed" );
             }
         }
@@ -109,16 +109,16 @@ namespace ValreRia.Core.Device {
         /// its read handle.
         /// </summary>
         public void Close() {
-            if ( TracingEnabled && Logging.Log( Logging.Level.Verbose, Logging.Topic.HIDDevice ) )
+            if ( TracingEnabled && Logging.Log( Logging.Level.DetailedTracing, Logging.Topic.HIDDevice ) )
                 Logging.Log( "HidDeviceBase.Close: Calling DeInitDevice" );
             try {
                 DeInitDevice();
             }
             catch ( Exception e ) {
-                Logging.Log( Logging.Level.Warning, Logging.Topic.HIDDeviceError, "HidDeviceBase.Close – DeInitDevice: " + e );
+                Logging.Log( Logging.Level.Basic, Logging.Topic.HIDDeviceError, "HidDeviceBase.Close – DeInitDevice: " + e );
             }
 
-            if ( TracingEnabled && Logging.Log( Logging.Level.Verbose, Logging.Topic.HIDDevice ) )
+            if ( TracingEnabled && Logging.Log( Logging.Level.DetailedTracing, Logging.Topic.HIDDevice ) )
                 Logging.Log( "HidDeviceBase.Close: DeInitDevice done; ending Thread" );
             // Close waits with no timeout, so it blocks until Execute sets threadIsDown, which
             // takes at most one ThreadWaitTime slice after a pending read.
@@ -128,27 +128,27 @@ namespace ValreRia.Core.Device {
                     Thread.Sleep( 10 );
             }
             catch ( Exception e ) {
-                Logging.Log( Logging.Level.Warning, Logging.Topic.HIDDeviceError, "HidDeviceBase.Close – Thread: " + e );
+                Logging.Log( Logging.Level.Basic, Logging.Topic.HIDDeviceError, "HidDeviceBase.Close – Thread: " + e );
             }
 
             if ( Dev != null ) {
-                if ( TracingEnabled && Logging.Log( Logging.Level.Verbose, Logging.Topic.HIDDevice ) )
+                if ( TracingEnabled && Logging.Log( Logging.Level.DetailedTracing, Logging.Topic.HIDDevice ) )
                     Logging.Log( "HidDeviceBase.Close: Thread ended; disposing (THidDevice) Dev" );
-                else if ( TracingEnabled && Logging.Log( Logging.Level.Debug, Logging.Topic.HIDDevice ) )
+                else if ( TracingEnabled && Logging.Log( Logging.Level.Tracing, Logging.Topic.HIDDevice ) )
                     Logging.Log( "HidDeviceBase.Close: Thread ended" );
                 try {
                     Dev.Dispose();
                 }
                 catch ( Exception e ) {
-                    Logging.Log( Logging.Level.Warning, Logging.Topic.HIDDeviceError, "HidDeviceBase.Close – Dev: " + e );
+                    Logging.Log( Logging.Level.Basic, Logging.Topic.HIDDeviceError, "HidDeviceBase.Close – Dev: " + e );
                 }
-                if ( TracingEnabled && Logging.Log( Logging.Level.Verbose, Logging.Topic.HIDDevice ) )
+                if ( TracingEnabled && Logging.Log( Logging.Level.DetailedTracing, Logging.Topic.HIDDevice ) )
                     Logging.Log( "HidDeviceBase.Close: (THidDevice) Dev disposed; disposing MyHidDeviceController" );
             }
             else {
-                if ( TracingEnabled && Logging.Log( Logging.Level.Verbose, Logging.Topic.HIDDevice ) )
+                if ( TracingEnabled && Logging.Log( Logging.Level.DetailedTracing, Logging.Topic.HIDDevice ) )
                     Logging.Log( "HidDeviceBase.Close: Thread ended; Dev=<null>, disposing MyHidDeviceController" );
-                else if ( TracingEnabled && Logging.Log( Logging.Level.Debug, Logging.Topic.HIDDevice ) )
+                else if ( TracingEnabled && Logging.Log( Logging.Level.Tracing, Logging.Topic.HIDDevice ) )
                     Logging.Log( "HidDeviceBase.Close: Thread ended" );
             }
             if ( MyHidDeviceController != null ) {
@@ -156,12 +156,12 @@ namespace ValreRia.Core.Device {
                     MyHidDeviceController.Dispose();
                 }
                 catch ( Exception e ) {
-                    Logging.Log( Logging.Level.Warning, Logging.Topic.HIDDeviceError, "HidDeviceBase.Close – MyHidDeviceController: " + e );
+                    Logging.Log( Logging.Level.Basic, Logging.Topic.HIDDeviceError, "HidDeviceBase.Close – MyHidDeviceController: " + e );
                 }
             }
             MyHidDeviceController = null;
             DeviceTrd = null;
-            if ( TracingEnabled && Logging.Log( Logging.Level.Verbose, Logging.Topic.HIDDevice ) )
+            if ( TracingEnabled && Logging.Log( Logging.Level.DetailedTracing, Logging.Topic.HIDDevice ) )
                 Logging.Log( "HidDeviceBase.Close: MyHidDeviceController disposed" );
         }
 
@@ -177,13 +177,13 @@ namespace ValreRia.Core.Device {
             if ( message != DNDeviceMessageID.None )
                 OnThreadMessageEvent( message );
             else {
-                if ( TracingEnabled && Logging.Log( Logging.Level.Debug, Logging.Topic.HIDDevice ) )
+                if ( TracingEnabled && Logging.Log( Logging.Level.Tracing, Logging.Topic.HIDDevice ) )
                     Logging.Log( "HidDeviceBase.SendMessageToCaller: Skipping message " + message.ToString() );
             }
         }
 
         protected virtual void OnThreadMessageEvent( DNDeviceMessageID message ) {
-            if ( TracingEnabled && Logging.Log( Logging.Level.Debug, Logging.Topic.HIDDevice ) )
+            if ( TracingEnabled && Logging.Log( Logging.Level.Tracing, Logging.Topic.HIDDevice ) )
                 Logging.Log( "HidDeviceBase.OnThreadMessageEvent: Sending message " + message.ToString() );
             // Copied to a local so a handler removed on another thread between the null check and
             // the call does not cause a NullReferenceException.
@@ -202,17 +202,17 @@ namespace ValreRia.Core.Device {
                 // Only the first matching device is used, even when several are connected.
                 while ( MyHidDeviceController.CheckOutByClass( ref hidDev, "HIDClass" ) ) {
                     if ( Matches( hidDev ) ) {
-                        if ( TracingEnabled && Logging.Log( Logging.Level.Debug, Logging.Topic.HIDDevice ) )
+                        if ( TracingEnabled && Logging.Log( Logging.Level.Tracing, Logging.Topic.HIDDevice ) )
                             Logging.Log( "HidDeviceBase.HidDeviceCheck: Device " + useDevice.ToString() + " found; starting device thread" );
                         StartDeviceThread( hidDev );
-                        if ( TracingEnabled && Logging.Log( Logging.Level.Debug, Logging.Topic.HIDDevice ) )
+                        if ( TracingEnabled && Logging.Log( Logging.Level.Tracing, Logging.Topic.HIDDevice ) )
                             Logging.Log( "HidDeviceBase.HidDeviceCheck: Device thread \"" + DeviceTrd.Name + "\" started" );
                         return true;
                     }
                 }
             }
             catch ( Exception e ) {
-                Logging.Log( Logging.Level.Warning, Logging.Topic.HIDDeviceError, "HidDeviceBase.HidDeviceCheck: " + e );
+                Logging.Log( Logging.Level.Basic, Logging.Topic.HIDDeviceError, "HidDeviceBase.HidDeviceCheck: " + e );
             }
             return false;
         }
@@ -243,7 +243,7 @@ namespace ValreRia.Core.Device {
             //	Main loop
             threadIsDown = threadIsReading = false;
             Thread.Sleep( 200 );            // Was balanced to work with Dictamike 2 initialization
-            if ( TracingEnabled && Logging.Log( Logging.Level.Debug, Logging.Topic.HIDDevice ) )
+            if ( TracingEnabled && Logging.Log( Logging.Level.Tracing, Logging.Topic.HIDDevice ) )
                 Logging.Log( "HidDeviceBase.Execute: Device thread running" );
 
 
@@ -267,12 +267,12 @@ namespace ValreRia.Core.Device {
                             // remaining count carry over. Example: with a 9-byte report, a read of
                             // 4 bytes leaves offset 4 and 5 bytes still to read.
                             while ( !terminateMyThread && totalBytesToRead > 0 ) {
-                                if ( Logging.Log( Logging.Level.Verbose, Logging.Topic.HIDDevice ) )
+                                if ( Logging.Log( Logging.Level.DetailedTracing, Logging.Topic.HIDDevice ) )
                                     Logging.Log( "HidDeviceBase.Execute: Starting readTask" );
                                 var readTask = fstreamReceive.ReadAsync( receiveManagedBuffer, bufferOffset, totalBytesToRead );
                                 threadIsReading = true;
 
-                                if ( Logging.Log( Logging.Level.Verbose, Logging.Topic.HIDDevice ) )
+                                if ( Logging.Log( Logging.Level.DetailedTracing, Logging.Topic.HIDDevice ) )
                                     Logging.Log( "HidDeviceBase.Execute: readTask started; waiting" );
 
                                 // Waiting in short slices lets Close be noticed while a read is
@@ -284,7 +284,7 @@ namespace ValreRia.Core.Device {
 
                                         threadIsReading = false;
                                         hid.CancelIO( Dev.HidOverlappedRead );
-                                        if ( Logging.Log( Logging.Level.Verbose, Logging.Topic.HIDDevice ) )
+                                        if ( Logging.Log( Logging.Level.DetailedTracing, Logging.Topic.HIDDevice ) )
                                             Logging.Log( "HidDeviceBase.Execute: Thread terminating; overlapped read operation (ReadAsync) canceled" );
                                         break;
                                     }
@@ -309,7 +309,7 @@ namespace ValreRia.Core.Device {
                                 // progress.
                                 if ( bytesRead == 0 )
                                     terminateMyThread = true;
-                                if ( Logging.Log( Logging.Level.Verbose, Logging.Topic.HIDDevice ) )
+                                if ( Logging.Log( Logging.Level.DetailedTracing, Logging.Topic.HIDDevice ) )
                                     Logging.Log( "HidDeviceBase.Execute: Read " + bytesRead + " Bytes at offset=" + bufferOffset + " count=" + totalBytesToRead );
                                 bufferOffset += bytesRead;
                                 totalBytesToRead -= bytesRead;
@@ -322,29 +322,29 @@ namespace ValreRia.Core.Device {
                                 // be the size of the unmanaged report structure.
                                 Marshal.Copy( receiveManagedBuffer, 0, receiveUnmanaged.DangerousGetHandle(), receiveManagedBuffer.Length );
                                 ReceiveData = receiveUnmanaged.Value;
-                                if ( TracingEnabled && Logging.Log( Logging.Level.Debug, Logging.Topic.HIDDevice ) )
+                                if ( TracingEnabled && Logging.Log( Logging.Level.Tracing, Logging.Topic.HIDDevice ) )
                                     Logging.Log( "HidDeviceBase.Execute: Received data; calling HandleData: " + THidDevice.TReportToString( ReceiveData, (int)Dev.Caps.InputReportByteLength ) );
                                 HandleData();
                             }
                         }
                         catch ( Exception e ) {
-                            Logging.Log( Logging.Level.Warning, Logging.Topic.HIDDeviceError, "HidDeviceBase.Execute (loop): " + e );
+                            Logging.Log( Logging.Level.Basic, Logging.Topic.HIDDeviceError, "HidDeviceBase.Execute (loop): " + e );
                         }
                     }
                 }
                 finally {
                     threadIsReading = false;
                     try {
-                        if ( TracingEnabled && Logging.Log( Logging.Level.Verbose, Logging.Topic.HIDDevice ) )
+                        if ( TracingEnabled && Logging.Log( Logging.Level.DetailedTracing, Logging.Topic.HIDDevice ) )
                             Logging.Log( "HidDeviceBase.Execute: Loop concluded; closing file" );
                         Dev.CloseFileEx( hid.TOpenExMode.omRead );
                     }
                     catch ( Exception e ) {
-                        Logging.Log( Logging.Level.Warning, Logging.Topic.HIDDeviceError, "HidDeviceBase.Execute (cleanup): " + e );
+                        Logging.Log( Logging.Level.Basic, Logging.Topic.HIDDeviceError, "HidDeviceBase.Execute (cleanup): " + e );
                     }
                 }
             }
-            if ( TracingEnabled && Logging.Log( Logging.Level.Debug, Logging.Topic.HIDDevice ) )
+            if ( TracingEnabled && Logging.Log( Logging.Level.Tracing, Logging.Topic.HIDDevice ) )
                 Logging.Log( "HidDeviceBase.Execute: Device thread finished" );
             // Set last, only after the read handle is closed, because Close waits for it before
             // disposing Dev.
@@ -352,7 +352,7 @@ namespace ValreRia.Core.Device {
         }
 
         protected virtual void SendCallback( uint nErrorCode, uint nNumberOfBytesTransfered, ref hid.OVERLAPPED lpOverlapped ) {
-            if ( TracingEnabled && Logging.Log( Logging.Level.Verbose, Logging.Topic.HIDDevice ) )
+            if ( TracingEnabled && Logging.Log( Logging.Level.DetailedTracing, Logging.Topic.HIDDevice ) )
                 Logging.Log( "HidRecorderDeviceBase.SendCallback: nErrorCode=" + nErrorCode.ToString() + " nNumberOfBytesTransfered=" + nNumberOfBytesTransfered.ToString() + " lpOverlapped:" + THidDevice.OverlappedToString( lpOverlapped ) );
         }
 
@@ -372,11 +372,11 @@ namespace ValreRia.Core.Device {
                 if ( !hidDevice.OpenFileEx( hid.TOpenExMode.omWrite ) )
                     return;
                 Marshal.Copy( sendt.DangerousGetHandle(), sendm, 0, sendm.Length );
-                if ( TracingEnabled && Logging.Log( Logging.Level.Verbose, Logging.Topic.HIDDevice ) ) {
+                if ( TracingEnabled && Logging.Log( Logging.Level.DetailedTracing, Logging.Topic.HIDDevice ) ) {
                     Logging.Log( "HidRecorderDeviceBase.SendCommandToDevice: Sending data, calling WriteAsync: Buffer=" + THidDevice.SafeTReportToString( sendt, (int)hidDevice.Caps.OutputReportByteLength ) );
                 }
                 hidDevice.OverlappedWriteStream.WriteAsync( sendm, 0, (int)hidDevice.Caps.OutputReportByteLength ).Wait();
-                if ( TracingEnabled && Logging.Log( Logging.Level.Verbose, Logging.Topic.HIDDevice ) )
+                if ( TracingEnabled && Logging.Log( Logging.Level.DetailedTracing, Logging.Topic.HIDDevice ) )
                     Logging.Log( "HidRecorderDeviceBase.SendCommandToDevice: Async write operation finished" );
             }
         }

@@ -38,7 +38,7 @@ namespace ValreRia.Core.Device
         /// </summary>
         protected override void DeInitDevice()
         {
-            if (TracingEnabled && Logging.Log(Logging.Level.Finer, Logging.Topic.HIDDevice)) Logging.Log($"HidRecorderDeviceBase.DeInitDevice: Calling CleanupAllLED");
+            if (TracingEnabled && Logging.Log(Logging.Level.DetailedTracing, Logging.Topic.HIDDevice)) Logging.Log($"HidRecorderDeviceBase.DeInitDevice: Calling CleanupAllLED");
             CleanupAllLED();
         }
     }

@@ -25,7 +25,7 @@ namespace ValreRia.Core.Device
         /// </summary>
         protected void OnStateUpdated()
         {
-            if (TracingEnabled && Logging.Log(Logging.Level.Finer, Logging.Topic.HIDDevice)) Logging.Log($"HidStatefulRecorderDeviceBase.OnStateUpdated: Sending StateUpdated event");
+            if (TracingEnabled && Logging.Log(Logging.Level.DetailedTracing, Logging.Topic.HIDDevice)) Logging.Log($"HidStatefulRecorderDeviceBase.OnStateUpdated: Sending StateUpdated event");
             StateUpdated?.Invoke();
         }
     }

@@ -109,12 +109,7 @@ namespace ValreRia.Core.Device
             StartAndEnd,
             Basic,
             Tracing,
-            DetailedTracing,
-
-            // Names the other files use for the same levels.
-            Normal = Basic, Details = Basic, Error = Basic, Warning = Basic, Warn = Basic, Log = Basic, Low = Basic,
-            Info = Tracing, Information = Tracing, Informative = Tracing, Framework = Tracing, Detailed = Tracing, Trace = Tracing, Debug = Tracing, High = Tracing,
-            Verbose = DetailedTracing, Mid = DetailedTracing, Finer = DetailedTracing
+            DetailedTracing
         }
 
         /// <summary>

@@ -163,18 +163,18 @@ namespace ValreRia.Core.Device
                                 }
                                 catch (Exception ex)
                                 {
-                                    Logging.Log(Logging.Level.Error, Logging.Topic.SDKDeviceError, $"PhilipsSDK.init: Error setting blue light blink: {ex}");
+                                    Logging.Log(Logging.Level.Basic, Logging.Topic.SDKDeviceError, $"PhilipsSDK.init: Error setting blue light blink: {ex}");
                                 }
                             }
                         }
                         catch (Exception ex)
                         {
-                            Logging.Log(Logging.Level.Error, Logging.Topic.SDKDeviceError, $"PhilipsSDK.init: Error querying SpM device {deviceId}: {ex}");
+                            Logging.Log(Logging.Level.Basic, Logging.Topic.SDKDeviceError, $"PhilipsSDK.init: Error querying SpM device {deviceId}: {ex}");
                         }
                     }
                     // The detailed listing is built only when Info logging for this topic is
                     // enabled.
-                    if (Logging.Log(Logging.Level.Info, Logging.Topic.SDKDevice))
+                    if (Logging.Log(Logging.Level.Tracing, Logging.Topic.SDKDevice))
                         Logging.Log($"PhilipsSDK.init: Available SpM devices and what to make of them{Logging.Separator}" +
                             $"{Logging.Detailed.List(lines => { foreach (var o in others) lines.Add($"{o.DeviceId}: LFH{o.LFHNumber}, {o.Firmware}{(string.IsNullOrWhiteSpace(o.Serial) ? "" : $" ({o.Serial})")}"); })}{Logging.Separator}" +
                             $"{Logging.Simple.List(devices => { foreach (var kvp in InstanceStates) devices.Add($"{kvp.Key}: {(SpMControl.get_DeviceInfoFromId(kvp.Key) is CSpmDeviceInfo di ? $"LFH{di.LFHNumber}{(string.IsNullOrEmpty(di.LFHSerialNumber) ? "" : $", {di.LFHSerialNumber}")}" : "null")}"); })}");
@@ -218,7 +218,7 @@ namespace ValreRia.Core.Device
                             }
                             catch (Exception e2)
                             {
-                                Logging.Log(Logging.Level.Error, Logging.Topic.SDKDeviceError, $"PhilipsSDK.Close: Error clearing LEDs: {e2}");
+                                Logging.Log(Logging.Level.Basic, Logging.Topic.SDKDeviceError, $"PhilipsSDK.Close: Error clearing LEDs: {e2}");
                             }
                         }
 
@@ -228,7 +228,7 @@ namespace ValreRia.Core.Device
                         }
                         catch (Exception e2)
                         {
-                            Logging.Log(Logging.Level.Error, Logging.Topic.SDKDeviceError, $"PhilipsSDK.Close: Error deinitializing SDK: {e2}");
+                            Logging.Log(Logging.Level.Basic, Logging.Topic.SDKDeviceError, $"PhilipsSDK.Close: Error deinitializing SDK: {e2}");
                         }
                         // SpMControl is cleared on the SDK thread only after Deinitialize, whether
                         // or not Deinitialize succeeded.
@@ -237,7 +237,7 @@ namespace ValreRia.Core.Device
                 }
                 catch (Exception e1)
                 {
-                    Logging.Log(Logging.Level.Error, Logging.Topic.SDKDeviceError, $"PhilipsSDK.Close: Error invoking Philips dispatch: {e1}");
+                    Logging.Log(Logging.Level.Basic, Logging.Topic.SDKDeviceError, $"PhilipsSDK.Close: Error invoking Philips dispatch: {e1}");
                 }
             }
             try
@@ -248,7 +248,7 @@ namespace ValreRia.Core.Device
             }
             catch (Exception e1)
             {
-                Logging.Log(Logging.Level.Error, Logging.Topic.SDKDeviceError, $"PhilipsSDK.Close: Error shutting down Philips dispatch: {e1}");
+                Logging.Log(Logging.Level.Basic, Logging.Topic.SDKDeviceError, $"PhilipsSDK.Close: Error shutting down Philips dispatch: {e1}");
             }
         }
 
@@ -293,7 +293,7 @@ namespace ValreRia.Core.Device
                 }
                 catch (Exception e)
                 {
-                    Logging.Log(Logging.Level.Error, Logging.Topic.SDKDeviceError, $"PhilipsSDK.SetLEDState({LEDStatus}: {e}");
+                    Logging.Log(Logging.Level.Basic, Logging.Topic.SDKDeviceError, $"PhilipsSDK.SetLEDState({LEDStatus}: {e}");
                 }
             });
         }
@@ -314,7 +314,7 @@ namespace ValreRia.Core.Device
                 }
                 catch (Exception e)
                 {
-                    Logging.Log(Logging.Level.Error, Logging.Topic.SDKDeviceError, $"PhilipsSDK.SetLEDStateEx({LEDNr}, {Color}, {Mode}): {e}");
+                    Logging.Log(Logging.Level.Basic, Logging.Topic.SDKDeviceError, $"PhilipsSDK.SetLEDStateEx({LEDNr}, {Color}, {Mode}): {e}");
                 }
             });
         }
@@ -340,7 +340,7 @@ namespace ValreRia.Core.Device
                 }
                 catch (Exception e)
                 {
-                    Logging.Log(Logging.Level.Error, Logging.Topic.SDKDeviceError, $"PhilipsSDK.CleanupAllLED: {e}");
+                    Logging.Log(Logging.Level.Basic, Logging.Topic.SDKDeviceError, $"PhilipsSDK.CleanupAllLED: {e}");
                 }
             });
         }
@@ -473,7 +473,7 @@ namespace ValreRia.Core.Device
                     return MakeDeviceInterface(LedsType.SpeechMike, ButtonEventsStyle.SlideSwitchRSP, 4010);
 
                 default:
-                    Logging.Log(Logging.Level.Warning, Logging.Topic.SDKDeviceWarning, $"PhilipsSDK.GetDeviceInterface called for not supported or non-Philips device {device}");
+                    Logging.Log(Logging.Level.Basic, Logging.Topic.SDKDeviceWarning, $"PhilipsSDK.GetDeviceInterface called for not supported or non-Philips device {device}");
                     return null;
             }
         }
@@ -543,7 +543,7 @@ namespace ValreRia.Core.Device
                 using (var targetStream = new FileStream(targetFilePath, FileMode.Create, FileAccess.Write, FileShare.Read))
                     resourceStream.CopyTo(targetStream);
 
-                Logging.Log(Logging.Level.Debug, Logging.Topic.SDKDevice, $"PhilipsSDK.ExtractEmbeddedFile: extracted to {targetFilePath}");
+                Logging.Log(Logging.Level.Tracing, Logging.Topic.SDKDevice, $"PhilipsSDK.ExtractEmbeddedFile: extracted to {targetFilePath}");
                 return true;
             }
         }
@@ -566,12 +566,12 @@ namespace ValreRia.Core.Device
                 {
                     if (resetCapsOnError)
                     {
-                        if (Logging.Log(Logging.Level.Warning, Logging.Topic.SDKDeviceError))
+                        if (Logging.Log(Logging.Level.Basic, Logging.Topic.SDKDeviceError))
                             Logging.Log($"PhilipsSDK.ReadStatuses: Marking device as not Wireless because of error: {(Logging.LogLevel == Logging.Level.DetailedTracing ? ex.ToString() : ToOneLine(ex))}");
                         IsSpMWirelessDevice = false;
                     }
                     else
-                         Logging.Log(Logging.Level.Error, Logging.Topic.SDKDeviceError, $"PhilipsSDK.ReadStatuses: Error querying status of Wireless device: {ex}");
+                         Logging.Log(Logging.Level.Basic, Logging.Topic.SDKDeviceError, $"PhilipsSDK.ReadStatuses: Error querying status of Wireless device: {ex}");
                 }
             }
             if (IsSpMDockableDevice)
@@ -584,12 +584,12 @@ namespace ValreRia.Core.Device
                 {
                     if (resetCapsOnError)
                     {
-                        if (Logging.Log(Logging.Level.Warning, Logging.Topic.SDKDeviceError))
+                        if (Logging.Log(Logging.Level.Basic, Logging.Topic.SDKDeviceError))
                             Logging.Log($"PhilipsSDK.ReadStatuses: Marking device as not Dockable because of error: {(Logging.LogLevel == Logging.Level.DetailedTracing ? ex.ToString() : ToOneLine(ex))}");
                         IsSpMDockableDevice = false;
                     }
                     else
-                        Logging.Log(Logging.Level.Error, Logging.Topic.SDKDeviceError, $"PhilipsSDK.ReadStatuses: Error querying status of Dockable device: {ex}");
+                        Logging.Log(Logging.Level.Basic, Logging.Topic.SDKDeviceError, $"PhilipsSDK.ReadStatuses: Error querying status of Dockable device: {ex}");
                 }
             }
         }
@@ -788,10 +788,10 @@ namespace ValreRia.Core.Device
                 InstanceStates[lDeviceID] = Buttons == ButtonEventsStyle.SlideSwitchRSP ? new DeviceState() : null;
                 ReadStatuses(di);
 
-                Logging.Log(Logging.Level.Debug, Logging.Topic.SDKDevice,
+                Logging.Log(Logging.Level.Tracing, Logging.Topic.SDKDevice,
                     $"PhilipsSDK.SpMControl_SPMEventDeviceConnected: Additional {UsedDevice} connected – now {InstanceStates.Count} in total.");
             }
-            catch (Exception ex) { Logging.Log(Logging.Level.Error, Logging.Topic.SDKDeviceError, $"PhilipsSDK.SpMControl_SPMEventDeviceConnected({lDeviceID}): {ex}"); }
+            catch (Exception ex) { Logging.Log(Logging.Level.Basic, Logging.Topic.SDKDeviceError, $"PhilipsSDK.SpMControl_SPMEventDeviceConnected({lDeviceID}): {ex}"); }
         }
 
         private void SpMControl_SPMEventDeviceDisconnected(int lDeviceID)
@@ -801,10 +801,10 @@ namespace ValreRia.Core.Device
                 // Remove returns false for ids that were never adopted, and nothing is logged in
                 // that case.
                 if (InstanceStates.Remove(lDeviceID))
-                    Logging.Log(Logging.Level.Debug, Logging.Topic.SDKDevice,
+                    Logging.Log(Logging.Level.Tracing, Logging.Topic.SDKDevice,
                         $"PhilipsSDK.SpMControl_SPMEventDeviceDisconnected: One {UsedDevice} disconnected – now {InstanceStates.Count} in total.");
             }
-            catch (Exception ex) { Logging.Log(Logging.Level.Error, Logging.Topic.SDKDeviceError, $"PhilipsSDK.SpMControl_SPMEventDeviceDisconnected({lDeviceID}): {ex}"); }
+            catch (Exception ex) { Logging.Log(Logging.Level.Basic, Logging.Topic.SDKDeviceError, $"PhilipsSDK.SpMControl_SPMEventDeviceDisconnected({lDeviceID}): {ex}"); }
         }
 
         /// <summary>
@@ -1026,14 +1026,14 @@ namespace ValreRia.Core.Device
                     default:
                         // Unmapped events are logged at Warning only if detailed tracing has not
                         // already logged them.
-                        if (!verboseLogging && Logging.Log(Logging.Level.Warning, Logging.Topic.SDKDevice))
+                        if (!verboseLogging && Logging.Log(Logging.Level.Basic, Logging.Topic.SDKDevice))
                             Logging.Log($"PhilipsSDK.SpMControl_SPMEventButton: Ignoring {EventId}");
                         break;
                 }
             }
             catch (Exception ex)
             {
-                Logging.Log(Logging.Level.Error, Logging.Topic.SDKDeviceError, $"PhilipsSDK.SpMControl_SPMEventButton({lDeviceID}, {EventId}): {ex}");
+                Logging.Log(Logging.Level.Basic, Logging.Topic.SDKDeviceError, $"PhilipsSDK.SpMControl_SPMEventButton({lDeviceID}, {EventId}): {ex}");
             }
         }
 
@@ -1048,7 +1048,7 @@ namespace ValreRia.Core.Device
                 SetWirelessStatus(enWirelessStatus);
                 OnStateUpdated();
             }
-            catch (Exception ex) { Logging.Log(Logging.Level.Error, Logging.Topic.SDKDeviceError, $"PhilipsSDK.SpMControl_SPMEventWirelessStatusChanged({lDeviceID}, {enWirelessStatus}): {ex}"); }
+            catch (Exception ex) { Logging.Log(Logging.Level.Basic, Logging.Topic.SDKDeviceError, $"PhilipsSDK.SpMControl_SPMEventWirelessStatusChanged({lDeviceID}, {enWirelessStatus}): {ex}"); }
         }
 
         private void SpMControl_SPMEventBatteryStatusChanged(int lDeviceID, PIA.SpMikeCtrl.spmBatteryStatus enBatteryStatus)
@@ -1060,7 +1060,7 @@ namespace ValreRia.Core.Device
                 SetBatteryStatus(enBatteryStatus);
                 OnStateUpdated();
             }
-            catch (Exception ex) { Logging.Log(Logging.Level.Error, Logging.Topic.SDKDeviceError, $"PhilipsSDK.SpMControl_SPMEventBatteryStatusChanged({lDeviceID}, {enBatteryStatus}): {ex}"); }
+            catch (Exception ex) { Logging.Log(Logging.Level.Basic, Logging.Topic.SDKDeviceError, $"PhilipsSDK.SpMControl_SPMEventBatteryStatusChanged({lDeviceID}, {enBatteryStatus}): {ex}"); }
         }
 
         private void SpMControl_SPMEventDockStatusChanged(int lDeviceID, spmDockStatus enDockStatus)
@@ -1072,7 +1072,7 @@ namespace ValreRia.Core.Device
                 SetDockStatus(enDockStatus);
                 OnStateUpdated();
             }
-            catch (Exception ex) { Logging.Log(Logging.Level.Error, Logging.Topic.SDKDeviceError, $"PhilipsSDK.SpMControl_SPMEventDockStatusChanged({lDeviceID}, {enDockStatus}): {ex}"); }
+            catch (Exception ex) { Logging.Log(Logging.Level.Basic, Logging.Topic.SDKDeviceError, $"PhilipsSDK.SpMControl_SPMEventDockStatusChanged({lDeviceID}, {enDockStatus}): {ex}"); }
         }
 
         /// <summary>
@@ -1094,7 +1094,7 @@ namespace ValreRia.Core.Device
                             break;
                     }
             }
-            catch (Exception ex) { Logging.Log(Logging.Level.Error, Logging.Topic.SDKDeviceError, $"PhilipsSDK.SpMControl_SPMEventMotionControl({lDeviceID}, {enMotionControl}): {ex}"); }
+            catch (Exception ex) { Logging.Log(Logging.Level.Basic, Logging.Topic.SDKDeviceError, $"PhilipsSDK.SpMControl_SPMEventMotionControl({lDeviceID}, {enMotionControl}): {ex}"); }
         }
 
         #endregion
@@ -1218,7 +1218,7 @@ namespace ValreRia.Core.Device
         /// </summary>
         protected void OnThreadMessageEvent(DNDeviceMessageID message, object causingEvent)
         {
-            if (Logging.Log(Logging.Level.Warning, Logging.Topic.SDKDevice))
+            if (Logging.Log(Logging.Level.Basic, Logging.Topic.SDKDevice))
                 Logging.Log($"PhilipsSDK.OnThreadMessageEvent: Sending message {message}{(causingEvent == null ? "" : $" because of {causingEvent}")}");
 
             ThreadMessageEvent?.Invoke(message);
@@ -1229,7 +1229,7 @@ namespace ValreRia.Core.Device
         /// </summary>
         protected void OnStateUpdated()
         {
-            if (Logging.Log(Logging.Level.Warning, Logging.Topic.SDKDevice))
+            if (Logging.Log(Logging.Level.Basic, Logging.Topic.SDKDevice))
                 Logging.Log($"PhilipsSDK.OnStateUpdated: Sending StateUpdated event");
 
             StateUpdated?.Invoke();

@@ -307,7 +307,7 @@ namespace ValreRia.Core.Device
 
             if (disposing)
             {
-                if (TracingEnabled && Logging.Log(Logging.Level.High, Logging.Topic.HIDDevice))
+                if (TracingEnabled && Logging.Log(Logging.Level.Tracing, Logging.Topic.HIDDevice))
                 {
                     Logging.Log("THidDevice.Dispose: Closing HidFileHandle=" + SafeHandleToString(HidFileHandle) + ", HidOverlappedRead=" + SafeHandleToString(HidOverlappedRead) + ", and HidOverlappedWrite=" + SafeHandleToString(HidOverlappedWrite));
                 }
@@ -317,7 +317,7 @@ namespace ValreRia.Core.Device
                 CloseFile();
                 CloseFileEx(hid.TOpenExMode.omRead);
                 CloseFileEx(hid.TOpenExMode.omWrite);
-                if (TracingEnabled && Logging.Log(Logging.Level.Mid, Logging.Topic.HIDDevice))
+                if (TracingEnabled && Logging.Log(Logging.Level.DetailedTracing, Logging.Topic.HIDDevice))
                 {
                     Logging.Log("THidDevice.Dispose: File handles closed");
                 }
@@ -337,7 +337,7 @@ namespace ValreRia.Core.Device
                     }
                 }
 
-                if (TracingEnabled && Logging.Log(Logging.Level.Mid, Logging.Topic.HIDDevice))
+                if (TracingEnabled && Logging.Log(Logging.Level.DetailedTracing, Logging.Topic.HIDDevice))
                 {
                     Logging.Log("THidDevice.Dispose: Disposing Overlappeds");
                 }
@@ -347,7 +347,7 @@ namespace ValreRia.Core.Device
                 _FOvlRead?.Dispose();
                 _FOvlWrite?.Dispose();
 
-                if (TracingEnabled && Logging.Log(Logging.Level.Mid, Logging.Topic.HIDDevice))
+                if (TracingEnabled && Logging.Log(Logging.Level.DetailedTracing, Logging.Topic.HIDDevice))
                 {
                     Logging.Log("THidDevice.Dispose: End");
                 }
@@ -432,14 +432,14 @@ namespace ValreRia.Core.Device
             {
                 if (!(HidOverlappedRead is null))
                 {
-                    if (TracingEnabled && Logging.Log(Logging.Level.High, Logging.Topic.HIDDevice))
+                    if (TracingEnabled && Logging.Log(Logging.Level.Tracing, Logging.Topic.HIDDevice))
                     {
                         Logging.Log("THidDevice.CloseFileEx: Closing HidOverlappedRead: " + SafeHandleToString(HidOverlappedRead));
                     }
 
                     HidOverlappedRead.Close();
                     FHidOverlappedRead = null;
-                    if (TracingEnabled && Logging.Log(Logging.Level.Mid, Logging.Topic.HIDDevice))
+                    if (TracingEnabled && Logging.Log(Logging.Level.DetailedTracing, Logging.Topic.HIDDevice))
                     {
                         Logging.Log("THidDevice.CloseFileEx: FHidOverlappedRead closed and set to <null>");
                     }
@@ -452,14 +452,14 @@ namespace ValreRia.Core.Device
             {
                 if (!(HidOverlappedWrite is null))
                 {
-                    if (TracingEnabled && Logging.Log(Logging.Level.High, Logging.Topic.HIDDevice))
+                    if (TracingEnabled && Logging.Log(Logging.Level.Tracing, Logging.Topic.HIDDevice))
                     {
                         Logging.Log("THidDevice.CloseFileEx: Closing HidOverlappedWrite: " + SafeHandleToString(HidOverlappedWrite));
                     }
 
                     HidOverlappedWrite.Close();
                     FHidOverlappedWrite = null;
-                    if (TracingEnabled && Logging.Log(Logging.Level.Mid, Logging.Topic.HIDDevice))
+                    if (TracingEnabled && Logging.Log(Logging.Level.DetailedTracing, Logging.Topic.HIDDevice))
                     {
                         Logging.Log("THidDevice.CloseFileEx: FHidOverlappedWrite closed and set to <null>");
                     }
@@ -514,17 +514,17 @@ namespace ValreRia.Core.Device
 
                         if (FHidOverlappedRead.IsInvalid)
                         {
-                            Logging.Log(Logging.Level.Low, Logging.Topic.HIDDeviceError, "THidDevice.OpenFileEx: Failed to open for reading: " + FPnPInfo.DevicePath);
+                            Logging.Log(Logging.Level.Basic, Logging.Topic.HIDDeviceError, "THidDevice.OpenFileEx: Failed to open for reading: " + FPnPInfo.DevicePath);
                         }
                         else
                         {
-                            if (TracingEnabled && Logging.Log(Logging.Level.High, Logging.Topic.HIDDevice))
+                            if (TracingEnabled && Logging.Log(Logging.Level.Tracing, Logging.Topic.HIDDevice))
                             {
                                 Logging.Log("THidDevice.OpenFileEx: Opened for reading as FHidOverlappedRead=" + SafeHandleToString(FHidOverlappedRead) + ": " + FPnPInfo.DevicePath);
                             }
                             else
                             {
-                                Logging.Log(Logging.Level.Low, Logging.Topic.HIDDevice, "THidDevice.OpenFileEx: Opened for reading: " + FPnPInfo.DevicePath);
+                                Logging.Log(Logging.Level.Basic, Logging.Topic.HIDDevice, "THidDevice.OpenFileEx: Opened for reading: " + FPnPInfo.DevicePath);
                             }
 
                             if (NumOverlappedBuffers != 0U)
@@ -545,17 +545,17 @@ namespace ValreRia.Core.Device
                         FHidOverlappedWrite = hid.CreateFile(FPnPInfo.DevicePath, 0x40000000U, 3U, IntPtr.Zero, 3U, 0x40000000U, IntPtr.Zero);
                         if (FHidOverlappedWrite.IsInvalid)
                         {
-                            Logging.Log(Logging.Level.Low, Logging.Topic.HIDDeviceError, "THidDevice.OpenFileEx: Failed to open for writing: " + FPnPInfo.DevicePath);
+                            Logging.Log(Logging.Level.Basic, Logging.Topic.HIDDeviceError, "THidDevice.OpenFileEx: Failed to open for writing: " + FPnPInfo.DevicePath);
                         }
                         else
                         {
-                            if (TracingEnabled && Logging.Log(Logging.Level.High, Logging.Topic.HIDDevice))
+                            if (TracingEnabled && Logging.Log(Logging.Level.Tracing, Logging.Topic.HIDDevice))
                             {
                                 Logging.Log("THidDevice.OpenFileEx: Opened for writing as FHidOverlappedWrite=" + SafeHandleToString(FHidOverlappedWrite) + ": " + FPnPInfo.DevicePath);
                             }
                             else
                             {
-                                Logging.Log(Logging.Level.Low, Logging.Topic.HIDDevice, "THidDevice.OpenFileEx: Opened for writing: " + FPnPInfo.DevicePath);
+                                Logging.Log(Logging.Level.Basic, Logging.Topic.HIDDevice, "THidDevice.OpenFileEx: Opened for writing: " + FPnPInfo.DevicePath);
                             }
 
                             // The stream is asynchronous to match the overlapped handle. Its
@@ -579,13 +579,13 @@ namespace ValreRia.Core.Device
                 // read is still pending would disturb that read, so reads must be issued one at a
                 // time.
                 FOvlRead.Clear();
-                if (TracingEnabled && Logging.Log(Logging.Level.Mid, Logging.Topic.HIDDevice))
+                if (TracingEnabled && Logging.Log(Logging.Level.DetailedTracing, Logging.Topic.HIDDevice))
                 {
                     Logging.Log("THidDevice.ReadFileEx: OpenFileEx succeeded; calling ReadFileEx: HidOverlappedRead=" + SafeHandleToString(HidOverlappedRead) + " ToRead=" + ToRead.ToString() + " FOvlRead=" + SafeHandleToString(FOvlRead) + " CallBack=" + DelegateToString(CallBack) + " Report=" + SafeHandleToString(Report));
                 }
                 else
                 {
-                    if (TracingEnabled && Logging.Log(Logging.Level.High, Logging.Topic.HIDDevice))
+                    if (TracingEnabled && Logging.Log(Logging.Level.Tracing, Logging.Topic.HIDDevice))
                     {
                         Logging.Log("THidDevice.ReadFileEx: OpenFileEx succeeded; calling ReadFileEx");
                     }
@@ -596,12 +596,12 @@ namespace ValreRia.Core.Device
                 result = hid.ReadFileEx(HidOverlappedRead, Report, ToRead, FOvlRead, CallBack);
                 if (!result)
                 {
-                    Logging.Log(Logging.Level.Low, Logging.Topic.HIDDeviceError, "THidDevice.ReadFileEx: Call to ReadFileEx failed: HidOverlappedRead=" + SafeHandleToString(HidOverlappedRead) + " ToRead=" + ToRead.ToString() + " CallBack=" + DelegateToString(CallBack) + " FOvlRead=" + SafeOverlappedToString(FOvlRead) + " Report=" + SafeTReportToString(Report, (int)ToRead));
+                    Logging.Log(Logging.Level.Basic, Logging.Topic.HIDDeviceError, "THidDevice.ReadFileEx: Call to ReadFileEx failed: HidOverlappedRead=" + SafeHandleToString(HidOverlappedRead) + " ToRead=" + ToRead.ToString() + " CallBack=" + DelegateToString(CallBack) + " FOvlRead=" + SafeOverlappedToString(FOvlRead) + " Report=" + SafeTReportToString(Report, (int)ToRead));
                 }
             }
             else
             {
-                if (TracingEnabled && Logging.Log(Logging.Level.High, Logging.Topic.HIDDevice))
+                if (TracingEnabled && Logging.Log(Logging.Level.Tracing, Logging.Topic.HIDDevice))
                 {
                     Logging.Log("THidDevice.ReadFileEx: Abort because OpenFileEx failed");
                 }
@@ -615,13 +615,13 @@ namespace ValreRia.Core.Device
             if (OpenFileEx(hid.TOpenExMode.omRead))
             {
                 FOvlRead.Clear();
-                if (TracingEnabled && Logging.Log(Logging.Level.Mid, Logging.Topic.HIDDevice))
+                if (TracingEnabled && Logging.Log(Logging.Level.DetailedTracing, Logging.Topic.HIDDevice))
                 {
                     Logging.Log("THidDevice.ReadFileEx: OpenFileEx succeeded; calling ReadFileEx: HidOverlappedRead=" + SafeHandleToString(HidOverlappedRead) + " ToRead=" + ToRead.ToString() + " FOvlRead=" + SafeHandleToString(FOvlRead) + " CallBack=" + DelegateToString(CallBack) + " Report=0x" + Report.ToString("X" + (IntPtr.Size * 2)));
                 }
                 else
                 {
-                    if (TracingEnabled && Logging.Log(Logging.Level.High, Logging.Topic.HIDDevice))
+                    if (TracingEnabled && Logging.Log(Logging.Level.Tracing, Logging.Topic.HIDDevice))
                     {
                         Logging.Log("THidDevice.ReadFileEx: OpenFileEx succeeded; calling ReadFileEx");
                     }
@@ -629,12 +629,12 @@ namespace ValreRia.Core.Device
                 result = hid.ReadFileEx(HidOverlappedRead, Report, ToRead, FOvlRead, CallBack);
                 if (!result)
                 {
-                    Logging.Log(Logging.Level.Low, Logging.Topic.HIDDeviceError, "THidDevice.ReadFileEx: Call to ReadFileEx failed: HidOverlappedRead=" + SafeHandleToString(HidOverlappedRead) + " ToRead=" + ToRead.ToString() + " CallBack=" + DelegateToString(CallBack) + " FOvlRead=" + SafeOverlappedToString(FOvlRead) + " Report=0x" + Report.ToString("X" + (IntPtr.Size * 2)) + ": " + TReportToString(Report, (int)ToRead));
+                    Logging.Log(Logging.Level.Basic, Logging.Topic.HIDDeviceError, "THidDevice.ReadFileEx: Call to ReadFileEx failed: HidOverlappedRead=" + SafeHandleToString(HidOverlappedRead) + " ToRead=" + ToRead.ToString() + " CallBack=" + DelegateToString(CallBack) + " FOvlRead=" + SafeOverlappedToString(FOvlRead) + " Report=0x" + Report.ToString("X" + (IntPtr.Size * 2)) + ": " + TReportToString(Report, (int)ToRead));
                 }
             }
             else
             {
-                if (TracingEnabled && Logging.Log(Logging.Level.High, Logging.Topic.HIDDevice))
+                if (TracingEnabled && Logging.Log(Logging.Level.Tracing, Logging.Topic.HIDDevice))
                 {
                     Logging.Log("THidDevice.ReadFileEx: Abort because OpenFileEx failed");
                 }
@@ -650,13 +650,13 @@ namespace ValreRia.Core.Device
                 // FOvlWrite is shared by all writes in the same way as FOvlRead, so only one write
                 // may be outstanding.
                 FOvlWrite.Clear();
-                if (TracingEnabled && Logging.Log(Logging.Level.Mid, Logging.Topic.HIDDevice))
+                if (TracingEnabled && Logging.Log(Logging.Level.DetailedTracing, Logging.Topic.HIDDevice))
                 {
                     Logging.Log("THidDevice.WriteFileEx: OpenFileEx succeeded; calling WriteFileEx: HidOverlappedWrite=" + SafeHandleToString(HidOverlappedWrite) + " ToWrite=" + ToWrite.ToString() + " FOvlWrite=" + SafeHandleToString(FOvlWrite) + " CallBack=" + DelegateToString(CallBack) + " Report=" + SafeTReportToString(Report, (int)ToWrite));
                 }
                 else
                 {
-                    if (TracingEnabled && Logging.Log(Logging.Level.High, Logging.Topic.HIDDevice))
+                    if (TracingEnabled && Logging.Log(Logging.Level.Tracing, Logging.Topic.HIDDevice))
                     {
                         Logging.Log("THidDevice.WriteFileEx: OpenFileEx succeeded; calling WriteFileEx: Report=" + SafeTReportToString(Report, (int)ToWrite));
                     }
@@ -664,12 +664,12 @@ namespace ValreRia.Core.Device
                 result = hid.WriteFileEx(HidOverlappedWrite, Report, ToWrite, FOvlWrite, CallBack);
                 if (!result)
                 {
-                    Logging.Log(Logging.Level.Low, Logging.Topic.HIDDeviceError, "THidDevice.WriteFileEx: Call to WriteFileEx failed: HidOverlappedWrite=" + SafeHandleToString(HidOverlappedWrite) + " ToWrite=" + ToWrite.ToString() + " CallBack=" + DelegateToString(CallBack) + " FOvlWrite=" + SafeOverlappedToString(FOvlWrite) + " Report=" + SafeTReportToString(Report, (int)ToWrite));
+                    Logging.Log(Logging.Level.Basic, Logging.Topic.HIDDeviceError, "THidDevice.WriteFileEx: Call to WriteFileEx failed: HidOverlappedWrite=" + SafeHandleToString(HidOverlappedWrite) + " ToWrite=" + ToWrite.ToString() + " CallBack=" + DelegateToString(CallBack) + " FOvlWrite=" + SafeOverlappedToString(FOvlWrite) + " Report=" + SafeTReportToString(Report, (int)ToWrite));
                 }
             }
             else
             {
-                if (TracingEnabled && Logging.Log(Logging.Level.High, Logging.Topic.HIDDevice))
+                if (TracingEnabled && Logging.Log(Logging.Level.Tracing, Logging.Topic.HIDDevice))
                 {
                     Logging.Log("THidDevice.WriteFileEx: Abort because OpenFileEx failed");
                 }
@@ -684,13 +684,13 @@ namespace ValreRia.Core.Device
             if (OpenFileEx(hid.TOpenExMode.omWrite))
             {
                 FOvlWrite.Clear();
-                if (TracingEnabled && Logging.Log(Logging.Level.Mid, Logging.Topic.HIDDevice))
+                if (TracingEnabled && Logging.Log(Logging.Level.DetailedTracing, Logging.Topic.HIDDevice))
                 {
                     Logging.Log("THidDevice.WriteFileEx: OpenFileEx succeeded; calling WriteFileEx: HidOverlappedWrite=" + SafeHandleToString(HidOverlappedWrite) + " ToWrite=" + ToWrite.ToString() + " FOvlWrite=" + SafeHandleToString(FOvlWrite) + " CallBack=" + DelegateToString(CallBack) + " Report=0x" + Report.ToString("X" + (IntPtr.Size * 2)) + ": " + TReportToString(Report, (int)ToWrite));
                 }
                 else
                 {
-                    if (TracingEnabled && Logging.Log(Logging.Level.High, Logging.Topic.HIDDevice))
+                    if (TracingEnabled && Logging.Log(Logging.Level.Tracing, Logging.Topic.HIDDevice))
                     {
                         Logging.Log("THidDevice.WriteFileEx: OpenFileEx succeeded; calling WriteFileEx: Report: " + TReportToString(Report, (int)ToWrite));
                     }
@@ -698,12 +698,12 @@ namespace ValreRia.Core.Device
                 result = hid.WriteFileEx(HidOverlappedWrite, Report, ToWrite, FOvlWrite, CallBack);
                 if (!result)
                 {
-                    Logging.Log(Logging.Level.Low, Logging.Topic.HIDDeviceError, "THidDevice.WriteFileEx: Call to WriteFileEx failed: HidOverlappedWrite=" + SafeHandleToString(HidOverlappedWrite) + " ToWrite=" + ToWrite.ToString() + " CallBack=" + DelegateToString(CallBack) + " FOvlWrite=" + SafeOverlappedToString(FOvlWrite) + " Report=0x" + Report.ToString("X" + (IntPtr.Size * 2)) + ": " + TReportToString(Report, (int)ToWrite));
+                    Logging.Log(Logging.Level.Basic, Logging.Topic.HIDDeviceError, "THidDevice.WriteFileEx: Call to WriteFileEx failed: HidOverlappedWrite=" + SafeHandleToString(HidOverlappedWrite) + " ToWrite=" + ToWrite.ToString() + " CallBack=" + DelegateToString(CallBack) + " FOvlWrite=" + SafeOverlappedToString(FOvlWrite) + " Report=0x" + Report.ToString("X" + (IntPtr.Size * 2)) + ": " + TReportToString(Report, (int)ToWrite));
                 }
             }
             else
             {
-                if (TracingEnabled && Logging.Log(Logging.Level.High, Logging.Topic.HIDDevice))
+                if (TracingEnabled && Logging.Log(Logging.Level.Tracing, Logging.Topic.HIDDevice))
                 {
                     Logging.Log("THidDevice.WriteFileEx: Abort because OpenFileEx failed");
                 }

@@ -1,7 +1,12 @@
 /* Windows API stand-in for wtsapi32.dll (the static virtual channel calls) and user32.dll
    (GetSystemMetrics). The channel <name> is the Unix SOCK_SEQPACKET socket
    WINDOWS_STANDIN_DIR/rds/<name> that its peer listens on; one packet is one channel message.
-   The session counts as remote when WINDOWS_STANDIN_DIR/rds/ exists. */
+   The session counts as remote when WINDOWS_STANDIN_DIR/rds/ exists.
+   Under Mono a FileStream over a handle has no buffer, so each Read is one read(2), and a
+   packet longer than that read loses its rest: the peer sends what the server reads in one go
+   as one packet (with SHOW_PROTOCOL: the CHANNEL_PDU_HEADER, then the chunk's data). A write
+   is one packet, so the send buffer is raised as far as the system allows (net.core.wmem_max,
+   or any size with CAP_NET_ADMIN) for large messages. */
 #define _GNU_SOURCE
 #include "winstandin.h"
 #include <stdlib.h>
@@ -18,7 +23,9 @@ EXPORT channel *WTSVirtualChannelOpenEx(DWORD session, const char *name, DWORD f
     struct sockaddr_un addr = { AF_UNIX };
     uint32_t keep;
     if (!name || !standin_path(addr.sun_path, sizeof addr.sun_path, "rds/%s", name)) return fail(ERROR_FILE_NOT_FOUND), NULL;
-    int s = socket(AF_UNIX, SOCK_SEQPACKET | SOCK_CLOEXEC, 0);
+    int s = socket(AF_UNIX, SOCK_SEQPACKET | SOCK_CLOEXEC, 0), size = 64 << 20;
+    if (setsockopt(s, SOL_SOCKET, SO_SNDBUFFORCE, &size, sizeof size))
+        setsockopt(s, SOL_SOCKET, SO_SNDBUF, &size, sizeof size);
     if (connect(s, (struct sockaddr *)&addr, sizeof addr)) /* no socket, or nobody listening */
         return close(s), fail(ERROR_FILE_NOT_FOUND), NULL;
     int fd = mono_fd(s, &keep);

@@ -311,7 +311,7 @@ namespace ValreRia.Core.Device.RDP
                 if (command.NorroRaVersion < ClientUpdate.NorroRaVersion)
                 {
                     dllUpdate = false;
-                    Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDeviceWarning, "ClientUpdate.CullUpToDateFiles: Current server version of NorroRa is older than present client version: " + command.NorroRaVersion + " < " + ClientUpdate.NorroRaVersion + ", " + (dllUpdate ? "performing" : "skipping") + " update");
+                    Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceWarning, "ClientUpdate.CullUpToDateFiles: Current server version of NorroRa is older than present client version: " + command.NorroRaVersion + " < " + ClientUpdate.NorroRaVersion + ", " + (dllUpdate ? "performing" : "skipping") + " update");
                 }
 
                 if (dllUpdate)
@@ -321,7 +321,7 @@ namespace ValreRia.Core.Device.RDP
 
                 if (command.NorroRaFiles == null || command.NorroRaFiles.Main == null)
                 {
-                    Logging.Log(Logging.Level.Normal, Logging.Topic.Warning, "ClientUpdate.CullUpToDateFiles: Received UpdateClientCommand does not include information about NorroRa.dll and attachments: " + command);
+                    Logging.Log(Logging.Level.Basic, Logging.Topic.Warning, "ClientUpdate.CullUpToDateFiles: Received UpdateClientCommand does not include information about NorroRa.dll and attachments: " + command);
                 }
                 else
                 {
@@ -468,7 +468,7 @@ namespace ValreRia.Core.Device.RDP
                     }
                     catch (Exception ex)
                     {
-                        Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDeviceWarning, "ClientUpdate.NeedsUpdate: Error getting VersionInfo for previously existing file \"" + filePath + "\": " + ex);
+                        Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceWarning, "ClientUpdate.NeedsUpdate: Error getting VersionInfo for previously existing file \"" + filePath + "\": " + ex);
                         return true;
                     }
 
@@ -497,7 +497,7 @@ namespace ValreRia.Core.Device.RDP
                     }
                     catch (Exception ex)
                     {
-                        Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDeviceWarning, "ClientUpdate.NeedsUpdate: Error getting AssemblyVersion for previously existing file \"" + filePath + "\": " + ex);
+                        Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceWarning, "ClientUpdate.NeedsUpdate: Error getting AssemblyVersion for previously existing file \"" + filePath + "\": " + ex);
                         return true;
                     }
 
@@ -516,7 +516,7 @@ namespace ValreRia.Core.Device.RDP
 
                 if (olderVersions.Count > 0)
                 {
-                    Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDeviceWarning, "ClientUpdate.NeedsUpdate: Current server version is older than present client version of \"" + filePath + "\": " + string.Join(", ", olderVersions) + ", skipping update");
+                    Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceWarning, "ClientUpdate.NeedsUpdate: Current server version is older than present client version of \"" + filePath + "\": " + string.Join(", ", olderVersions) + ", skipping update");
                     return false;
                 }
             }
@@ -556,7 +556,7 @@ namespace ValreRia.Core.Device.RDP
                 }
                 catch (Exception ex)
                 {
-                    Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDeviceWarning, "ClientUpdate.NeedsUpdate: Error accessing previously existing file \"" + filePath + "\": " + ex);
+                    Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceWarning, "ClientUpdate.NeedsUpdate: Error accessing previously existing file \"" + filePath + "\": " + ex);
                     return true;
                 }
             }
@@ -661,7 +661,7 @@ namespace ValreRia.Core.Device.RDP
             {
                 if (tempXmlPath != null)
                 {
-                    Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDeviceWarning, "ClientUpdate.Execute: Continuing update by requesting missing file" + (FilesToDownload.Count == 1 ? "" : "s") + " despite not being able to save the progress to Update.xml, deleting " + tempXmlPath + ".");
+                    Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceWarning, "ClientUpdate.Execute: Continuing update by requesting missing file" + (FilesToDownload.Count == 1 ? "" : "s") + " despite not being able to save the progress to Update.xml, deleting " + tempXmlPath + ".");
 
                     // Keep the update in memory, to be retrieved by RetrieveUnsavedUpdate()
                     UnsavedUpdate = this;
@@ -672,7 +672,7 @@ namespace ValreRia.Core.Device.RDP
                     }
                     catch (Exception ex)
                     {
-                        Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDeviceError, "ClientUpdate.Execute: Error deleting temporary Update.xml from " + tempXmlPath + ": " + ex);
+                        Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError, "ClientUpdate.Execute: Error deleting temporary Update.xml from " + tempXmlPath + ": " + ex);
                     }
                 }
 
@@ -791,7 +791,7 @@ namespace ValreRia.Core.Device.RDP
             }
             catch (Exception ex)
             {
-                Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDeviceError, "ClientUpdate.NeedsDownload: " + ex);
+                Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError, "ClientUpdate.NeedsDownload: " + ex);
                 return true;
             }
         }
@@ -853,7 +853,7 @@ namespace ValreRia.Core.Device.RDP
                                 string relayFilePath = Path.GetTempFileName();
                                 try
                                 {
-                                    Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDeviceWarning, "ClientUpdate.SaveToXml: " + ex.GetType().Name + " writing to \"" + xmlPath + "\"; writing to \"" + relayFilePath + "\" instead for retry as admin: " + ex.Message);
+                                    Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceWarning, "ClientUpdate.SaveToXml: " + ex.GetType().Name + " writing to \"" + xmlPath + "\"; writing to \"" + relayFilePath + "\" instead for retry as admin: " + ex.Message);
                                     using (FileStream relayFile = new FileStream(relayFilePath, FileMode.Create, FileAccess.Write))
                                     {
                                         xmlData.CopyTo(relayFile);
@@ -867,7 +867,7 @@ namespace ValreRia.Core.Device.RDP
                                     }
                                     catch (Exception ex2)
                                     {
-                                        Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDeviceError, "ClientUpdate.SaveToXml: Error deleting temporary Update.xml from " + relayFilePath + ": " + ex2);
+                                        Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError, "ClientUpdate.SaveToXml: Error deleting temporary Update.xml from " + relayFilePath + ": " + ex2);
                                     }
 
                                     throw;
@@ -884,7 +884,7 @@ namespace ValreRia.Core.Device.RDP
                             if (attempt >= MaxFileOperationAttempts)
                             {
                                 errorLogged = true; // Will be logged in detail now
-                                if (Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDeviceError))
+                                if (Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError))
                                 {
                                     // Log the XML contents, so the update's state can be retrieved from the log
                                     LogErrors("ClientUpdate.SaveToXml" + (RetryAsAdminEnabled ? "" : " (admin mode)") + ": Writing Update.xml failed after attempt " + attempt + ":" + Environment.NewLine + new StreamReader(xmlData).ReadToEnd(), exs, false);
@@ -901,7 +901,7 @@ namespace ValreRia.Core.Device.RDP
             {
                 if (!errorLogged)
                 {
-                    Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDeviceError, "ClientUpdate.SaveToXml: " + ex);
+                    Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError, "ClientUpdate.SaveToXml: " + ex);
                 }
                 throw;
             }
@@ -919,7 +919,7 @@ namespace ValreRia.Core.Device.RDP
                     return UnsavedUpdate;
                 }
 
-                Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDeviceWarning, "ClientUpdate.RetrieveUnsavedUpdate: Removed unsaved update from memory as its UpdateId #" + UnsavedUpdate.UpdateId_XmlValue + " does not match the expected #" + updateId.ToString("X"));
+                Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceWarning, "ClientUpdate.RetrieveUnsavedUpdate: Removed unsaved update from memory as its UpdateId #" + UnsavedUpdate.UpdateId_XmlValue + " does not match the expected #" + updateId.ToString("X"));
                 return null;
             }
             finally
@@ -964,7 +964,7 @@ namespace ValreRia.Core.Device.RDP
                         if (attempt >= MaxFileOperationAttempts)
                         {
                             errorLogged = true; // Will be logged in detail now
-                            if (Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDeviceError))
+                            if (Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError))
                             {
                                 LogErrors("ClientUpdate.LoadFromXml: Loading Update.xml failed after attempt " + attempt + ":", exs, false);
                             }
@@ -986,7 +986,7 @@ namespace ValreRia.Core.Device.RDP
             {
                 if (!errorLogged)
                 {
-                    Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDeviceError, "ClientUpdate.LoadFromXml: " + ex);
+                    Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError, "ClientUpdate.LoadFromXml: " + ex);
                 }
                 throw;
             }
@@ -1014,7 +1014,7 @@ namespace ValreRia.Core.Device.RDP
 
                         try
                         {
-                            Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDeviceWarning, "ClientUpdate.SaveZip: " + ex.GetType().Name + " writing to \"" + zipPath + "\"; writing to \"" + relayFilePath + "\" instead for retry as admin: " + ex.Message);
+                            Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceWarning, "ClientUpdate.SaveZip: " + ex.GetType().Name + " writing to \"" + zipPath + "\"; writing to \"" + relayFilePath + "\" instead for retry as admin: " + ex.Message);
                             System.IO.File.WriteAllBytes(relayFilePath, zippedData);
                         }
                         catch
@@ -1025,7 +1025,7 @@ namespace ValreRia.Core.Device.RDP
                             }
                             catch (Exception ex2)
                             {
-                                Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDeviceError, "ClientUpdate.SaveToXml: Error deleting temporary UpdatedFiles.zip from " + relayFilePath + ": " + ex2);
+                                Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError, "ClientUpdate.SaveToXml: Error deleting temporary UpdatedFiles.zip from " + relayFilePath + ": " + ex2);
                             }
 
                             throw;
@@ -1040,7 +1040,7 @@ namespace ValreRia.Core.Device.RDP
 
                     if (attempt >= MaxFileOperationAttempts)
                     {
-                        if (Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDeviceError))
+                        if (Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError))
                         {
                             LogErrors("ClientUpdate.SaveZip" + (RetryAsAdminEnabled ? "" : " (admin mode)") + ": Writing UpdatedFiles.zip failed after attempt " + attempt + ":", exs, false);
                         }
@@ -1141,7 +1141,7 @@ namespace ValreRia.Core.Device.RDP
                             {
                                 if (RetryAsAdminEnabled && ex is UnauthorizedAccessException)
                                 {
-                                    Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDeviceWarning, "ClientUpdate.UnzipReceivedFiles: " + ex.GetType().Name + " unzipping \"" + filesToUnzip[iRef].RelativePath + "\"; retrying as admin: " + ex.Message);
+                                    Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceWarning, "ClientUpdate.UnzipReceivedFiles: " + ex.GetType().Name + " unzipping \"" + filesToUnzip[iRef].RelativePath + "\"; retrying as admin: " + ex.Message);
                                     Canceller.Cancel(); // Skip the remaining tasks
                                     return null;
                                 }
@@ -1178,7 +1178,7 @@ namespace ValreRia.Core.Device.RDP
 
                     if (attempt >= MaxFileOperationAttempts)
                     {
-                        if (Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDeviceError))
+                        if (Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError))
                         {
                             LogErrors("ClientUpdate.UnzipReceivedFiles" + (RetryAsAdminEnabled ? "" : " (admin mode)") + ": Unzipping failed after attempt " + attempt + ". (UnzipDir=\"" + UpdateFilesDirectory + "\")", filesToUnzip, false);
                         }
@@ -1221,7 +1221,7 @@ namespace ValreRia.Core.Device.RDP
 
             if (filesToReplace.Length == 0)
             {
-                Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDeviceWarning, "ClientUpdate.ReplaceFiles: No files to update.");
+                Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceWarning, "ClientUpdate.ReplaceFiles: No files to update.");
 
                 return Result.Undefined;
             }
@@ -1229,7 +1229,7 @@ namespace ValreRia.Core.Device.RDP
             string sourceDirectory = Path.Combine(TargetDirectory, UpdateFilesSubdirectory);
             string backupDirectory = Path.Combine(TargetDirectory, UpdateBackupSubdirectory);
 
-            Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDevice, "ClientUpdate.ReplaceFiles: Starting to move/replace " + filesToReplace.Length + " file" + (filesToReplace.Length == 1 ? "" : "s") + " from \"" + sourceDirectory + "\" to \"" + TargetDirectory + "\", with backups in \"" + backupDirectory + "\"");
+            Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDevice, "ClientUpdate.ReplaceFiles: Starting to move/replace " + filesToReplace.Length + " file" + (filesToReplace.Length == 1 ? "" : "s") + " from \"" + sourceDirectory + "\" to \"" + TargetDirectory + "\", with backups in \"" + backupDirectory + "\"");
 
             DateTime? firstFailure = null;
             DateTime? lastFailure = null;
@@ -1263,7 +1263,7 @@ namespace ValreRia.Core.Device.RDP
                                 ReplaceFile(srcFilePath, dstFilePath, bakFilePath);
                                 filesToReplace[i].Progress = FileProgress.ReplacedAndBackedUp;
 
-                                Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDevice, "ClientUpdate.ReplaceFiles: Replaced \"" + filesToReplace[i].RelativePath + "\", with backup.");
+                                Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDevice, "ClientUpdate.ReplaceFiles: Replaced \"" + filesToReplace[i].RelativePath + "\", with backup.");
                             }
                             else
                             {
@@ -1272,7 +1272,7 @@ namespace ValreRia.Core.Device.RDP
                                 System.IO.File.Move(srcFilePath, dstFilePath);
                                 filesToReplace[i].Progress = FileProgress.Moved;
 
-                                Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDevice, "ClientUpdate.ReplaceFiles: Moved \"" + filesToReplace[i].RelativePath + "\"");
+                                Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDevice, "ClientUpdate.ReplaceFiles: Moved \"" + filesToReplace[i].RelativePath + "\"");
                             }
 
                             // Record the progress as each file is replaced:
@@ -1295,7 +1295,7 @@ namespace ValreRia.Core.Device.RDP
                         {
                             if (RetryAsAdminEnabled && ex is UnauthorizedAccessException)
                             {
-                                Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDeviceWarning,
+                                Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceWarning,
                                     "ClientUpdate.ReplaceFiles: " + ex.GetType().Name + " moving/replacing \"" + filesToReplace[i].RelativePath + "\"; retrying as admin: " + ex.Message);
                                 return ReplacementsResult.RetryAsAdmin;
                             }
@@ -1332,13 +1332,13 @@ namespace ValreRia.Core.Device.RDP
                 switch (result)
                 {
                     case ReplacementsResult.Success:
-                        Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDevice, "ClientUpdate.ReplaceFiles" + (RetryAsAdminEnabled ? "" : " (admin mode)") + ": Successfully completed.");
+                        Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDevice, "ClientUpdate.ReplaceFiles" + (RetryAsAdminEnabled ? "" : " (admin mode)") + ": Successfully completed.");
                         return Result.Success;
 
                     case ReplacementsResult.Failure:
                         if (attempt >= MaxFileOperationAttempts)
                         {
-                            if (Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDeviceError))
+                            if (Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError))
                             {
                                 LogErrors("ClientUpdate.ReplaceFiles" + (RetryAsAdminEnabled ? "" : " (admin mode)") + ": Update failed in attempt " + attempt + "; undoing successful replacements. (SourceDir=\"" + sourceDirectory + "\" TargetDir=\"" + TargetDirectory + "\" BackupDir=\"" + backupDirectory + "\")", filesToReplace, false);
                             }
@@ -1360,7 +1360,7 @@ namespace ValreRia.Core.Device.RDP
                     case ReplacementsResult.ErrorSavingToXml:
                         DateTime saveXmlFailed = DateTime.Now;
 
-                        if (Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDeviceError))
+                        if (Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError))
                         {
                             LogErrors("ClientUpdate.ReplaceFiles" + (RetryAsAdminEnabled ? "" : " (admin mode)") + ": Update failed because Update.xml could not be saved; undoing successful replacements. (SourceDir=\"" + sourceDirectory + "\" TargetDir=\"" + TargetDirectory + "\" BackupDir=\"" + backupDirectory + "\")", filesToReplace, false);
                         }
@@ -1396,7 +1396,7 @@ namespace ValreRia.Core.Device.RDP
 
             if (filesToUnreplace.Length == 0)
             {
-                Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDevice, "ClientUpdate.UndoReplacements: No replacements to undo.");
+                Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDevice, "ClientUpdate.UndoReplacements: No replacements to undo.");
 
                 return Result.Undefined;
             }
@@ -1404,7 +1404,7 @@ namespace ValreRia.Core.Device.RDP
             string sourceDirectory = Path.Combine(TargetDirectory, UpdateFilesSubdirectory);
             string backupDirectory = Path.Combine(TargetDirectory, UpdateBackupSubdirectory);
 
-            Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDevice, "ClientUpdate.UndoReplacements: Starting to (un-)move/replace " + filesToUnreplace.Length + " file" + (filesToUnreplace.Length == 1 ? "" : "s") + " from \"" + TargetDirectory + "\" to \"" + sourceDirectory + "\", restoring backups from \"" + backupDirectory + "\"");
+            Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDevice, "ClientUpdate.UndoReplacements: Starting to (un-)move/replace " + filesToUnreplace.Length + " file" + (filesToUnreplace.Length == 1 ? "" : "s") + " from \"" + TargetDirectory + "\" to \"" + sourceDirectory + "\", restoring backups from \"" + backupDirectory + "\"");
 
             DateTime? saveXmlFailed = null;
             DateTime? firstFailure = null;
@@ -1441,7 +1441,7 @@ namespace ValreRia.Core.Device.RDP
                                     ReplaceFile(bakFilePath, dstFilePath, srcFilePath);
                                     filesToUnreplace[i].Progress = FileProgress.Downloaded;
 
-                                    Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDevice, "ClientUpdate.UndoReplacements: (Un-)Replaced \"" + filesToUnreplace[i].RelativePath + "\"");
+                                    Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDevice, "ClientUpdate.UndoReplacements: (Un-)Replaced \"" + filesToUnreplace[i].RelativePath + "\"");
                                 }
                                 else
                                 {
@@ -1449,7 +1449,7 @@ namespace ValreRia.Core.Device.RDP
                                     System.IO.File.Move(bakFilePath, dstFilePath);
                                     filesToUnreplace[i].Progress = FileProgress.DownloadPending;
 
-                                    Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDevice, "ClientUpdate.UndoReplacements: Restored/undeleted \"" + filesToUnreplace[i].RelativePath + "\" from backup");
+                                    Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDevice, "ClientUpdate.UndoReplacements: Restored/undeleted \"" + filesToUnreplace[i].RelativePath + "\" from backup");
                                 }
                             }
                             else
@@ -1459,7 +1459,7 @@ namespace ValreRia.Core.Device.RDP
                                 System.IO.File.Move(dstFilePath, srcFilePath);
                                 filesToUnreplace[i].Progress = FileProgress.Downloaded;
 
-                                Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDevice, "ClientUpdate.UndoReplacements: (Un-)Moved \"" + filesToUnreplace[i].RelativePath + "\"");
+                                Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDevice, "ClientUpdate.UndoReplacements: (Un-)Moved \"" + filesToUnreplace[i].RelativePath + "\"");
                             }
 
                             try
@@ -1482,7 +1482,7 @@ namespace ValreRia.Core.Device.RDP
                         {
                             if (RetryAsAdminEnabled && ex is UnauthorizedAccessException)
                             {
-                                Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDeviceWarning, "ClientUpdate.UndoReplacements: " + ex.GetType().Name + " (un-)moving/replacing \"" + filesToUnreplace[i].RelativePath + "\"; retrying as admin: " + ex.Message);
+                                Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceWarning, "ClientUpdate.UndoReplacements: " + ex.GetType().Name + " (un-)moving/replacing \"" + filesToUnreplace[i].RelativePath + "\"; retrying as admin: " + ex.Message);
                                 return ReplacementsResult.RetryAsAdmin;
                             }
 
@@ -1514,11 +1514,11 @@ namespace ValreRia.Core.Device.RDP
                         if (saveXmlFailed != null)
                         {
                             ErrorMessage = saveXmlFailed.Value.ToString(DateTimeFormat) + ": Error saving update progress to Update.xml.";
-                            Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDeviceError, "ClientUpdate.UndoReplacements" + (RetryAsAdminEnabled ? "" : " (admin mode)") + ": Final Update.xml was not saved (" + saveXmlFailed.Value.ToString(DateTimeFormat) + ").");
+                            Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError, "ClientUpdate.UndoReplacements" + (RetryAsAdminEnabled ? "" : " (admin mode)") + ": Final Update.xml was not saved (" + saveXmlFailed.Value.ToString(DateTimeFormat) + ").");
                             return Result.FailureFlag | Result.SaveXmlFailedFlag | Result.ReplaceFailedAndUndone;
                         }
 
-                        Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDevice, "ClientUpdate.UndoReplacements" + (RetryAsAdminEnabled ? "" : " (admin mode)") + ": Successfully completed.");
+                        Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDevice, "ClientUpdate.UndoReplacements" + (RetryAsAdminEnabled ? "" : " (admin mode)") + ": Successfully completed.");
                         return Result.FailureFlag | Result.ReplaceFailedAndUndone;
 
                     case ReplacementsResult.Failure:
@@ -1530,10 +1530,10 @@ namespace ValreRia.Core.Device.RDP
                             if (saveXmlFailed != null)
                             {
                                 ErrorMessage += Environment.NewLine + saveXmlFailed.Value.ToString(DateTimeFormat) + ": Error saving update progress to Update.xml.";
-                                Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDeviceError, "ClientUpdate.UndoReplacements" + (RetryAsAdminEnabled ? "" : " (admin mode)") + ": Final Update.xml was not saved.");
+                                Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError, "ClientUpdate.UndoReplacements" + (RetryAsAdminEnabled ? "" : " (admin mode)") + ": Final Update.xml was not saved.");
                             }
 
-                            if (Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDeviceError))
+                            if (Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError))
                             {
                                 LogErrors("ClientUpdate.UndoReplacements" + (RetryAsAdminEnabled ? "" : " (admin mode)") + ": Undoing update failed after attempt " + attempt + ". (BackupDir=\"" + backupDirectory + "\" TargetDir=\"" + TargetDirectory + "\" SourceDir=\"" + sourceDirectory + "\")", filesToUnreplace, false);
                             }
@@ -1666,12 +1666,12 @@ namespace ValreRia.Core.Device.RDP
                         }
                         catch (Exception ex)
                         {
-                            Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDeviceError, "ClientUpdate.CleanUpdateDirectory: Error moving " + xmlPath + " to " + backupPath + ": " + ex);
+                            Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError, "ClientUpdate.CleanUpdateDirectory: Error moving " + xmlPath + " to " + backupPath + ": " + ex);
                         }
                     }
                     catch (Exception ex)
                     {
-                        Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDeviceError, "ClientUpdate.CleanUpdateDirectory: Error determining backup directory path (for moving " + xmlPath + "): " + ex);
+                        Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError, "ClientUpdate.CleanUpdateDirectory: Error determining backup directory path (for moving " + xmlPath + "): " + ex);
                     }
                 }
 
@@ -1687,18 +1687,18 @@ namespace ValreRia.Core.Device.RDP
                         }
                         catch (Exception ex)
                         {
-                            Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDeviceError, "ClientUpdate.CleanUpdateDirectory: Error deleting file " + filePath + ": " + ex);
+                            Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError, "ClientUpdate.CleanUpdateDirectory: Error deleting file " + filePath + ": " + ex);
                         }
                     }
 
-                    if (deletedFiles.Count > 0 && Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDevice))
+                    if (deletedFiles.Count > 0 && Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDevice))
                     {
                         Logging.Log("ClientUpdate.CleanUpdateDirectory: Deleted " + string.Join(" | ", deletedFiles));
                     }
                 }
                 catch (Exception ex)
                 {
-                    Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDeviceError, "ClientUpdate.CleanUpdateDirectory: Error accessing update directory " + updateDirectoryPath + ": " + ex);
+                    Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError, "ClientUpdate.CleanUpdateDirectory: Error accessing update directory " + updateDirectoryPath + ": " + ex);
                 }
 
                 DirectoryInfo updateFilesDirectory = new DirectoryInfo(Path.Combine(TargetDirectory, UpdateFilesSubdirectory));
@@ -1709,7 +1709,7 @@ namespace ValreRia.Core.Device.RDP
 
                 DeleteDirectoryContents(updateFilesDirectory, dirEnum =>
                 {
-                    if (dirEnum.Any() && Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDevice))
+                    if (dirEnum.Any() && Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDevice))
                     {
                         Logging.Log("ClientUpdate.CleanUpdateDirectory: Deleting updates' files from " + updateFilesDirectory.FullName);
                     }
@@ -1717,7 +1717,7 @@ namespace ValreRia.Core.Device.RDP
             }
             catch (Exception ex)
             {
-                Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDeviceError, "ClientUpdate.CleanUpdateDirectory: Error: " + ex);
+                Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError, "ClientUpdate.CleanUpdateDirectory: Error: " + ex);
             }
         }
 
@@ -1731,7 +1731,7 @@ namespace ValreRia.Core.Device.RDP
 
             DeleteDirectoryContents(backupDirectory, dirEnum =>
             {
-                if (dirEnum.Any() && Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDevice))
+                if (dirEnum.Any() && Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDevice))
                 {
                     Logging.Log("ClientUpdate.DeleteBackups: Deleting backups from " + backupDirectory.FullName);
                 }
@@ -1769,17 +1769,17 @@ namespace ValreRia.Core.Device.RDP
                     {
                         try
                         {
-                            Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDeviceError, "ClientUpdate.DeleteDirectoryContents: Error deleting " + fileSystemObject.FullName + ": " + ex);
+                            Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError, "ClientUpdate.DeleteDirectoryContents: Error deleting " + fileSystemObject.FullName + ": " + ex);
                         }
                         catch (Exception ex2)
                         {
-                            Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDeviceError, "ClientUpdate.DeleteDirectoryContents: Error deleting a file-system-entry: " + ex);
-                            Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDeviceError, "ClientUpdate.DeleteDirectoryContents: Error getting the path of the aforementioned file system entry: " + ex2);
+                            Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError, "ClientUpdate.DeleteDirectoryContents: Error deleting a file-system-entry: " + ex);
+                            Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError, "ClientUpdate.DeleteDirectoryContents: Error getting the path of the aforementioned file system entry: " + ex2);
                         }
                     }
                 }
 
-                if (deletedPaths.Count > 0 && Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDevice))
+                if (deletedPaths.Count > 0 && Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDevice))
                 {
                     Logging.Log("ClientUpdate.DeleteDirectoryContents: Deleted " + string.Join(" | ", deletedPaths));
                 }
@@ -1788,12 +1788,12 @@ namespace ValreRia.Core.Device.RDP
             {
                 try
                 {
-                    Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDeviceError, "ClientUpdate.DeleteDirectoryContents: Error accessing directory " + directory.FullName + ": " + ex);
+                    Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError, "ClientUpdate.DeleteDirectoryContents: Error accessing directory " + directory.FullName + ": " + ex);
                 }
                 catch (Exception ex2)
                 {
-                    Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDeviceError, "ClientUpdate.DeleteDirectoryContents: Error accessing directory: " + ex);
-                    Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDeviceError, "ClientUpdate.DeleteDirectoryContents: Error getting the path of the directory: " + ex2);
+                    Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError, "ClientUpdate.DeleteDirectoryContents: Error accessing directory: " + ex);
+                    Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError, "ClientUpdate.DeleteDirectoryContents: Error getting the path of the directory: " + ex2);
                 }
             }
         }
@@ -1823,7 +1823,7 @@ namespace ValreRia.Core.Device.RDP
                 catch (Exception ex)
                 {
                     ErrorMessage = DateTime.Now.ToString(DateTimeFormat) + ": Error creating temporary " + UpdaterExeFilename + " for Run-as-administrator.";
-                    Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDeviceError, "ClientUpdate.RunUpdaterAsAdmin: Error creating temporary " + UpdaterExeFilename + (tempExePath == null ? "" : " as " + tempExePath) + ": " + ex);
+                    Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError, "ClientUpdate.RunUpdaterAsAdmin: Error creating temporary " + UpdaterExeFilename + (tempExePath == null ? "" : " as " + tempExePath) + ": " + ex);
                     return Result.FailureFlag;
                 }
 
@@ -1846,7 +1846,7 @@ namespace ValreRia.Core.Device.RDP
                             "dll=\"" + dnRDPRemoteDeviceDllFilePath + "\""
                         });
                         Process runUpdater = Process.Start(new ProcessStartInfo(tempExePath, arguments) { UseShellExecute = true, Verb = "runas" });
-                        Logging.Log(Logging.Level.Detailed, Logging.Topic.RDPDevice, "ClientUpdate.RunUpdaterAsAdmin: Updater started as admin with arguments: " + arguments);
+                        Logging.Log(Logging.Level.Tracing, Logging.Topic.RDPDevice, "ClientUpdate.RunUpdaterAsAdmin: Updater started as admin with arguments: " + arguments);
                         runUpdater.WaitForExit();
                         result = (Result)runUpdater.ExitCode;
                     }
@@ -1857,42 +1857,42 @@ namespace ValreRia.Core.Device.RDP
                 }
                 catch (Exception ex)
                 {
-                    Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDeviceError, "ClientUpdate.RunUpdaterAsAdmin: Error running temporary " + UpdaterExeFilename + (tempExePath == null ? "" : " (" + tempExePath + ")") + " as administrator: " + ex);
+                    Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError, "ClientUpdate.RunUpdaterAsAdmin: Error running temporary " + UpdaterExeFilename + (tempExePath == null ? "" : " (" + tempExePath + ")") + " as administrator: " + ex);
                     return Result.FailureFlag;
                 }
 
                 Result resultWithoutFlags = WithoutFlags(result);
 
-                Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDevice, "ClientUpdate.RunUpdaterAsAdmin: Updater run as admin; exit code = 0x" + result.ToString("X") + " (" + resultWithoutFlags + string.Concat(((Result[])Enum.GetValues(typeof(Result)))
+                Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDevice, "ClientUpdate.RunUpdaterAsAdmin: Updater run as admin; exit code = 0x" + result.ToString("X") + " (" + resultWithoutFlags + string.Concat(((Result[])Enum.GetValues(typeof(Result)))
                     .Where(r => r != Result.Undefined && r != Result.FlagsMask && Result.FlagsMask.HasFlag(r) && result.HasFlag(r))
                     .Select(r => r.ToString())
                     .Select(name => " + " + (name.EndsWith("Flag", StringComparison.Ordinal) ? name.Remove(name.Length - 4) : name))) + ")");
 
                 if (resultWithoutFlags == Result.DllNotFound)
                 {
-                    Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDeviceError, "ClientUpdate.RunUpdaterAsAdmin: Updater failed because loading the DLL failed: " + dnRDPRemoteDeviceDllFilePath);
+                    Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError, "ClientUpdate.RunUpdaterAsAdmin: Updater failed because loading the DLL failed: " + dnRDPRemoteDeviceDllFilePath);
                     return result;
                 }
 
                 if (result.HasFlag(Result.NoLoggingFlag))
                 {
-                    Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDeviceWarning, "ClientUpdate.RunUpdaterAsAdmin: Updater finished without Logging ability since " + updatedLastWriteTime.ToString(updatedLastWriteTime.Date == DateTime.Today ? TimeFormat : DateTimeFormat) + ".");
+                    Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceWarning, "ClientUpdate.RunUpdaterAsAdmin: Updater finished without Logging ability since " + updatedLastWriteTime.ToString(updatedLastWriteTime.Date == DateTime.Today ? TimeFormat : DateTimeFormat) + ".");
 
                     if (resultWithoutFlags == Result.LoadXmlFailed)
                     {
-                        Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDeviceError, "ClientUpdate.RunUpdaterAsAdmin: Updater failed because loading " + (tempXmlFilePath == null ? "" : "temporary ") + "Update.xml failed" + (tempXmlFilePath == null ? "" : ": Deleting " + tempXmlFilePath));
+                        Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError, "ClientUpdate.RunUpdaterAsAdmin: Updater failed because loading " + (tempXmlFilePath == null ? "" : "temporary ") + "Update.xml failed" + (tempXmlFilePath == null ? "" : ": Deleting " + tempXmlFilePath));
                         return result;
                     }
 
                     if (resultWithoutFlags == Result.WrongUpdateId)
                     {
-                        Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDeviceError, "ClientUpdate.RunUpdaterAsAdmin: Updater failed because " + (tempXmlFilePath == null ? "" : "temporary ") + "Update.xml had an UpdateId different from #" + UpdateId_XmlValue + (tempXmlFilePath == null ? "" : ": Deleting " + tempXmlFilePath));
+                        Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError, "ClientUpdate.RunUpdaterAsAdmin: Updater failed because " + (tempXmlFilePath == null ? "" : "temporary ") + "Update.xml had an UpdateId different from #" + UpdateId_XmlValue + (tempXmlFilePath == null ? "" : ": Deleting " + tempXmlFilePath));
                         return result;
                     }
 
                     if (result.HasFlag(Result.SaveXmlFailedFlag))
                     {
-                        Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDeviceError, "ClientUpdate.RunUpdaterAsAdmin: Updater failed to save Update.xml");
+                        Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError, "ClientUpdate.RunUpdaterAsAdmin: Updater failed to save Update.xml");
                     }
                 }
                 else if (resultWithoutFlags == Result.LoadXmlFailed || resultWithoutFlags == Result.WrongUpdateId)
@@ -1916,7 +1916,7 @@ namespace ValreRia.Core.Device.RDP
                             if (ownXml.UpdateId != UpdateId)
                             {
                                 ErrorMessage = DateTime.Now.ToString(DateTimeFormat) + ": Unable to load correct error message from apparently already overwritten Update.xml after running temporary " + UpdaterExeFilename + " as administrator.";
-                                Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDeviceError, "ClientUpdate.RunUpdaterAsAdmin: Error loading updated ErrorMessage for Update #" + UpdateId_XmlValue + " from Update.xml with #" + ownXml.UpdateId_XmlValue);
+                                Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError, "ClientUpdate.RunUpdaterAsAdmin: Error loading updated ErrorMessage for Update #" + UpdateId_XmlValue + " from Update.xml with #" + ownXml.UpdateId_XmlValue);
                                 return result | Result.SaveXmlFailedFlag;
                             }
 
@@ -1925,12 +1925,12 @@ namespace ValreRia.Core.Device.RDP
 
                             if (result.HasFlag(Result.SaveXmlFailedFlag))
                             {
-                                Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDeviceWarning, "ClientUpdate.RunUpdaterAsAdmin: Contents of Update.xml used despite Updater finishing without saving it.");
+                                Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceWarning, "ClientUpdate.RunUpdaterAsAdmin: Contents of Update.xml used despite Updater finishing without saving it.");
                             }
                         }
                         catch (Exception ex)
                         {
-                            Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDeviceError, "ClientUpdate.RunUpdaterAsAdmin: Error loading updated ErrorMessage from Update.xml: " + ex);
+                            Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError, "ClientUpdate.RunUpdaterAsAdmin: Error loading updated ErrorMessage from Update.xml: " + ex);
                             throw;
                         }
                     }
@@ -1952,7 +1952,7 @@ namespace ValreRia.Core.Device.RDP
                     }
                     catch (Exception ex)
                     {
-                        Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDeviceError, "ClientUpdate.RunUpdaterAsAdmin: Error deleting temporary " + UpdaterExeFilename + " from " + tempExePath + ": " + ex);
+                        Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError, "ClientUpdate.RunUpdaterAsAdmin: Error deleting temporary " + UpdaterExeFilename + " from " + tempExePath + ": " + ex);
                     }
                 }
 
@@ -1964,7 +1964,7 @@ namespace ValreRia.Core.Device.RDP
                     }
                     catch (Exception ex)
                     {
-                        Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDeviceError, "ClientUpdate.RunUpdaterAsAdmin: Error deleting temporary Update.xml from " + tempXmlFilePath + ": " + ex);
+                        Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError, "ClientUpdate.RunUpdaterAsAdmin: Error deleting temporary Update.xml from " + tempXmlFilePath + ": " + ex);
                     }
                 }
 
@@ -1976,7 +1976,7 @@ namespace ValreRia.Core.Device.RDP
                     }
                     catch (Exception ex)
                     {
-                        Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDeviceError, "ClientUpdate.RunUpdaterAsAdmin: Error deleting temporary UpdatedFiles.zip from " + tempZipFilePath + ": " + ex);
+                        Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError, "ClientUpdate.RunUpdaterAsAdmin: Error deleting temporary UpdatedFiles.zip from " + tempZipFilePath + ": " + ex);
                     }
                 }
             }
@@ -2062,7 +2062,7 @@ namespace ValreRia.Core.Device.RDP
 
                     if (attempt >= MaxFileOperationAttempts)
                     {
-                        if (Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDeviceError))
+                        if (Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError))
                         {
                             LogErrors("ClientUpdate.MoveOrDelete: Moving file from " + sourceFilePath + " to " + destFilePath + " failed after attempt " + attempt + ":", exs, false);
                         }
@@ -2090,7 +2090,7 @@ namespace ValreRia.Core.Device.RDP
 
                     if (attempt >= MaxFileOperationAttempts)
                     {
-                        if (Logging.Log(Logging.Level.Normal, Logging.Topic.RDPDeviceError))
+                        if (Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError))
                         {
                             LogErrors("ClientUpdate.MoveOrDelete: Deleting source file " + sourceFilePath + " failed after attempt " + attempt + ":", exs, false);
                         }
@@ -2128,17 +2128,17 @@ namespace ValreRia.Core.Device.RDP
 
         private static void LogErrors(string preamble, IEnumerable<Exception> exceptions, bool logAsWarnings = false)
         {
-            Logging.Log(Logging.Level.Normal, logAsWarnings ? Logging.Topic.RDPDeviceWarning : Logging.Topic.RDPDeviceError, preamble);
+            Logging.Log(Logging.Level.Basic, logAsWarnings ? Logging.Topic.RDPDeviceWarning : Logging.Topic.RDPDeviceError, preamble);
 
             foreach (Exception ex in exceptions.Reverse().GroupBy(ex => new { type = ex.GetType(), hresult = ex.HResult }).Select(g => g.First()).Reverse())
             {
-                Logging.Log(Logging.Level.Normal, logAsWarnings ? Logging.Topic.RDPDeviceWarning : Logging.Topic.RDPDeviceError, "  [HResult=" + (ex.HResult == 0 ? "0" : "0x" + ex.HResult.ToString("X")) + "] " + ex); // This contains ex.GetType().Name and ex.Message and the stack trace
+                Logging.Log(Logging.Level.Basic, logAsWarnings ? Logging.Topic.RDPDeviceWarning : Logging.Topic.RDPDeviceError, "  [HResult=" + (ex.HResult == 0 ? "0" : "0x" + ex.HResult.ToString("X")) + "] " + ex); // This contains ex.GetType().Name and ex.Message and the stack trace
             }
         }
 
         private static void LogErrors(string preamble, IEnumerable<FileToReplace> filesToReplace, bool logAsWarnings = false)
         {
-            Logging.Log(Logging.Level.Normal, logAsWarnings ? Logging.Topic.RDPDeviceWarning : Logging.Topic.RDPDeviceError, preamble);
+            Logging.Log(Logging.Level.Basic, logAsWarnings ? Logging.Topic.RDPDeviceWarning : Logging.Topic.RDPDeviceError, preamble);
 
             foreach (FileToReplace file in filesToReplace)
             {
@@ -2149,14 +2149,14 @@ namespace ValreRia.Core.Device.RDP
 
                 foreach (TimedException tEx in file.Exceptions.AsEnumerable().Reverse().GroupBy(tEx => new { type = tEx.Exception.GetType(), hresult = tEx.Exception.HResult }).Select(g => g.First()).Reverse())
                 {
-                    Logging.Log(Logging.Level.Normal, logAsWarnings ? Logging.Topic.RDPDeviceWarning : Logging.Topic.RDPDeviceError, "  " + file.RelativePath + (file.Files.Skip(1).Any() ? " <" + file.Files.Count() + "×>" : "") + ": " + tEx.Time.ToString(TimeFormat) + ": [HResult=" + (tEx.Exception.HResult == 0 ? "0" : "0x" + tEx.Exception.HResult.ToString("X")) + "] " + tEx.Exception); // This contains ex.GetType().Name and ex.Message and the stack trace
+                    Logging.Log(Logging.Level.Basic, logAsWarnings ? Logging.Topic.RDPDeviceWarning : Logging.Topic.RDPDeviceError, "  " + file.RelativePath + (file.Files.Skip(1).Any() ? " <" + file.Files.Count() + "×>" : "") + ": " + tEx.Time.ToString(TimeFormat) + ": [HResult=" + (tEx.Exception.HResult == 0 ? "0" : "0x" + tEx.Exception.HResult.ToString("X")) + "] " + tEx.Exception); // This contains ex.GetType().Name and ex.Message and the stack trace
                 }
             }
         }
 
         private static void LogErrors(string preamble, IEnumerable<FileToUnzip> filesToUnzip, bool logAsWarnings = false)
         {
-            Logging.Log(Logging.Level.Normal, logAsWarnings ? Logging.Topic.RDPDeviceWarning : Logging.Topic.RDPDeviceError, preamble);
+            Logging.Log(Logging.Level.Basic, logAsWarnings ? Logging.Topic.RDPDeviceWarning : Logging.Topic.RDPDeviceError, preamble);
 
             foreach (var file in filesToUnzip)
             {
@@ -2167,7 +2167,7 @@ namespace ValreRia.Core.Device.RDP
 
                 foreach (TimedException tEx in file.Exceptions.AsEnumerable().Reverse().GroupBy(tEx => new { type = tEx.Exception.GetType(), hresult = tEx.Exception.HResult }).Select(g => g.First()).Reverse())
                 {
-                    Logging.Log(Logging.Level.Normal, logAsWarnings ? Logging.Topic.RDPDeviceWarning : Logging.Topic.RDPDeviceError, "  " + file.RelativePath + ": " + tEx.Time.ToString(TimeFormat) + " when " + (file.PathIsInvalid ? "reading from Zip" : "writing to disk") + ": [HResult=" + (tEx.Exception.HResult == 0 ? "0" : "0x" + tEx.Exception.HResult.ToString("X")) + "] " + tEx.Exception); // This contains the exception's type name, message and stack trace
+                    Logging.Log(Logging.Level.Basic, logAsWarnings ? Logging.Topic.RDPDeviceWarning : Logging.Topic.RDPDeviceError, "  " + file.RelativePath + ": " + tEx.Time.ToString(TimeFormat) + " when " + (file.PathIsInvalid ? "reading from Zip" : "writing to disk") + ": [HResult=" + (tEx.Exception.HResult == 0 ? "0" : "0x" + tEx.Exception.HResult.ToString("X")) + "] " + tEx.Exception); // This contains the exception's type name, message and stack trace
                 }
             }
         }

@@ -134,7 +134,7 @@ namespace ValreRia.Core.Device.RDP
             }
             catch (Exception ex)
             {
-                Logging.Log(Logging.Level.Error, Logging.Topic.RDPDeviceError, "ClientUpdater.StartUpdate: " + ex);
+                Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError, "ClientUpdater.StartUpdate: " + ex);
                 Status = Progress.Failed;
                 return false;
             }
@@ -167,7 +167,7 @@ namespace ValreRia.Core.Device.RDP
             }
             catch (Exception ex)
             {
-                Logging.Log(Logging.Level.Error, Logging.Topic.RDPDeviceError, "ClientUpdater.Finish: " + ex);
+                Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError, "ClientUpdater.Finish: " + ex);
             }
             return Status;
         }
@@ -184,7 +184,7 @@ namespace ValreRia.Core.Device.RDP
                 }
                 catch (Exception ex)
                 {
-                    Logging.Log(Logging.Level.Error, Logging.Topic.RDPDeviceError, "ClientUpdater.Dispose: " + ex);
+                    Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError, "ClientUpdater.Dispose: " + ex);
                 }
                 Finished = null;
             }
@@ -239,7 +239,7 @@ namespace ValreRia.Core.Device.RDP
                         ErrorMessage = e.Message.ErrorMessage;
                         if (ErrorMessage == null)
                         { 
-                            Logging.Log(Logging.Level.Error, Logging.Topic.RDPDeviceWarning, "ClientUpdater.ProcessUpdateClientResponse: Received ResponseCode Failed without ErrorMessage.");
+                            Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceWarning, "ClientUpdater.ProcessUpdateClientResponse: Received ResponseCode Failed without ErrorMessage.");
                             Status = Progress.Failed;
                         }
                         else
@@ -263,7 +263,7 @@ namespace ValreRia.Core.Device.RDP
             }
             catch (Exception ex)
             {
-                Logging.Log(Logging.Level.Error, Logging.Topic.RDPDeviceError, "ClientUpdater.ProcessUpdateClientResponse: " + ex);
+                Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError, "ClientUpdater.ProcessUpdateClientResponse: " + ex);
                 Status = Progress.Failed;
             }
             LastActivity = DateTime.Now;
@@ -275,7 +275,7 @@ namespace ValreRia.Core.Device.RDP
         {
             if (Server == null)
             {
-                Logging.Log(Logging.Level.Error, Logging.Topic.RDPDeviceError, "ClientUpdater.ZipAndSend: Failed because RemoteDeviceServer is null.");
+                Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError, "ClientUpdater.ZipAndSend: Failed because RemoteDeviceServer is null.");
                 Status = Progress.Failed;
                 return ;
             }
@@ -318,7 +318,7 @@ namespace ValreRia.Core.Device.RDP
                     // again before sending.
                     if (Server == null)
                     {
-                        Logging.Log(Logging.Level.Error, Logging.Topic.RDPDeviceError, "ClientUpdater.ZipAndSend: Failed because RemoteDeviceServer is null (after zipping).");
+                        Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError, "ClientUpdater.ZipAndSend: Failed because RemoteDeviceServer is null (after zipping).");
                         Status = Progress.Failed;
                     }
                     else
@@ -333,7 +333,7 @@ namespace ValreRia.Core.Device.RDP
             }
             catch (Exception ex)
             {
-                Logging.Log(Logging.Level.Error, Logging.Topic.RDPDeviceError, "ClientUpdater.ZipAndSend: " + ex);
+                Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError, "ClientUpdater.ZipAndSend: " + ex);
                 Status = Progress.Failed;
             }
             LastActivity = DateTime.Now;
@@ -343,7 +343,7 @@ namespace ValreRia.Core.Device.RDP
 
         private void Server_Disconnected(object sender, DisconnectedEventArgs e)
         {
-            Logging.Log(Logging.Level.Error, Logging.Topic.RDPDeviceWarning, "ClientUpdater.Server_Disconnected: (" + Status + ")");
+            Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceWarning, "ClientUpdater.Server_Disconnected: (" + Status + ")");
             // A final state already reached is kept; only an update still in progress becomes
             // Failed.
             if (Status < Progress.Ended)

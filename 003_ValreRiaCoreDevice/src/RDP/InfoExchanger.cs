@@ -114,7 +114,7 @@ namespace ValreRia.Core.Device.RDP
             }
             catch (Exception ex)
             {
-                Logging.Log(Logging.Level.Error, Logging.Topic.RDPDeviceError, "InfoExchanger.Start: " + ex);
+                Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError, "InfoExchanger.Start: " + ex);
                 Status = Progress.Failed;
                 return false;
             }
@@ -140,7 +140,7 @@ namespace ValreRia.Core.Device.RDP
             }
             catch (Exception ex)
             {
-                Logging.Log(Logging.Level.Error, Logging.Topic.RDPDeviceError, "InfoExchanger.Finish: " + ex);
+                Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError, "InfoExchanger.Finish: " + ex);
             }
             return Status;
         }
@@ -162,7 +162,7 @@ namespace ValreRia.Core.Device.RDP
                 }
                 catch (Exception ex)
                 {
-                    Logging.Log(Logging.Level.Error, Logging.Topic.RDPDeviceError, "InfoExchanger.Dispose: " + ex);
+                    Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError, "InfoExchanger.Dispose: " + ex);
                 }
                 FinishedEvent = null;
             }
@@ -188,7 +188,7 @@ namespace ValreRia.Core.Device.RDP
             }
             catch (Exception ex)
             {
-                Logging.Log(Logging.Level.Error, Logging.Topic.RDPDeviceError, "InfoExchanger.ProcessInfoExchangeResponse: " + ex);
+                Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError, "InfoExchanger.ProcessInfoExchangeResponse: " + ex);
                 Status = Progress.Failed;
             }
         }
@@ -197,7 +197,7 @@ namespace ValreRia.Core.Device.RDP
         
         private void Server_Disconnected(object sender, DisconnectedEventArgs e)
         {
-            Logging.Log(Logging.Level.Error, Logging.Topic.RDPDeviceWarning, "InfoExchanger.Server_Disconnected: (" + Status + ")");
+            Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceWarning, "InfoExchanger.Server_Disconnected: (" + Status + ")");
             if (Status < Progress.Ended)
                 Status = Progress.Failed;
             DetachFromServer();

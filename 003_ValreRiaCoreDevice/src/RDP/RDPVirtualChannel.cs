@@ -71,7 +71,7 @@ namespace ValreRia.Core.Device.RDP
         public static WebConnectorServer GetInstanceReference()
         {
             ReferenceCount++;
-            Logging.Log(Logging.Level.Debug, Logging.Topic.RDPDevice, $"{nameof(WebConnectorServer)}.{nameof(GetInstanceReference)}: Increased ReferenceCount to {ReferenceCount}.");
+            Logging.Log(Logging.Level.Tracing, Logging.Topic.RDPDevice, $"{nameof(WebConnectorServer)}.{nameof(GetInstanceReference)}: Increased ReferenceCount to {ReferenceCount}.");
             return TheInstance ?? (TheInstance = new WebConnectorServer());
         }
 
@@ -80,7 +80,7 @@ namespace ValreRia.Core.Device.RDP
             // Disposing an instance other than TheInstance leaves the shared count untouched.
             if (this != TheInstance)
             {
-                Logging.Log(Logging.Level.Debug, Logging.Topic.RDPDeviceWarning, $"{nameof(WebConnectorServer)}.{nameof(ReleaseInstance)}: Disposing instance unrelated to {nameof(TheInstance)}. {nameof(ReferenceCount)} remains {ReferenceCount}.");
+                Logging.Log(Logging.Level.Tracing, Logging.Topic.RDPDeviceWarning, $"{nameof(WebConnectorServer)}.{nameof(ReleaseInstance)}: Disposing instance unrelated to {nameof(TheInstance)}. {nameof(ReferenceCount)} remains {ReferenceCount}.");
                 Dispose();
                 return;
             }
@@ -88,19 +88,19 @@ namespace ValreRia.Core.Device.RDP
             // wraps below zero.
             if (ReferenceCount == 0)
             {
-                Logging.Log(Logging.Level.Debug, Logging.Topic.RDPDeviceWarning, $"{nameof(WebConnectorServer)}.{nameof(ReleaseInstance)}: {nameof(ReferenceCount)} was already 0! Disposing {nameof(TheInstance)}.");
+                Logging.Log(Logging.Level.Tracing, Logging.Topic.RDPDeviceWarning, $"{nameof(WebConnectorServer)}.{nameof(ReleaseInstance)}: {nameof(ReferenceCount)} was already 0! Disposing {nameof(TheInstance)}.");
                 TheInstance = null;
                 Dispose();
                 return;
             }
             if (--ReferenceCount == 0)
             {
-                Logging.Log(Logging.Level.Debug, Logging.Topic.RDPDevice, $"{nameof(WebConnectorServer)}.{nameof(ReleaseInstance)}: {nameof(ReferenceCount)} reached 0, disposing {nameof(TheInstance)}.");
+                Logging.Log(Logging.Level.Tracing, Logging.Topic.RDPDevice, $"{nameof(WebConnectorServer)}.{nameof(ReleaseInstance)}: {nameof(ReferenceCount)} reached 0, disposing {nameof(TheInstance)}.");
                 TheInstance = null;
                 Dispose();
             }
             else
-                Logging.Log(Logging.Level.Debug, Logging.Topic.RDPDevice, $"{nameof(WebConnectorServer)}.{nameof(ReleaseInstance)}: Decreased {nameof(ReferenceCount)} to {ReferenceCount}.");
+                Logging.Log(Logging.Level.Tracing, Logging.Topic.RDPDevice, $"{nameof(WebConnectorServer)}.{nameof(ReleaseInstance)}: Decreased {nameof(ReferenceCount)} to {ReferenceCount}.");
         }
 
         /// <summary>
@@ -113,7 +113,7 @@ namespace ValreRia.Core.Device.RDP
             // GetInstanceReference gets a fresh instance.
             var disposeThis = TheInstance;
             TheInstance = null;
-            Logging.Log(Logging.Level.Debug, Logging.Topic.RDPDevice, $"{nameof(WebConnectorServer)}.{nameof(ForceDisposeInstance)}: {(disposeThis == null ? $"The {nameof(WebConnectorServer)} instance does not exist" : $"Disposing the {nameof(WebConnectorServer)} instance")}, {(ReferenceCount == 0 ? $"{nameof(ReferenceCount)} is already 0" : $"setting {nameof(ReferenceCount)} from {ReferenceCount} to 0")}.");
+            Logging.Log(Logging.Level.Tracing, Logging.Topic.RDPDevice, $"{nameof(WebConnectorServer)}.{nameof(ForceDisposeInstance)}: {(disposeThis == null ? $"The {nameof(WebConnectorServer)} instance does not exist" : $"Disposing the {nameof(WebConnectorServer)} instance")}, {(ReferenceCount == 0 ? $"{nameof(ReferenceCount)} is already 0" : $"setting {nameof(ReferenceCount)} from {ReferenceCount} to 0")}.");
             ReferenceCount = 0;
             disposeThis?.Dispose();
         }
@@ -136,7 +136,7 @@ namespace ValreRia.Core.Device.RDP
             }
             catch (Exception e)
             {
-                Logging.Log(Logging.Level.Error, Logging.Topic.RDPDeviceError, $"Failed to open virtual channel {VirtualChannelName}: " + e);
+                Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError, $"Failed to open virtual channel {VirtualChannelName}: " + e);
                 return false;
             }
             return true;

@@ -48,12 +48,12 @@ namespace ValreRia.Core.Device.RDP
         {
             this.TracingEnabled = enableTracing;
 
-            if (TracingEnabled && Log(Level.Information, Topic.RDPDevice))
+            if (TracingEnabled && Log(Level.Tracing, Topic.RDPDevice))
                 Log("RemoteDevice constructor: Connecting to RDP Client for device " + useDevice.ToString());
 
             if (Open(useDevice, COMPort, useSdk))
             {
-                Log(Level.Warning, Topic.RDPDevice, "RemoteDevice constructor: Connection established to device " + this.UsedDevice.ToString() + " on RDP Client");
+                Log(Level.Basic, Topic.RDPDevice, "RemoteDevice constructor: Connection established to device " + this.UsedDevice.ToString() + " on RDP Client");
             }
             else
             {
@@ -108,7 +108,7 @@ namespace ValreRia.Core.Device.RDP
                 {
                     //RDP Client was contacted but actual device open did not succeed - RDP Client displayed a MessageBox explaining why
                     if (OpeningDevice != EnumDevices.USB_DEVICE_NONE)
-                        Log(Logging.Level.Warning, Topic.RDPDeviceWarning, "RemoteDevice.Open: Failed to establish connection to device " + useDevice.ToString() + " on RDP Client");
+                        Log(Logging.Level.Basic, Topic.RDPDeviceWarning, "RemoteDevice.Open: Failed to establish connection to device " + useDevice.ToString() + " on RDP Client");
                     DetachFromServer();
                     return false;
 
@@ -261,13 +261,13 @@ namespace ValreRia.Core.Device.RDP
                 // here.
                 if (this.Opening == null)
                 {
-                    Log(Logging.Level.Error, Topic.RDPDeviceError, "RemoteDevice.ProcessOpenDeviceResponse: Received unexpected OpenDeviceResponse as a Remote Device is not currently being opened: " + e.Message?.ToString());
+                    Log(Logging.Level.Basic, Topic.RDPDeviceError, "RemoteDevice.ProcessOpenDeviceResponse: Received unexpected OpenDeviceResponse as a Remote Device is not currently being opened: " + e.Message?.ToString());
                     return;
                 }
 
                 if (e.Message.RegardingDevice != OpeningDevice)
                 {
-                    Log(Logging.Level.Error, Topic.RDPDeviceError, "RemoteDevice.ProcessOpenDeviceResponse: Expected OpenDeviceResponse for " + OpeningDevice.ToString() + " but received " + e.Message?.ToString());
+                    Log(Logging.Level.Basic, Topic.RDPDeviceError, "RemoteDevice.ProcessOpenDeviceResponse: Expected OpenDeviceResponse for " + OpeningDevice.ToString() + " but received " + e.Message?.ToString());
                     // The event is not set on this path. Code in the finally still clears
                     // OpeningDevice and sets Opening, so the wait ends anyway with UsedDevice
                     // still USB_DEVICE_NONE.
@@ -277,9 +277,9 @@ namespace ValreRia.Core.Device.RDP
                 if (e.Message.ResponseCode.HasFlag(OpenDeviceResponseCode.CantOpen))
                 {
                     if (e.Message.ResponseCode.HasFlag(OpenDeviceResponseCode.ErrorMessage))
-                        Log(Logging.Level.Error, Topic.RDPDeviceError, "RemoteDevice.ProcessOpenDeviceResponse: Received error message opening " + OpeningDevice.ToString() + ": " + e.Message.ErrorMessage);
+                        Log(Logging.Level.Basic, Topic.RDPDeviceError, "RemoteDevice.ProcessOpenDeviceResponse: Received error message opening " + OpeningDevice.ToString() + ": " + e.Message.ErrorMessage);
                     else
-                        Log(Logging.Level.Warning, Topic.RDPDeviceWarning, "RemoteDevice.ProcessOpenDeviceResponse: Remote Device " + OpeningDevice.ToString() + " not found.");
+                        Log(Logging.Level.Basic, Topic.RDPDeviceWarning, "RemoteDevice.ProcessOpenDeviceResponse: Remote Device " + OpeningDevice.ToString() + " not found.");
                     return;
                 }
 
@@ -288,7 +288,7 @@ namespace ValreRia.Core.Device.RDP
                 // then only logged as a warning below.
                 if (e.Message.ResponseCode == OpenDeviceResponseCode.ErrorMessage)
                 {
-                    Log(Logging.Level.Error, Topic.RDPDeviceError, "RemoteDevice.ProcessOpenDeviceResponse: Received unknown or unexpected OpenDeviceResponseCode: " + e.Message?.ToString());
+                    Log(Logging.Level.Basic, Topic.RDPDeviceError, "RemoteDevice.ProcessOpenDeviceResponse: Received unknown or unexpected OpenDeviceResponseCode: " + e.Message?.ToString());
                     return; //Don't wait on Opening
                 }
 
@@ -304,12 +304,12 @@ namespace ValreRia.Core.Device.RDP
 
                 if (this.UsedDevice != OpeningDevice)
                 {
-                    Log(Logging.Level.Warning, Topic.RDPDeviceWarning, "RemoteDevice.ProcessOpenDeviceResponse: Remote Device " + this.UsedDevice.ToString() + " was opened instead of expected " + OpeningDevice.ToString());
+                    Log(Logging.Level.Basic, Topic.RDPDeviceWarning, "RemoteDevice.ProcessOpenDeviceResponse: Remote Device " + this.UsedDevice.ToString() + " was opened instead of expected " + OpeningDevice.ToString());
                 }
 
                 if (e.Message.ErrorMessage != null)
                 {
-                    Log(Logging.Level.Warning, Topic.RDPDeviceWarning, "RemoteDevice.ProcessOpenDeviceResponse: Remote Device " + this.UsedDevice.ToString() + " was opened with error message \"" + e.Message.ErrorMessage + "\"");
+                    Log(Logging.Level.Basic, Topic.RDPDeviceWarning, "RemoteDevice.ProcessOpenDeviceResponse: Remote Device " + this.UsedDevice.ToString() + " was opened with error message \"" + e.Message.ErrorMessage + "\"");
                 }
             }
             finally
@@ -328,11 +328,11 @@ namespace ValreRia.Core.Device.RDP
             // offset average.
             if (serverToClient.Ticks < 0 && clientToServer.Ticks < 0)
             {
-                Log(Level.Error, Topic.RDPDeviceError, "RemoteDevice.LogConnectionTimings: Erroneous timings: server-to-client: " + serverToClient.ToString() + ", client-to-server: " + clientToServer.ToString());
+                Log(Level.Basic, Topic.RDPDeviceError, "RemoteDevice.LogConnectionTimings: Erroneous timings: server-to-client: " + serverToClient.ToString() + ", client-to-server: " + clientToServer.ToString());
                 return;
             }
 
-            if (Log(Level.Error, Topic.RDPDevice))
+            if (Log(Level.Basic, Topic.RDPDevice))
             {
                 // Half the difference of the two one-way delays gives the clock offset, assuming
                 // equal latency both ways. Example: server-to-client 300 ms and client-to-server
@@ -346,7 +346,7 @@ namespace ValreRia.Core.Device.RDP
         {
             try
             {
-                if (TracingEnabled && Log(Level.Verbose, Topic.RDPDevice))
+                if (TracingEnabled && Log(Level.DetailedTracing, Topic.RDPDevice))
                     Log("RemoteDevice.ProcessDeviceMessageNotification: Received " + e.Message?.ToString() + " from " + e.Message.Time.ToString());
 
                 // Messages for other devices sharing the server are filtered out here.
@@ -370,12 +370,12 @@ namespace ValreRia.Core.Device.RDP
             {
                 // The topic drops to plain RDPDevice when the error is about another device, so
                 // errors for other devices don't show as this device's errors.
-                Log(Level.Error, e.Message.Device != this.UsedDevice ? Topic.RDPDevice : e.Message.IsJustAWarning ? Topic.RDPDeviceWarning : Topic.RDPDeviceError, nameof(RemoteDevice) + "." + nameof(ProcessDeviceErrorNotification) + ": Received " + e.Message.ToString());
+                Log(Level.Basic, e.Message.Device != this.UsedDevice ? Topic.RDPDevice : e.Message.IsJustAWarning ? Topic.RDPDeviceWarning : Topic.RDPDeviceError, nameof(RemoteDevice) + "." + nameof(ProcessDeviceErrorNotification) + ": Received " + e.Message.ToString());
 
                 //If error came from Device DLL (not SDK) and device not even open yet, the UserDevice = EnumDevices.USB_DEVICE_NONE so just ignore.
                 if (e.Message.DeviceClosed && e.Message.Device == this.UsedDevice && this.UsedDevice != EnumDevices.USB_DEVICE_NONE)
                 {
-                    Log(Level.Error, Topic.RDPDeviceWarning, nameof(RemoteDevice) + "." + nameof(ProcessDeviceErrorNotification) + ": Closing device session with client because " + this.UsedDevice.ToString() + " is closed");
+                    Log(Level.Basic, Topic.RDPDeviceWarning, nameof(RemoteDevice) + "." + nameof(ProcessDeviceErrorNotification) + ": Closing device session with client because " + this.UsedDevice.ToString() + " is closed");
                     DetachFromServer();
                 }
             }
@@ -389,7 +389,7 @@ namespace ValreRia.Core.Device.RDP
         {
             try
             {
-                if (TracingEnabled && Log(Level.Verbose, Topic.RDPDevice))
+                if (TracingEnabled && Log(Level.DetailedTracing, Topic.RDPDevice))
                     Log("RemoteDevice.ProcessDeviceStateNotification: Received " + e.Message?.ToString());
 
                 if (e.Message.Device != this.UsedDevice)
@@ -424,14 +424,14 @@ namespace ValreRia.Core.Device.RDP
                     case DisconnectionReason.CommunicationError:
                     case DisconnectionReason.ChannelClosed:
                     case DisconnectionReason.Dispose:
-                        if (TracingEnabled && Log(Level.Verbose, Topic.RDPDevice))
+                        if (TracingEnabled && Log(Level.DetailedTracing, Topic.RDPDevice))
                             Log("RemoteDevice.Server_Disconnected: Context=" + e.Context.ToString() + (e.Exception == null ? "" : " " + e.Exception?.ToString()));
                         //Opening may be set
                         break;
 
                     default:
                         //Opening may be set
-                        if (Log(Level.Error, Topic.RDPDeviceError))
+                        if (Log(Level.Basic, Topic.RDPDeviceError))
                             Log("RemoteDevice.Server_Disconnected: Context=" + e.Context.ToString() + (e.Exception == null ? "" : " " + e.Exception?.ToString()));
                         break;
                 }
@@ -482,7 +482,7 @@ namespace ValreRia.Core.Device.RDP
 
         protected void OnThreadMessageEvent(DNDeviceMessageID message)
         {
-            if (TracingEnabled && Log(Level.Verbose, Topic.RDPDevice))
+            if (TracingEnabled && Log(Level.DetailedTracing, Topic.RDPDevice))
                 Log("RemoteDevice.OnThreadMessageEvent: Sending message " + message.ToString());
 
             // The delegate is copied to a local so that an unsubscribe racing on another thread
@@ -493,7 +493,7 @@ namespace ValreRia.Core.Device.RDP
 
         protected void OnStateUpdated()
         {
-            if (TracingEnabled && Log(Level.Verbose, Topic.RDPDevice))
+            if (TracingEnabled && Log(Level.DetailedTracing, Topic.RDPDevice))
                 Log("RemoteDevice.OnStateUpdated: Sending StateUpdated event");
 
             Action handler = StateUpdated;

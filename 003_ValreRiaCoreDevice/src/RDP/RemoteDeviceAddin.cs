@@ -425,7 +425,7 @@ namespace ValreRia.Core.Device.RDP
                     //Add or remove hooks.
                     if (Logging.ErrorsLogLevel == Logging.Level.Off && prevErrorsLogLevel > Logging.Level.Off)
                         AppDomain.CurrentDomain.UnhandledException -= AppDomain_UnhandledException;
-                    if (Logging.WarningsLogLevel < Logging.Level.Verbose && prevWarningsLogLevel >= Logging.Level.Verbose)
+                    if (Logging.WarningsLogLevel < Logging.Level.DetailedTracing && prevWarningsLogLevel >= Logging.Level.DetailedTracing)
                         AppDomain.CurrentDomain.FirstChanceException -= AppDomain_FirstChanceException;
 
                     if (LoggingInitialized == Logging.Level.StartAndEnd)
@@ -439,11 +439,11 @@ namespace ValreRia.Core.Device.RDP
                     Logging.LogLoggingState("NorroRa " + ClientUpdate.GetNorroRaVersionString() + ": ",
                         ("; " + (Environment.Is64BitProcess ? "64" : "32")) + "-bit");
 
-                    FenmeLia.EnableTracingGlobally = Logging.ErrorsLogLevel >= Logging.Level.Framework;
+                    FenmeLia.EnableTracingGlobally = Logging.ErrorsLogLevel >= Logging.Level.Tracing;
 
                     if (Logging.ErrorsLogLevel != Logging.Level.Off && prevErrorsLogLevel == Logging.Level.Off)
                         AppDomain.CurrentDomain.UnhandledException += AppDomain_UnhandledException;
-                    if (Logging.WarningsLogLevel >= Logging.Level.Verbose && prevWarningsLogLevel < Logging.Level.Verbose)
+                    if (Logging.WarningsLogLevel >= Logging.Level.DetailedTracing && prevWarningsLogLevel < Logging.Level.DetailedTracing)
                         AppDomain.CurrentDomain.FirstChanceException += AppDomain_FirstChanceException;
                 }
             }
@@ -598,7 +598,7 @@ namespace ValreRia.Core.Device.RDP
             if (pos < totalBytesReceived)
             {
                 Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError,
-                    "RemoteDeviceAddin.ProcessReceivedData: Error reading " + totalBytesReceived + " bytes from Virtual Channel: Only " + pos + " bytes were read: " + Misc.FirstBytesToBase64String(data, Math.Max(RemoteDeviceAddin.MAX_EXCEPTION_DUMP, pos)));
+                    "RemoteDeviceAddin.ProcessReceivedData: Error reading " + totalBytesReceived + " bytes from Virtual Channel: Only " + pos + " bytes were read: " + Misc.FirstBytesToBase64String(data, Math.Min(RemoteDeviceAddin.MAX_EXCEPTION_DUMP, pos)));
                 return;
             }
 
@@ -734,7 +734,7 @@ namespace ValreRia.Core.Device.RDP
             FenmeLia.DeviceMessageEvent += FenmeLiaMessageEvent;
 
             var deviceIdToOpen = deviceToOpen ?? command.Device;
-            if (Logging.Log(Logging.Level.Framework, Logging.Topic.RDPDevice))
+            if (Logging.Log(Logging.Level.Tracing, Logging.Topic.RDPDevice))
                 Logging.Log(string.Format("{0}.{1}: Ready to transmit; opening {2}",
                     nameof(RemoteDeviceAddin), nameof(OpenDevice_internal), deviceIdToOpen));
             return FenmeLia.Open(deviceIdToOpen, command.COMPort);
@@ -754,7 +754,7 @@ namespace ValreRia.Core.Device.RDP
                     string.Format("{0}.{1}: {2} opened instead of {3}",
                         nameof(RemoteDeviceAddin), nameof(OnDeviceOpened), FenmeLia.UsedDevice, device));
             }
-            else if (Logging.Log(Logging.Level.Framework, Logging.Topic.RDPDevice))
+            else if (Logging.Log(Logging.Level.Tracing, Logging.Topic.RDPDevice))
             {
                 Logging.Log(string.Format("{0}.{1}: {2} opened",
                     nameof(RemoteDeviceAddin), nameof(OnDeviceOpened), device));
@@ -808,7 +808,7 @@ namespace ValreRia.Core.Device.RDP
                 return ledController;
             }
 
-            if (Logging.Log(Logging.Level.Framework, Logging.Topic.RDPDevice))
+            if (Logging.Log(Logging.Level.Tracing, Logging.Topic.RDPDevice))
                 Logging.Log("RemoteDeviceAddin.PreprocessLEDCommand: Received " + command);
             return ledController;
         }
@@ -914,7 +914,7 @@ namespace ValreRia.Core.Device.RDP
                 }
             }
 
-            if (Logging.Log(Logging.Level.Verbose, Logging.Topic.RDPDevice))
+            if (Logging.Log(Logging.Level.DetailedTracing, Logging.Topic.RDPDevice))
                 Logging.Log(string.Format("{0}.{1}: Received {2}",
                     nameof(RemoteDeviceAddin), nameof(ProcessServerHeartbeat), heartbeat));
         }
@@ -1103,7 +1103,7 @@ namespace ValreRia.Core.Device.RDP
                         "RemoteDeviceAddin.DetermineUpdatedFilesPackageResponse: Ignoring updated files because UpdateId is not #" + curUpdate.UpdateId_XmlValue + ": " + package);
                     return new UpdateClientResponse(package.UpdateId, string.Concat(
                         DateTime.Now.ToString(RemoteDeviceAddin.detailedLogFileTimestampFormat),
-                        ": Update aborted because UpdateId #", curUpdate.UpdateId.ToString("X"),
+                        ": Update aborted because UpdateId #", package.UpdateId.ToString("X"),
                         " differs from Update.xml: #", curUpdate.UpdateId_XmlValue, "."));
                 }
             }
@@ -1205,7 +1205,7 @@ namespace ValreRia.Core.Device.RDP
 
                 if (unzipWarning == null && saveZipWarning == null)
                 {   //All files unzipped: Clean up the zip file
-                    if (Logging.Log(Logging.Level.Framework, Logging.Topic.RDPDevice))
+                    if (Logging.Log(Logging.Level.Tracing, Logging.Topic.RDPDevice))
                         Logging.Log("RemoteDeviceAddin.DetermineUpdatedFilesPackageResponse: All files unzipped successfully; deleting \"" + zipFilePath + "\".");
                     try { File.Delete(zipFilePath); }
                     catch { }
@@ -1349,7 +1349,7 @@ namespace ValreRia.Core.Device.RDP
         {   //Ignore exceptions during exception logging.
             AppDomain.CurrentDomain.FirstChanceException -= AppDomain_FirstChanceException;
 
-            try { Logging.Log(Logging.Level.Framework, Logging.Topic.Warning, "<First Chance, informational>: " + e.Exception); }
+            try { Logging.Log(Logging.Level.Tracing, Logging.Topic.Warning, "<First Chance, informational>: " + e.Exception); }
             catch { }
 
             AppDomain.CurrentDomain.FirstChanceException += AppDomain_FirstChanceException;

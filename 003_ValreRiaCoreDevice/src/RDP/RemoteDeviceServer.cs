@@ -56,7 +56,7 @@ namespace ValreRia.Core.Device.RDP {
         /// </summary>
         public static RemoteDeviceServer GetInstanceReference() {
 			ReferenceCount++;
-			Logging.Log(Logging.Level.Info, Logging.Topic.RDPDevice,
+			Logging.Log(Logging.Level.Tracing, Logging.Topic.RDPDevice,
 				$"{nameof(RemoteDeviceServer)}.{nameof(GetInstanceReference)}: Increased ReferenceCount to {ReferenceCount}.");
 
 			return TheInstance ?? (TheInstance = new RemoteDeviceServer());
@@ -67,7 +67,7 @@ namespace ValreRia.Core.Device.RDP {
 			// ForceDisposeInstance, is disposed on its own. Releasing it does not touch the shared
 			// count.
 			if ( this != TheInstance ) {
-				Logging.Log(Logging.Level.Info, Logging.Topic.RDPDeviceWarning,
+				Logging.Log(Logging.Level.Tracing, Logging.Topic.RDPDeviceWarning,
 					$"{nameof(RemoteDeviceServer)}.{nameof(ReleaseInstance)}: Disposing instance unrelated to {nameof(TheInstance)}. ReferenceCount remains {ReferenceCount}.");
 				Dispose();
 				return;
@@ -76,7 +76,7 @@ namespace ValreRia.Core.Device.RDP {
 			// A count of 0 means more releases than references. The instance is still cleared and
 			// disposed, so the next GetInstanceReference builds a fresh server.
 			if ( ReferenceCount == 0 ) {
-				Logging.Log(Logging.Level.Info, Logging.Topic.RDPDeviceWarning,
+				Logging.Log(Logging.Level.Tracing, Logging.Topic.RDPDeviceWarning,
 					$"{nameof(RemoteDeviceServer)}.{nameof(ReleaseInstance)}: ReferenceCount was already 0! Disposing {nameof(TheInstance)}.");
 				TheInstance = null;
 				Dispose();
@@ -86,14 +86,14 @@ namespace ValreRia.Core.Device.RDP {
 			// TheInstance is cleared before Dispose, so a later GetInstanceReference never returns
 			// the disposed server.
 			if ( --ReferenceCount == 0 ) {
-				Logging.Log(Logging.Level.Info, Logging.Topic.RDPDevice,
+				Logging.Log(Logging.Level.Tracing, Logging.Topic.RDPDevice,
 					$"{nameof(RemoteDeviceServer)}.{nameof(ReleaseInstance)}: ReferenceCount reached 0, disposing {nameof(TheInstance)}.");
 				TheInstance = null;
 				Dispose();
 				return;
 			}
 
-			Logging.Log(Logging.Level.Info, Logging.Topic.RDPDevice,
+			Logging.Log(Logging.Level.Tracing, Logging.Topic.RDPDevice,
 				$"{nameof(RemoteDeviceServer)}.{nameof(ReleaseInstance)}: Decreased ReferenceCount to {ReferenceCount}.");
 		}
 
@@ -102,7 +102,7 @@ namespace ValreRia.Core.Device.RDP {
 			// the old reference then fall into the "unrelated instance" branch of ReleaseInstance.
 			RemoteDeviceServer  LocalInstance = TheInstance;
 			TheInstance = null;
-			Logging.Log(Logging.Level.Info, Logging.Topic.RDPDevice,
+			Logging.Log(Logging.Level.Tracing, Logging.Topic.RDPDevice,
 				$"{nameof(RemoteDeviceServer)}.{nameof(ForceDisposeInstance)}: {(LocalInstance is null ? $"The {nameof(RemoteDeviceServer)} instance does not exist" : $"Disposing the {nameof(RemoteDeviceServer)} instance")}, {(ReferenceCount == 0 ? "ReferenceCount is already 0" : $"setting {nameof(ReferenceCount)} from {ReferenceCount} to 0")}.");
 			ReferenceCount = 0;
 			LocalInstance?.Dispose();
@@ -134,10 +134,10 @@ namespace ValreRia.Core.Device.RDP {
 				if ( Connect(data) )
 					return true;
 
-				Logging.Log(Logging.Level.Warn, Logging.Topic.RDPDeviceError,
+				Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError,
 					$"{nameof(RemoteDeviceServer)}.{nameof(ConnectAndOpenDevice)}: Client plugin for Virtual Channel \"{VirtualChannelName}\" is missing.");
 			} catch ( Exception ex ) {
-				Logging.Log(Logging.Level.Warn, Logging.Topic.RDPDeviceError,
+				Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError,
 					$"{nameof(RemoteDeviceServer)}.{nameof(ConnectAndOpenDevice)}: Error opening Virtual Channel: {ex}");
 			}
 			return false;
@@ -178,10 +178,10 @@ namespace ValreRia.Core.Device.RDP {
                 if ( Connect(data) )
 					return updateId;
 
-				Logging.Log(Logging.Level.Warn, Logging.Topic.RDPDeviceError,
+				Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError,
 					$"{nameof(RemoteDeviceServer)}.{nameof(ConnectAndUpdateClient)}: Client plugin for Virtual Channel \"{VirtualChannelName}\" is missing.");
 			} catch ( Exception ex ) {
-				Logging.Log(Logging.Level.Warn, Logging.Topic.RDPDeviceError,
+				Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError,
 					$"{nameof(RemoteDeviceServer)}.{nameof(ConnectAndUpdateClient)}: Error opening Virtual Channel: {ex}");
 			}
 			return null;
@@ -205,10 +205,10 @@ namespace ValreRia.Core.Device.RDP {
                 if ( Connect(data) )
 					return requestId;
 
-				Logging.Log(Logging.Level.Warn, Logging.Topic.RDPDeviceError,
+				Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError,
 					$"{nameof(RemoteDeviceServer)}.{nameof(ConnectAndExchangeInfo)}: Client plugin for Virtual Channel \"{VirtualChannelName}\" is missing.");
 			} catch ( Exception ex ) {
-				Logging.Log(Logging.Level.Warn, Logging.Topic.RDPDeviceError,
+				Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError,
 					$"{nameof(RemoteDeviceServer)}.{nameof(ConnectAndExchangeInfo)}: Error opening Virtual Channel: {ex}");
 			}
 			return null;
@@ -221,10 +221,10 @@ namespace ValreRia.Core.Device.RDP {
                 if ( Connect(data) )
 					return true;
 
-				Logging.Log(Logging.Level.Warn, Logging.Topic.RDPDeviceError,
+				Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError,
 					$"{nameof(RemoteDeviceServer)}.{nameof(ConnectAndAutoDetect)}: Client plugin for Virtual Channel \"{VirtualChannelName}\" is missing.");
 			} catch ( Exception ex ) {
-				Logging.Log(Logging.Level.Warn, Logging.Topic.RDPDeviceError,
+				Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError,
 					$"{nameof(RemoteDeviceServer)}.{nameof(ConnectAndAutoDetect)}: Error opening Virtual Channel: {ex}");
 			}
 			return false;
@@ -330,7 +330,7 @@ namespace ValreRia.Core.Device.RDP {
 				// event is raised.
 				message = ClientMessage.Parse(e.Data);
 			} catch ( Exception ex ) {
-				Logging.Log(Logging.Level.Warn, Logging.Topic.RDPDeviceError,
+				Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError,
 					$"{nameof(RemoteDeviceServer)}.{nameof(Channel_DataReceived)}: Error parsing {nameof(ClientMessage)} ({Misc.FirstBytesToBase64String(e.Data, 768)}){Environment.NewLine}{ex}");
 				return;
 			}
@@ -339,7 +339,7 @@ namespace ValreRia.Core.Device.RDP {
 			// InvalidCastException in the receive handler.
 			switch ( message.MessageId ) {
 				case ClientMessageId.NIL:
-					Logging.Log(Logging.Level.Warn, Logging.Topic.RDPDeviceError,
+					Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError,
 						$"{nameof(RemoteDeviceServer)}.{nameof(Channel_DataReceived)}: Received {nameof(ClientMessageId)}.{message} in {Misc.FirstBytesToBase64String(e.Data, 768)}");
 					break;
 
@@ -372,7 +372,7 @@ namespace ValreRia.Core.Device.RDP {
 					break;
 
                 default:
-					Logging.Log(Logging.Level.Warn, Logging.Topic.RDPDeviceError,
+					Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError,
 						$"{nameof(RemoteDeviceServer)}.{nameof(Channel_DataReceived)}: Received unknown (or not implemented) {nameof(ClientMessageId)}: {message} in {Misc.FirstBytesToBase64String(e.Data, 768)}");
 					break;
             }

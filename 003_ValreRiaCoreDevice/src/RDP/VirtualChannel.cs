@@ -65,7 +65,7 @@ namespace ValreRia.Core.Device.RDP {
 				// This is created first so it captures the last Win32 error before logging can
 				// overwrite it.
 				var  sex = new Win32Exception();
-				Logging.Log(Logging.Level.Info, Logging.Topic.RDPDevice,
+				Logging.Log(Logging.Level.Tracing, Logging.Topic.RDPDevice,
 					$"{nameof(VirtualChannel)}.{nameof(Open_Internal)}(string): Failed to open Virtual Channel \"{channelName}\" in {(sessionId == uint.MaxValue ? "current session" : $"session #{sessionId}")} with system error 0x{sex.NativeErrorCode:X} (HResult 0x{sex.HResult:X}): {sex.Message}");
 
 				throw new IOException(
@@ -73,7 +73,7 @@ namespace ValreRia.Core.Device.RDP {
 					sex.HResult);
 			}
 
-			Logging.Log(Logging.Level.Info, Logging.Topic.RDPDevice,
+			Logging.Log(Logging.Level.Tracing, Logging.Topic.RDPDevice,
 				$"{nameof(VirtualChannel)}.{nameof(Open_Internal)}(string): Opened Virtual Channel \"{channelName}\" as handle 0x{channel.DangerousGetHandle().ToString("X")}");
 			Open_Internal(channel, access, bufferSize, async);
 		}
@@ -85,13 +85,13 @@ namespace ValreRia.Core.Device.RDP {
 				// handle itself.
 				if ( !RDSAPI.WTSVirtualChannelQuery(Channel, RDSAPI.WTS_VIRTUAL_CLASS.WTSVirtualFileHandle, out var SafeBufferHandle, out var len) ) {
 					var  sex = new Win32Exception();
-					Logging.Log(Logging.Level.Info, Logging.Topic.RDPDevice,
+					Logging.Log(Logging.Level.Tracing, Logging.Topic.RDPDevice,
 						$"{nameof(VirtualChannel)}.{nameof(Open_Internal)}(SafeChannelHandle): Failed to query for Virtual File Handle for channel with handle 0x{Channel.DangerousGetHandle().ToString("X")}: system error 0x{sex.NativeErrorCode:X} (HResult 0x{sex.HResult:X}): {sex.Message}");
 
 					throw new IOException(string.Format(Win32ErrorMessageTemplate, sex.NativeErrorCode, nameof(RDSAPI.WTSVirtualChannelQuery), sex.Message), sex.HResult);
 				}
 				if ( SafeBufferHandle.IsInvalid ) {
-					Logging.Log(Logging.Level.Info, Logging.Topic.RDPDevice,
+					Logging.Log(Logging.Level.Tracing, Logging.Topic.RDPDevice,
 						$"{nameof(VirtualChannel)}.{nameof(Open_Internal)}(SafeChannelHandle): Query for Virtual File Handle failed for channel with handle 0x{Channel.DangerousGetHandle().ToString("X")}");
 					throw new IOException($"{nameof(RDSAPI.WTSVirtualChannelQuery)} has not returned a valid buffer.");
 				}
@@ -102,7 +102,7 @@ namespace ValreRia.Core.Device.RDP {
 				using ( SafeBufferHandle )
 					rawHandle = Marshal.ReadIntPtr(SafeBufferHandle.DangerousGetHandle());
 				if ( rawHandle == IntPtr.Zero || rawHandle == new IntPtr(-1) ) {
-					Logging.Log(Logging.Level.Info, Logging.Topic.RDPDevice,
+					Logging.Log(Logging.Level.Tracing, Logging.Topic.RDPDevice,
 						$"{nameof(VirtualChannel)}.{nameof(Open_Internal)}(SafeChannelHandle): Query for Virtual File Handle returned an invalid handle ({rawHandle.ToInt64()}) for channel with handle 0x{Channel.DangerousGetHandle().ToString("X")}");
 					throw new IOException($"{nameof(RDSAPI.WTSVirtualChannelQuery)} has provided an invalid file handle ({rawHandle.ToInt64()}).");
 				}
@@ -111,7 +111,7 @@ namespace ValreRia.Core.Device.RDP {
 				// The stream does not own the handle, so disposing it leaves the handle open. The
 				// channel must outlive the stream, and it is closed after it.
 				Stream = new FileStream(new SafeFileHandle(rawHandle, false), access, StreamBufferSize, async);
-				Logging.Log(Logging.Level.Info, Logging.Topic.RDPDevice,
+				Logging.Log(Logging.Level.Tracing, Logging.Topic.RDPDevice,
 					$"{nameof(VirtualChannel)}.{nameof(Open_Internal)}(SafeChannelHandle): Successfully retrieved Virtual File Handle 0x{rawHandle.ToString("X")} for channel with handle 0x{Channel.DangerousGetHandle().ToString("X")}");
 
 				try {
@@ -177,10 +177,10 @@ namespace ValreRia.Core.Device.RDP {
 				}
 				try {
 					closingStream.Dispose();
-					Logging.Log(Logging.Level.Info, Logging.Topic.RDPDevice,
+					Logging.Log(Logging.Level.Tracing, Logging.Topic.RDPDevice,
 						$"{nameof(VirtualChannel)}.{nameof(DisposeStream)}: Closed {(rawHandle.HasValue ? $"Virtual File Handle 0x{rawHandle.Value.ToString("X")}" : "Stream with undetermined Virtual File Handle")}");
 				} catch ( Exception ex ) {
-					Logging.Log(Logging.Level.Info, Logging.Topic.RDPDevice,
+					Logging.Log(Logging.Level.Tracing, Logging.Topic.RDPDevice,
 						$"{nameof(VirtualChannel)}.{nameof(DisposeStream)}: Failed to close {(rawHandle.HasValue ? $"Virtual File Handle 0x{rawHandle.Value.ToString("X")}" : "Stream with undetermined Virtual File Handle")}: {(ex.HResult == 0 ? "" : $"(HResult=0x{ex.HResult:X}) ")}{ex}");
 				}
 			}
@@ -194,10 +194,10 @@ namespace ValreRia.Core.Device.RDP {
 				var  rawHandle = closingChannel.DangerousGetHandle();
 				try {
 					closingChannel.Dispose();
-					Logging.Log(Logging.Level.Info, Logging.Topic.RDPDevice,
+					Logging.Log(Logging.Level.Tracing, Logging.Topic.RDPDevice,
 						$"{nameof(VirtualChannel)}.{nameof(DisposeChannel)}: Closed Virtual Channel with handle 0x{rawHandle.ToString("X")}");
 				} catch ( Exception ex ) {
-					Logging.Log(Logging.Level.Info, Logging.Topic.RDPDevice,
+					Logging.Log(Logging.Level.Tracing, Logging.Topic.RDPDevice,
 						$"{nameof(VirtualChannel)}.{nameof(DisposeChannel)}: Failed to close Virtual Channel with handle 0x{rawHandle.ToString("X")}: {(ex.HResult == 0 ? "" : $"(HResult=0x{ex.HResult:X}) ")}{ex}");
 				}
 			}

@@ -114,14 +114,14 @@ namespace ValreRia.Core.Device.RDP
 			// There's nobody to receive the message
 			if( Server == null )
 			{
-				Logging.Log(Logging.Level.Warning, Logging.Topic.RDPDeviceWarning, $"{nameof(WebConnectorDevice)}.{nameof(SetLedState)}({mode}): Skipping because not connected to WebConnector");
+				Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceWarning, $"{nameof(WebConnectorDevice)}.{nameof(SetLedState)}({mode}): Skipping because not connected to WebConnector");
 				return;
 			}
 
 			// Update shouldn't be needed
 			if( mode == LightsMode )
 			{
-				Logging.Log(Logging.Level.Info, Logging.Topic.RDPDevice, $"{nameof(WebConnectorDevice)}.{nameof(SetLedState)}({mode}): Skipping because {mode} is already in effect");
+				Logging.Log(Logging.Level.Tracing, Logging.Topic.RDPDevice, $"{nameof(WebConnectorDevice)}.{nameof(SetLedState)}({mode}): Skipping because {mode} is already in effect");
 				return;
 			}
 
@@ -134,7 +134,7 @@ namespace ValreRia.Core.Device.RDP
 					// "4" is sent for insert and "3" for overwrite, matching the values used in
 					// BlinkLights. The timer then toggles between that value and "1".
 					string lightsState = mode == OperationMode.ReadyToInsert ? "4" : "3";
-					Logging.Log(Logging.Level.Warning, Logging.Topic.RDPDevice, $"{nameof(WebConnectorDevice)}.{nameof(SetLedState)}({mode}): Sending \"{lightsState}\"; Starting to blink lights");
+					Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDevice, $"{nameof(WebConnectorDevice)}.{nameof(SetLedState)}({mode}): Sending \"{lightsState}\"; Starting to blink lights");
 					Server.SendText(lightsState);
 					// The first tick flips this to false and sends "1", so the lit state sent here
 					// stays visible for the first half-period.
@@ -152,7 +152,7 @@ namespace ValreRia.Core.Device.RDP
 						default: preBlinkLightsState = "1"; break;
 					}
 					string lightsState = preBlinkLightsState;
-					Logging.Log(Logging.Level.Warning, Logging.Topic.RDPDevice, $"{nameof(WebConnectorDevice)}.{nameof(SetLedState)}({mode}): {(BlinkLightsTimer.Enabled ? "Stopping to blink lights; " : "")}Sending \"{lightsState}\"");
+					Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDevice, $"{nameof(WebConnectorDevice)}.{nameof(SetLedState)}({mode}): {(BlinkLightsTimer.Enabled ? "Stopping to blink lights; " : "")}Sending \"{lightsState}\"");
 					// The timer is stopped before the steady state is sent, so a pending blink
 					// does not overwrite it. An Elapsed callback already running may still send
 					// once.
@@ -264,12 +264,12 @@ namespace ValreRia.Core.Device.RDP
 			}
 			if( TryParseMessage(out int device, out spmControlDeviceEvent buttonEvent, out int lfh) )
 			{
-				Logging.Log(Logging.Level.Debug, Logging.Topic.RDPDevice, "Processing WebConnectorMessage: " + e.Message);
+				Logging.Log(Logging.Level.Tracing, Logging.Topic.RDPDevice, "Processing WebConnectorMessage: " + e.Message);
 				try
 				{
 					ConnectedDevice d = EstablishConnectedDevice(device, lfh);
 					ButtonFlags suppressedButtonEvents = ButtonFlags.None;
-					Logging.Log(Logging.Level.Debug, Logging.Topic.RDPDevice, $"Processing WebConnectorMessage LFH:{d.LFH} ButtonEventStyle:{d.Buttons} event:{buttonEvent}" );
+					Logging.Log(Logging.Level.Tracing, Logging.Topic.RDPDevice, $"Processing WebConnectorMessage LFH:{d.LFH} ButtonEventStyle:{d.Buttons} event:{buttonEvent}" );
 
 					// Detect meant-as-release of button and arm suppression of the press for slider switch emulation
 					// We can't suppress the job after slide, because RSP is not sending position.
@@ -401,12 +401,12 @@ namespace ValreRia.Core.Device.RDP
 				}
 				catch( Exception ex )
 				{
-					Logging.Log(Logging.Level.Debug, Logging.Topic.RDPDeviceError, $"{nameof(WebConnectorDevice)}.{nameof(ProcessReceivedMessage)}: {ex}");
+					Logging.Log(Logging.Level.Tracing, Logging.Topic.RDPDeviceError, $"{nameof(WebConnectorDevice)}.{nameof(ProcessReceivedMessage)}: {ex}");
 				}
 			}
 			else
 			{
-				Logging.Log(Logging.Level.Debug, Logging.Topic.RDPDevice, "Ignoring unknown WebConnectorMessage: " + e.Message);
+				Logging.Log(Logging.Level.Tracing, Logging.Topic.RDPDevice, "Ignoring unknown WebConnectorMessage: " + e.Message);
 			}
 		}
 
@@ -474,7 +474,7 @@ namespace ValreRia.Core.Device.RDP
 
 			if( d is null )
 			{
-				Logging.Log(Logging.Level.Debug, Logging.Topic.RDPDeviceWarning, $"{nameof(WebConnectorDevice)}.{nameof(EstablishConnectedDevice)}: Unexpected LFH number: {lfh}");
+				Logging.Log(Logging.Level.Tracing, Logging.Topic.RDPDeviceWarning, $"{nameof(WebConnectorDevice)}.{nameof(EstablishConnectedDevice)}: Unexpected LFH number: {lfh}");
 				// An unknown model is still stored, so later messages from it do not log the
 				// warning again.
 				d = new();
@@ -498,7 +498,7 @@ namespace ValreRia.Core.Device.RDP
 				or OperationMode.ReadyToOverwrite => "3"
 				, _ => "1"
 			} : "1";
-			Logging.Log(Logging.Level.Info, Logging.Topic.RDPDevice, $"{nameof(WebConnectorDevice)}.{nameof(BlinkLights)}: {nameof(LightsMode)}={LightsMode}; Sending \"{lightsState}\"");
+			Logging.Log(Logging.Level.Tracing, Logging.Topic.RDPDevice, $"{nameof(WebConnectorDevice)}.{nameof(BlinkLights)}: {nameof(LightsMode)}={LightsMode}; Sending \"{lightsState}\"");
 			// Null-conditional, because the timer may still tick after DetachFromServer cleared
 			// Server.
 			Server?.SendText(lightsState);
