@@ -192,7 +192,7 @@ EXPORT BOOL SetupDiGetDeviceRegistryProperty(devset *s, const SP_DEVINFO_DATA *i
 }
 
 /* ---- HID handles: a socket pair per handle, one pump thread per device ---- */
-struct handle { int fd; DWORD access; DWORD nbuf; char name[256]; struct handle *next; };
+struct handle { int fd; DWORD nbuf; char name[256]; struct handle *next; };
 struct dev { char name[256]; int wake[2], npeer; struct { int fd, rd; } peer[64]; struct dev *next; };
 static struct handle *handles;
 static struct dev *devs;
@@ -202,7 +202,9 @@ static void append_output(const char *name, const void *buf, size_t len)
 {
     char path[4096];
     int fd = standin_path(path, sizeof path, "hid/%s/output", name) ? open(path, O_WRONLY | O_APPEND | O_CREAT | O_CLOEXEC, 0644) : -1;
-    if (fd >= 0 && write(fd, buf, len) >= 0) close(fd);
+    if (fd < 0) return;
+    if (write(fd, buf, len) < 0) {}
+    close(fd);
 }
 
 /* Cuts the input FIFO into reports for the read handles, appends what the handles write to
@@ -293,7 +295,6 @@ int hid_open(const char *name, DWORD access)
         handles = h;
     }
     h->fd = fd;
-    h->access = access;
     h->nbuf = 32;
     strcpy(h->name, name);
     pthread_mutex_unlock(&lock);
