@@ -154,7 +154,8 @@ namespace RdpClientHost
                 }
             }
             Console.WriteLine("Server closed the channel.");
-            Disconnected?.Invoke(this, EventArgs.Empty);
+            try { Disconnected?.Invoke(this, EventArgs.Empty); }
+            catch (Exception e) { Console.WriteLine("Disconnected handler threw " + e.GetType().Name + ": " + e.Message); }
             close(peer);
         }
 
