@@ -371,7 +371,7 @@ namespace ValreRia.Core.Device
 								EnumDevices.USB_DEVICE_SPEECHMIKE_AIR_3020);
 
 						case ProductId.SpeechMike_32x0_38x0:
-							return DetectByLfhNumber(new SpM3200_3300(HidDevice, EnumDevices.USB_DEVICE_PHILIPS_DPM9400),
+							return DetectByLfhNumber(new SpM3200_3300(HidDevice, EnumDevices.USB_DEVICE_SPEECHMIKE_3200),
 								EnumDevices.USB_DEVICE_SPEECHMIKE_3200, EnumDevices.USB_DEVICE_SPEECHMIKE_3210,
 								EnumDevices.USB_DEVICE_SPEECHMIKE_3220, EnumDevices.USB_DEVICE_SPEECHMIKE_3300,
 								EnumDevices.USB_DEVICE_SPEECHMIKE_3310, EnumDevices.USB_DEVICE_SPEECHMIKE_3500,
@@ -396,7 +396,7 @@ namespace ValreRia.Core.Device
 
 						case ProductId.SpeechMike_5284:
 							return DetectByLfhNumber(
-								new SpM5272_5282(HidDevice, EnumDevices.USB_DEVICE_PHILIPS_DPM6000),
+								new SpM5272_5282(HidDevice, EnumDevices.USB_DEVICE_SPEECHMIKE_5272),
 								EnumDevices.USB_DEVICE_SPEECHMIKE_5272, EnumDevices.USB_DEVICE_SPEECHMIKE_5282);
 
 						case ProductId.SpeechMike_6264:

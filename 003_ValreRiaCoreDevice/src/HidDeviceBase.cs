@@ -20,12 +20,12 @@ namespace ValreRia.Core.Device {
 
         /// <summary>
         /// Reading returns the cached number, or queries the device once; a subclass's HandleData
-        /// reports a received number through the setter, which only fills the value ReadLFHNumber
-        /// is waiting for.
+        /// reports a received number through the setter, which updates the cached number and
+        /// fills the value ReadLFHNumber is waiting for.
         /// </summary>
         public int LFHNumber {
             get => _LFHNumber ?? ReadLFHNumber();
-            protected set => _LastReceivedLfhNumber = value;
+            protected set => _LFHNumber = _LastReceivedLfhNumber = value;
         }
         int? _LFHNumber;
         int _LastReceivedLfhNumber;

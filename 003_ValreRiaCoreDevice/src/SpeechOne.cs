@@ -27,10 +27,7 @@ namespace ValreRia.Core.Device
         protected override String DeviceThreadName { get { return "SpeechOne-DeviceThread"; } }
 
         public SpeechOne() : base(EnumDevices.USB_DEVICE_PHILIPS_SPEECH_ONE, false) { }
-        /// <summary>
-        /// The hidDevice argument is ignored; both constructors produce the same object.
-        /// </summary>
-        public SpeechOne(THidDevice hidDevice) : base(EnumDevices.USB_DEVICE_PHILIPS_SPEECH_ONE, false) { }    
+        public SpeechOne(THidDevice hidDevice) : base(hidDevice, EnumDevices.USB_DEVICE_PHILIPS_SPEECH_ONE) { }    
 
         spmBatteryStatus BatteryStatus;
         spmWirelessStatus WirelessStatus;

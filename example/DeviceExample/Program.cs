@@ -5,7 +5,8 @@ namespace DeviceExample
 {
     /// <summary>
     /// Opens a device through DNDevice and prints every DeviceMessageEvent until Enter is pressed.
-    /// Usage: DeviceExample [auto|&lt;EnumDevices name&gt;] [COMx] [remote] [sdk]
+    /// Usage: DeviceExample [auto|list|&lt;EnumDevices name&gt;] [COMx] [remote] [sdk]; list only prints what
+    /// DNDevice.AutoDetectAll finds.
     /// While open, "led LEDRecordON" (an EnumLEDStatus), "led 1 LEDRed LEDOn" (number, colour, mode)
     /// and "cleanup" drive the LEDs.
     /// </summary>
@@ -14,10 +15,18 @@ namespace DeviceExample
         public static int Main(string[] args)
         {
             string deviceName = args.Length > 0 ? args[0] : "auto";
+            if (deviceName == "list")
+            {
+                HidDeviceAutoDetector all = DNDevice.AutoDetectAll();
+                Console.WriteLine("Detected: " + string.Join(", ", all.DetectedDevices));
+                foreach (var lfh in all.LfhDetections)
+                    Console.WriteLine("LFH number asked as " + lfh.Item1 + ": " + lfh.Item2 + ", model " + lfh.Item3);
+                return 0;
+            }
             EnumDevices device = deviceName == "auto"
                 ? DNDevice.AutoDetectOne(d => true)
                 : (EnumDevices)Enum.Parse(typeof(EnumDevices), deviceName, true);
-            string comPort = Array.Find(args, a => a.StartsWith("COM", StringComparison.OrdinalIgnoreCase));
+            string comPort = Array.Find(args, a => a != deviceName && a.StartsWith("COM", StringComparison.OrdinalIgnoreCase));
 
             using (var dnDevice = new DNDevice("en-GB")
             {

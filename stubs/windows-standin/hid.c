@@ -191,9 +191,9 @@ EXPORT BOOL SetupDiGetDeviceRegistryProperty(devset *s, const SP_DEVINFO_DATA *i
     return ok();
 }
 
-/* ---- HID handles: a socket pair per handle, one pump thread per device ---- */
+/* ---- HID handles: a socket pair per handle, one pump thread per device folder ---- */
 struct handle { int fd; DWORD nbuf; char name[256]; struct handle *next; };
-struct dev { char name[256]; int wake[2], npeer; struct { int fd, rd; } peer[64]; struct dev *next; };
+struct dev { char name[256], input[4096]; int wake[2], npeer; struct { int fd, rd; } peer[64]; struct dev *next; };
 static struct handle *handles;
 static struct dev *devs;
 static pthread_mutex_t lock = PTHREAD_MUTEX_INITIALIZER;
@@ -212,11 +212,10 @@ static void append_output(const char *name, const void *buf, size_t len)
 static void *pump(void *arg)
 {
     struct dev *d = arg;
-    char path[4096], buf[4096], out[4096];
+    char buf[4096], out[4096];
     struct stat st;
     size_t have = 0;
-    int fifo = standin_path(path, sizeof path, "hid/%s/input", d->name) && !stat(path, &st)
-        && S_ISFIFO(st.st_mode) ? open(path, O_RDWR | O_CLOEXEC) : -1;
+    int fifo = !stat(d->input, &st) && S_ISFIFO(st.st_mode) ? open(d->input, O_RDWR | O_CLOEXEC) : -1;
     for (;;) {
         struct pollfd pf[66] = { { d->wake[0], POLLIN }, { fifo, POLLIN } };
         pthread_mutex_lock(&lock);
@@ -264,12 +263,14 @@ int hid_open(const char *name, DWORD access)
     } else {
         struct dev *d;
         if (socketpair(AF_UNIX, SOCK_STREAM | SOCK_CLOEXEC, 0, sv)) return errno = ERROR_GEN_FAILURE, -1;
+        standin_path(path, sizeof path, "hid/%s/input", name); /* a pump per folder, as the folder may change */
         pthread_mutex_lock(&lock);
-        for (d = devs; d && strcmp(d->name, name); d = d->next) {}
+        for (d = devs; d && strcmp(d->input, path); d = d->next) {}
         if (!d) {
             pthread_t th;
             d = calloc(1, sizeof *d);
             strcpy(d->name, name);
+            strcpy(d->input, path);
             pipe2(d->wake, O_CLOEXEC | O_NONBLOCK);
             d->next = devs;
             devs = d;
