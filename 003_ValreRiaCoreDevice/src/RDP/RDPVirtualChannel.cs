@@ -222,13 +222,6 @@ namespace ValreRia.Core.Device.RDP
                         break;
                     }
 
-                    // Yield any preceding data from the line buffer.
-                    if (lineBuffer.Length > 0)
-                    {
-                        TextDataReceived(Encoding.UTF8.GetString(lineBuffer.ToArray()));
-                        lineBuffer.SetLength(0);
-                    }
-
                     // We split the buffer on line breaks.
                     int offset = 0; // Offset where the buffer start without the line break.
                     for (int i = 0; i < bytesCount; i++)
@@ -272,11 +265,13 @@ namespace ValreRia.Core.Device.RDP
                     if (offset == 0 && Encoding.UTF8.GetString(readBuffer, offset, bytesCount - offset).EndsWith("}"))
                     {
                         // In case the client doesn't support line breaks, we accept json data ending in "}" as a frame.
-                        TextDataReceived(Encoding.UTF8.GetString(readBuffer, 0, bytesCount));
+                        lineBuffer.Write(readBuffer, 0, bytesCount);
+                        TextDataReceived(Encoding.UTF8.GetString(lineBuffer.ToArray()));
+                        lineBuffer.SetLength(0);
                     }
                     else if (offset < bytesCount)
                     {
-                        // To be buffered and yielded at the next iteration.
+                        // Buffered until the rest of its line or frame arrives.
                         lineBuffer.Write(readBuffer, offset, bytesCount - offset);
                     }
                 }
