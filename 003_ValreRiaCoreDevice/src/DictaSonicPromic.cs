@@ -8,7 +8,7 @@ namespace ValreRia.Core.Device
     /// loads the library, switches the device into PC mode, clears the lights and starts a polling
     /// thread, and on failure leaves UsedDevice as USB_DEVICE_NONE.
     /// </summary>
-    internal class DictaSonicPromic : RecorderDeviceBaseClass, ICoreDevice
+    internal class DictaSonicPromic : RecorderDeviceBaseClass, ICoreDevice, ILEDDevice
     {
         private TReadUACB ReadUACB;
 
@@ -72,7 +72,7 @@ namespace ValreRia.Core.Device
         /// Maps only the record and insert statuses; any other status falls through with the
         /// defaults, which turns the red light off.
         /// </summary>
-        public void SetLEDState(EnumLEDStatus LEDStatus)
+        public void SetLEDState(EnumLEDStatus LEDStatus, OperationMode mode = OperationMode.Neutral)
         {
             EnumLEDMode aMode = EnumLEDMode.LEDOff;
             EnumLEDColor aColor = EnumLEDColor.LEDRed;
@@ -111,7 +111,7 @@ namespace ValreRia.Core.Device
         /// off, 1 on and 2 blinking, and fast and slow blink both give mode 2. A colour and mode
         /// pair not matched here sends nothing.
         /// </summary>
-        public void SetLEDStateEx(EnumLEDColor Color, EnumLEDMode Mode)
+        public void SetLEDStateEx(EnumLEDColor Color, EnumLEDMode Mode, OperationMode mode = OperationMode.Neutral)
         {
             if (Color == EnumLEDColor.LEDRed && (byte)Mode == 0)
             {
@@ -172,6 +172,13 @@ namespace ValreRia.Core.Device
                 else SetLED(0, 2);
             }
         }
+
+        /// <summary>
+        /// The lights have no numbers; LEDNr is not read.
+        /// </summary>
+        public void SetLEDStateEx(byte LEDNr, EnumLEDColor Color, EnumLEDMode Mode, OperationMode mode = OperationMode.Neutral) => SetLEDStateEx(Color, Mode);
+
+        public void SetLEDStateEx(byte LEDNr, EnumLEDMode Mode, OperationMode mode = OperationMode.Neutral) => SetLEDStateEx(EnumLEDColor.LEDAllColors, Mode);
 
         public void CleanupAllLED()
         {

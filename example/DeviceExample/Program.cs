@@ -1,4 +1,6 @@
 using System;
+using System.Threading.Tasks;
+using System.Windows.Forms;
 using ValreRia.Core.Device;
 
 namespace DeviceExample
@@ -7,8 +9,9 @@ namespace DeviceExample
     /// Opens a device through DNDevice and prints every DeviceMessageEvent until Enter is pressed.
     /// Usage: DeviceExample [auto|list|&lt;EnumDevices name&gt;] [COMx] [remote] [sdk]; list only prints what
     /// DNDevice.AutoDetectAll finds.
-    /// While open, "led LEDRecordON" (an EnumLEDStatus), "led 1 LEDRed LEDOn" (number, colour, mode)
-    /// and "cleanup" drive the LEDs.
+    /// While open, "led LEDRecordON" (an EnumLEDStatus), "led 1 LEDRed LEDOn" (number, colour, mode),
+    /// each with an optional OperationMode word at the end ("led LEDRecordON Insert"), and "cleanup"
+    /// drive the LEDs.
     /// </summary>
     public static class Program
     {
@@ -46,25 +49,45 @@ namespace DeviceExample
                     Console.WriteLine("LFH number: " + dnDevice.LFHNumberedDevice.LFHNumber);
 
                 string line;
-                while (!string.IsNullOrEmpty(line = Console.ReadLine()))
+                while (!string.IsNullOrEmpty(line = ReadLine()))
                 {
                     string[] words = line.Split(' ');
+                    // An OperationMode word at the end goes to the LED call as its last argument.
+                    OperationMode mode = OperationMode.Neutral;
+                    if (words.Length > 2 && Enum.TryParse(words[words.Length - 1], out mode))
+                        Array.Resize(ref words, words.Length - 1);
                     ILEDDevice leds = dnDevice.LEDController;
                     if (leds == null)
                         Console.WriteLine("This device has no LEDs.");
                     else if (words[0] == "cleanup")
                         leds.CleanupAllLED();
                     else if (words[0] == "led" && words.Length == 2)
-                        leds.SetLEDState((EnumLEDStatus)Enum.Parse(typeof(EnumLEDStatus), words[1]));
+                        leds.SetLEDState((EnumLEDStatus)Enum.Parse(typeof(EnumLEDStatus), words[1]), mode);
                     else if (words[0] == "led" && words.Length == 4)
                         leds.SetLEDStateEx(byte.Parse(words[1]), (EnumLEDColor)Enum.Parse(typeof(EnumLEDColor), words[2]),
-                            (EnumLEDMode)Enum.Parse(typeof(EnumLEDMode), words[3]));
+                            (EnumLEDMode)Enum.Parse(typeof(EnumLEDMode), words[3]), mode);
                     else
-                        Console.WriteLine("Commands: led <EnumLEDStatus> | led <nr> <EnumLEDColor> <EnumLEDMode> | cleanup; Enter ends.");
+                        Console.WriteLine("Commands: led <EnumLEDStatus> [<OperationMode>] | led <nr> <EnumLEDColor> <EnumLEDMode> [<OperationMode>] | cleanup; Enter ends.");
                 }
                 dnDevice.Close();
             }
             return 0;
         }
+
+        /// <summary>
+        /// Reads a line while this thread pumps window messages: the devices behind vendor libraries
+        /// (ODI recorders, the RS24/RS26 foot switch) send theirs to a window made on this thread.
+        /// Without a display Mono's Windows Forms can't start, and no such window exists either.
+        /// </summary>
+        static string ReadLine()
+        {
+            Task<string> line = Task.Run(Console.ReadLine);
+            while (pump && !line.Wait(20))
+                try { Application.DoEvents(); }
+                catch (TypeInitializationException) { pump = false; }
+            return line.Result;
+        }
+
+        static bool pump = true;
     }
 }

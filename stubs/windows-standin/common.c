@@ -2,7 +2,8 @@
    Mono. Mono only accepts in new FileStream(SafeFileHandle, ...) a descriptor that its own I/O
    layer opened, so mono_fd has Mono open /dev/null (a character device: not seekable) through
    its embedding API and moves the stand-in's descriptor onto that number. Closing then goes
-   through Mono (SafeFileHandle or the kept stream), which keeps Mono's descriptor table right. */
+   through Mono (SafeFileHandle or the kept stream), which keeps Mono's descriptor table right.
+   Window messages for Windows Forms windows are posted through Mono as well (post_message). */
 #define _GNU_SOURCE
 #include "winstandin.h"
 #include <dlfcn.h>
@@ -39,6 +40,8 @@ static struct {
     uint32_t (*gchandle_new)(P obj, int pinned);
     P (*gchandle_get_target)(uint32_t handle);
     void (*gchandle_free)(uint32_t handle);
+    P (*get_root_domain)(void); P (*thread_attach)(P domain); void (*thread_detach)(P thread);
+    P (*image_loaded)(const char *name);
 } mono;
 static P m_open, m_handle, m_value, m_invalid, m_suppress, m_dispose;
 static pthread_once_t once = PTHREAD_ONCE_INIT;
@@ -51,22 +54,33 @@ static P method(const char *ns, const char *cls, const char *desc)
     return m;
 }
 
+/* A thread Mono didn't start (mono_domain_get is NULL there) is attached to the root domain for
+   one call and detached after it, so it never holds up the garbage collector while it waits
+   elsewhere. */
+static P attach(void)
+{
+    return mono.domain_get() ? NULL : mono.thread_attach(mono.get_root_domain());
+}
+
 static void init(void)
 {
     static const char *names[] = { "mono_domain_get", "mono_get_corlib", "mono_class_from_name",
         "mono_method_desc_new", "mono_method_desc_search_in_class", "mono_method_desc_free",
         "mono_runtime_invoke", "mono_string_new", "mono_object_unbox", "mono_gchandle_new",
-        "mono_gchandle_get_target", "mono_gchandle_free" };
+        "mono_gchandle_get_target", "mono_gchandle_free", "mono_get_root_domain", "mono_thread_attach",
+        "mono_thread_detach", "mono_image_loaded" };
     void **slot = (void **)&mono;
     for (size_t i = 0; i < sizeof names / sizeof *names; i++)
         if (!(slot[i] = dlsym(RTLD_DEFAULT, names[i]))) { mono.domain_get = NULL; return; }
-    if (!mono.domain_get()) { mono.domain_get = NULL; return; }
+    if (!mono.get_root_domain()) { mono.domain_get = NULL; return; }
+    P thread = attach();
     m_open = method("System.IO", "File", "System.IO.File:Open(string,System.IO.FileMode,System.IO.FileAccess,System.IO.FileShare)");
     m_handle = method("System.IO", "FileStream", "System.IO.FileStream:get_SafeFileHandle()");
     m_value = method("System.Runtime.InteropServices", "SafeHandle", "System.Runtime.InteropServices.SafeHandle:DangerousGetHandle()");
     m_invalid = method("System.Runtime.InteropServices", "SafeHandle", "System.Runtime.InteropServices.SafeHandle:SetHandleAsInvalid()");
     m_suppress = method("System", "GC", "System.GC:SuppressFinalize(object)");
     m_dispose = method("System.IO", "Stream", "System.IO.Stream:Dispose()");
+    if (thread) mono.thread_detach(thread);
 }
 
 int mono_fd(int fd, uint32_t *keep)
@@ -98,4 +112,27 @@ void mono_close(uint32_t keep)
     if (!keep) return;
     mono.runtime_invoke(m_dispose, mono.gchandle_get_target(keep), NULL, &exc);
     mono.gchandle_free(keep);
+}
+
+void post_message(uint32_t hwnd, uint32_t msg, intptr_t wparam, intptr_t lparam)
+{
+    static pthread_mutex_t lock = PTHREAD_MUTEX_INITIALIZER;
+    static P post;
+    pthread_once(&once, init);
+    if (!mono.domain_get) return;
+    P thread = attach(), exc = NULL;
+    pthread_mutex_lock(&lock);
+    P image = post ? NULL : mono.image_loaded("System.Windows.Forms");
+    P klass = image ? mono.class_from_name(image, "System.Windows.Forms", "XplatUI") : NULL;
+    if (klass) {
+        P d = mono.method_desc_new("System.Windows.Forms.XplatUI:PostMessage(intptr,System.Windows.Forms.Msg,intptr,intptr)", 1);
+        post = mono.method_desc_search_in_class(d, klass);
+        mono.method_desc_free(d);
+    }
+    pthread_mutex_unlock(&lock);
+    intptr_t window = hwnd;
+    int32_t message = msg;
+    P args[4] = { &window, &message, &wparam, &lparam };
+    if (post) mono.runtime_invoke(post, NULL, args, &exc);
+    if (thread) mono.thread_detach(thread);
 }

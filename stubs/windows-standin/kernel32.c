@@ -195,10 +195,7 @@ EXPORT BOOL EscapeCommFunction(HANDLE h, DWORD func)
 }
 
 /* ---- the rest ---- */
-/* The vendor DLLs (OdiAPI.DLL, UACB.DLL, ...) can't be had. */
-EXPORT void *LoadLibraryA(const char *name) { errno = ERROR_MOD_NOT_FOUND; return NULL; }
-EXPORT void *GetProcAddress(void *module, const char *name) { errno = module ? ERROR_PROC_NOT_FOUND : ERROR_INVALID_HANDLE; return NULL; }
-EXPORT BOOL FreeLibrary(void *module) { return fail(ERROR_INVALID_HANDLE); }
+/* LoadLibraryA, GetProcAddress and FreeLibrary: lib.c. */
 
 EXPORT BOOL QueryPerformanceFrequency(int64_t *freq) { *freq = 1000000000; return ok(); }
 EXPORT BOOL QueryPerformanceCounter(int64_t *count)

@@ -1,5 +1,6 @@
 /* Windows API stand-in: declarations shared by its source files. The library stands in for the
-   parts of hid.dll, setupapi.dll, kernel32.dll, wtsapi32.dll and user32.dll that NorroRa calls,
+   parts of hid.dll, setupapi.dll, kernel32.dll, wtsapi32.dll and user32.dll that NorroRa calls
+   and for the vendor driver libraries it loads,
    and answers from the folder named by WINDOWS_STANDIN_DIR (see README.md). */
 #ifndef WINSTANDIN_H
 #define WINSTANDIN_H
@@ -34,6 +35,10 @@ char *standin_path(char *buf, size_t size, const char *fmt, ...);
 int mono_fd(int fd, uint32_t *keep);
 /* Disposes a stream kept by mono_fd, which closes its descriptor through Mono. */
 void mono_close(uint32_t keep);
+
+/* Posts a window message to a Windows Forms window through Mono's message queue, from any
+   thread (XplatUI.PostMessage); it reaches the window's WndProc when its thread pumps. */
+void post_message(uint32_t hwnd, uint32_t msg, intptr_t wparam, intptr_t lparam);
 
 /* Open a device of the folder for CreateFile; both return the handle or -1 with errno set. */
 int hid_open(const char *name, DWORD access);

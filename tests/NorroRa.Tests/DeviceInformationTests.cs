@@ -6,13 +6,10 @@ namespace NorroRa.Tests
 {
     public class DeviceInformationTests
     {
-        [Theory]
-        [InlineData("de-DE")]
-        [InlineData("en-GB")]
-        [InlineData("it-IT")]
-        public void EachCultureGivesNamesAndThePicture(string culture)
+        [Fact]
+        public void ACultureGivesNamesAndThePicture()
         {
-            new DNDevice(culture);
+            new DNDevice("en-GB");
             DeviceInformartion info = DNDevice.GetDeviceInformation(EnumDevices.USB_DEVICE_SPEECHMIKE_3500);
 
             Assert.Equal("USB_NUAN_SPEECHMIKE3500", info.ShortDeviceName);

@@ -7,6 +7,7 @@ using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using System.Windows.Forms;
 using ValreRia.Core.Device;
 using Xunit;
 
@@ -165,6 +166,76 @@ namespace NorroRa.Tests
         }
 
         /// <summary>
+        /// The Promic behind UACB.DLL: no identity, no open. The open turns PC mode on (0x91) and the
+        /// three lights off (0x40, light); each input word gives the messages of its transition; an
+        /// LED call writes its light command, and Close turns the lights and PC mode off (0x90).
+        /// </summary>
+        [Fact]
+        public void PromicInputWordsBecomeMessagesAndLightsAndPcModeAreWritten()
+        {
+            using (var s = new StandIn())
+            {
+                string folder = s.Lib("UACB.DLL");
+                File.WriteAllText(Path.Combine(folder, "ident"), "");
+                s.Open(EnumDevices.USB_DEVICE_GRUNDIG_PROMIC, expected: DNDevice.EnumErrors.ERROR_CANT_OPEN);
+
+                File.Delete(Path.Combine(folder, "output"));   // the failed open closed the device again
+                File.WriteAllText(Path.Combine(folder, "ident"), "Promic");
+                DNDevice dn = s.Open(EnumDevices.USB_DEVICE_GRUNDIG_PROMIC);
+                // Record, released; rewind, back to start (a play press); start, back to stop.
+                foreach (var (word, count) in new[] { ("256", 1), ("0", 2), ("3", 3), ("1", 6), ("0", 8) })
+                {
+                    s.LibLine("UACB.DLL", word);
+                    s.WaitMessages(count);
+                }
+                Assert.Equal("Record_On Record_Off Rew_On Rew_Off Listen_On Listen_Off Stop_On Stop_Off", s.WaitMessages(8));
+                dn.LEDController.SetLEDState(EnumLEDStatus.LEDRecordON);
+                dn.Close();
+                Assert.Equal(new[] { "91", "40 0", "40 1", "40 2", "41 0", "40 0", "40 1", "40 2", "90" }, File.ReadAllLines(Path.Combine(folder, "output")));
+            }
+        }
+
+        /// <summary>
+        /// An ODI recorder is claimed by the handle its open notification gives, its button events
+        /// become messages (record is one press), and Close gives it back by its MCI strings.
+        /// </summary>
+        [Theory]
+        [InlineData(EnumDevices.USB_DEVICE_OLYMPUS_DS3300)]
+        [InlineData(EnumDevices.USB_DEVICE_OLYMPUS_DS4000)]
+        public void OdiRecorderIsClaimedByItsHandleAndButtonEventsBecomeMessages(EnumDevices device)
+        {
+            using (var s = new StandIn())
+            {
+                string folder = s.Lib("OdiAPI.DLL");
+                s.Lib("OdiOlDVR.DLL");
+                File.WriteAllText(Path.Combine(folder, "handle"), "4660");
+                DNDevice dn = s.Open(device);
+                Assert.Equal(device, dn.UsedDevice);
+                foreach (string line in new[] { "1532 1", "1531 1", "1531 2" })
+                    s.LibLine("OdiAPI.DLL", line);
+                Assert.Equal("Record_On Record_Off FF_On FF_Off", s.WaitMessages(4, pump: true));
+                dn.Close();
+                Assert.Equal(new[] { "open OlymDev alias olymdev1 notify shareable device change",
+                    "changemode olymdev1 wait devicehandle 4660 mode 12", "changemode olymdev1 wait devicehandle 4660 mode 2",
+                    "buttondisable olymdev1 wait notify devicehandle 4660", "close olymdev1" }, File.ReadAllLines(Path.Combine(folder, "output")));
+            }
+        }
+
+        [Fact]
+        public void Rs24PedalEventsBecomeTheSubstituteMessages()
+        {
+            using (var s = new StandIn())
+            {
+                s.Lib("USBFootSW.DLL");
+                s.Open(EnumDevices.USB_DEVICE_OLYMPUS_RS24_FS);
+                // Left pedal pressed and released, then the centre one.
+                foreach (string line in new[] { "1525 4", "1525 0x8004", "1525 8", "1525 0x8008" })
+                    s.LibLine("USBFootSW.DLL", line);
+                Assert.Equal("Rew_On Rew_Off FF_On FF_Off", s.WaitMessages(4, pump: true));
+            }
+        }
+
+        /// <summary>
         /// A stand-in folder for one test (WINDOWS_STANDIN_DIR), the DNDevice opened on it and the
         /// messages it raised.
         /// </summary>
@@ -181,9 +252,9 @@ namespace NorroRa.Tests
                 dn.DeviceMessageEvent += messages.Enqueue;
             }
 
-            public DNDevice Open(EnumDevices device, string port = null)
+            public DNDevice Open(EnumDevices device, string port = null, DNDevice.EnumErrors expected = DNDevice.EnumErrors.ERROR_NOERROR)
             {
-                Assert.Equal(DNDevice.EnumErrors.ERROR_NOERROR, dn.Open(device, port));
+                Assert.Equal(expected, dn.Open(device, port));
                 return dn;
             }
 
@@ -195,6 +266,11 @@ namespace NorroRa.Tests
             }
 
             public string Com(string port) => Folder("com", port);
+
+            /// <summary>A vendor library's folder (stubs/windows-standin/lib.c).</summary>
+            public string Lib(string name) => Folder("lib", name);
+
+            public void LibLine(string name, string line) => Write(Path.Combine(dir, "lib", name, "input"), Encoding.ASCII.GetBytes(line + "\n"));
 
             string Folder(string kind, string name)
             {
@@ -244,9 +320,10 @@ namespace NorroRa.Tests
                 }
             });
 
-            public string WaitMessages(int count)
+            /// <summary>With pump, this thread pumps the window messages that some devices get meanwhile.</summary>
+            public string WaitMessages(int count, bool pump = false)
             {
-                Until(() => messages.Count >= count, null);
+                Until(() => { if (pump) Application.DoEvents(); return messages.Count >= count; }, null);
                 return string.Join(" ", messages);
             }
 
