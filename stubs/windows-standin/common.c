@@ -12,6 +12,7 @@
 #include <stdarg.h>
 #include <stdio.h>
 #include <stdlib.h>
+#include <string.h>
 #include <unistd.h>
 
 char *standin_path(char *buf, size_t size, const char *fmt, ...)
@@ -81,6 +82,22 @@ static void init(void)
     m_suppress = method("System", "GC", "System.GC:SuppressFinalize(object)");
     m_dispose = method("System.IO", "Stream", "System.IO.Stream:Dispose()");
     if (thread) mono.thread_detach(thread);
+}
+
+void take_lines(int fd, char *buf, size_t size, size_t *len, void (*line)(void *ctx, char *text), void *ctx)
+{
+    ssize_t r;
+    while (fd >= 0 && (r = read(fd, buf + *len, size - 1 - *len)) > 0) {
+        char *nl;
+        buf[*len += r] = 0;
+        while ((nl = strchr(buf, '\n'))) {
+            *nl = 0;
+            line(ctx, buf);
+            *len -= nl + 1 - buf;
+            memmove(buf, nl + 1, *len + 1);
+        }
+        if (*len == size - 1) *len = 0; /* an overlong line is dropped */
+    }
 }
 
 int mono_fd(int fd, uint32_t *keep)

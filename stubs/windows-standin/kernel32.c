@@ -53,7 +53,8 @@ static const struct { const char *name; unsigned ms, ev; } lines[] = {
     { "CTS", MS_CTS_ON, 0x8 }, { "DSR", MS_DSR_ON, 0x10 }, { "RING", MS_RING_ON, 0x100 }, { "RLSD", MS_RLSD_ON, 0x20 } };
 struct port {
     int fd, in, wake[2];
-    unsigned status, mask, events, gen, out, len;
+    unsigned status, mask, events, gen, out;
+    size_t len;
     char name[64], line[256];
     struct port *next;
 };
@@ -102,27 +103,24 @@ static struct port *port(HANDLE h)
     return p; /* locked */
 }
 
-/* Applies the complete lines waiting in the FIFO; watched lines that change become events. */
+/* One line of modem-line changes; watched lines that change become events. */
+static void apply_line(void *arg, char *text)
+{
+    struct port *p = arg;
+    char *tok, *save;
+    unsigned old = p->status;
+    for (tok = strtok_r(text, " \t\r,", &save); tok; tok = strtok_r(NULL, " \t\r,", &save))
+        for (size_t i = 0; i < sizeof lines / sizeof *lines; i++)
+            if (!strncasecmp(tok, lines[i].name, strlen(lines[i].name)) && tok[strlen(lines[i].name)] == '=')
+                p->status = atoi(tok + strlen(lines[i].name) + 1) ? p->status | lines[i].ms : p->status & ~lines[i].ms;
+    for (size_t i = 0; i < sizeof lines / sizeof *lines; i++)
+        if ((old ^ p->status) & lines[i].ms) p->events |= lines[i].ev & p->mask;
+}
+
+/* Applies the complete lines waiting in the FIFO. */
 static void drain(struct port *p)
 {
-    ssize_t r;
-    while (p->in >= 0 && (r = read(p->in, p->line + p->len, sizeof p->line - 1 - p->len)) > 0) {
-        char *nl, *tok, *save;
-        p->line[p->len += r] = 0;
-        while ((nl = strchr(p->line, '\n'))) {
-            *nl = 0;
-            unsigned old = p->status;
-            for (tok = strtok_r(p->line, " \t\r,", &save); tok; tok = strtok_r(NULL, " \t\r,", &save))
-                for (size_t i = 0; i < sizeof lines / sizeof *lines; i++)
-                    if (!strncasecmp(tok, lines[i].name, strlen(lines[i].name)) && tok[strlen(lines[i].name)] == '=')
-                        p->status = atoi(tok + strlen(lines[i].name) + 1) ? p->status | lines[i].ms : p->status & ~lines[i].ms;
-            for (size_t i = 0; i < sizeof lines / sizeof *lines; i++)
-                if ((old ^ p->status) & lines[i].ms) p->events |= lines[i].ev & p->mask;
-            p->len -= nl + 1 - p->line;
-            memmove(p->line, nl + 1, p->len + 1);
-        }
-        if (p->len == sizeof p->line - 1) p->len = 0; /* an overlong line is dropped */
-    }
+    take_lines(p->in, p->line, sizeof p->line, &p->len, apply_line, p);
 }
 
 /* Any call ends a WaitCommEvent pending on another thread (FALSE, event mask 0). */

@@ -33,7 +33,7 @@ struct lib {
     const struct proc *procs;
     int refs, in, wake[2], reading;
     pthread_t reader;
-    void (*line)(struct lib *, const char *);
+    void (*line)(void *lib, char *text);
     uint32_t hwnd;
 };
 enum { UACB, ODI_API, ODI_DVR, FOOT_SW, LIBS };
@@ -58,22 +58,11 @@ static void *read_lines(void *arg)
     struct lib *l = arg;
     char buf[256];
     size_t len = 0;
-    ssize_t r;
     for (;;) {
         struct pollfd pf[2] = { { l->wake[0], POLLIN, 0 }, { l->in, POLLIN, 0 } };
         poll(pf, 2, -1);
         if (pf[0].revents) return NULL;
-        while ((r = read(l->in, buf + len, sizeof buf - 1 - len)) > 0) {
-            char *nl;
-            buf[len += r] = 0;
-            while ((nl = strchr(buf, '\n'))) {
-                *nl = 0;
-                l->line(l, buf);
-                len -= nl + 1 - buf;
-                memmove(buf, nl + 1, len + 1);
-            }
-            if (len == sizeof buf - 1) len = 0; /* an overlong line is dropped */
-        }
+        take_lines(l->in, buf, sizeof buf, &len, l->line, l);
     }
 }
 
@@ -99,8 +88,9 @@ static void stop_reading(struct lib *l)
 }
 
 /* "<message> <wParam> [<lParam>]" becomes a window message to the window the code gave. */
-static void post_line(struct lib *l, const char *text)
+static void post_line(void *lib, char *text)
 {
+    struct lib *l = lib;
     char *end;
     unsigned long msg = strtoul(text, &end, 0);
     long wparam = strtol(end, &end, 0), lparam = strtol(end, &end, 0);
@@ -112,7 +102,7 @@ enum { I2C_READ_IDENT = 18, I2C_READ_INPUTS = 96 };
 static volatile int32_t input_word;
 static int inputs_asked;
 
-static void word_line(struct lib *l, const char *text) { input_word = strtol(text, NULL, 0); }
+static void word_line(void *lib, char *text) { input_word = strtol(text, NULL, 0); }
 
 static int I2cWrite(uint8_t chip, uint16_t adr_len, const uint8_t *adr, uint16_t len, const uint8_t *data)
 {

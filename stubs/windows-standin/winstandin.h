@@ -28,6 +28,11 @@ static inline BOOL ok(void) { errno = 0; return 1; }
    unset or the path does not fit. */
 char *standin_path(char *buf, size_t size, const char *fmt, ...);
 
+/* Reads what waits on the non-blocking descriptor fd into buf (size bytes; *len bytes of an
+   unfinished line are kept there between calls) and hands each complete line, without its
+   newline, to line(ctx, text). */
+void take_lines(int fd, char *buf, size_t size, size_t *len, void (*line)(void *ctx, char *text), void *ctx);
+
 /* Makes fd usable as a Mono file handle: Mono opens /dev/null as a FileStream, fd is moved onto
    that descriptor number and closed, and the number is returned (-1 on failure). With keep ==
    NULL the stream gives the handle up, so the caller's SafeFileHandle owns it; otherwise the
