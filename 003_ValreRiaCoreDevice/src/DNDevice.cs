@@ -210,10 +210,14 @@ namespace ValreRia.Core.Device
 		/// </summary>
 		public void Dispose() // IDisposable
 			{
-			// Dispose clears the shared table and closes the shared device but does not detach the
-			// SessionSwitch handler; Close does that.
+			// Dispose clears the shared table, closes the shared device and detaches the
+			// SessionSwitch handler.
 			if (isDisposed)
 				return;
+			if (Interlocked.Exchange(ref AttachedToSessionSwitch, 0) == 1)
+				{
+				SystemEvents.SessionSwitch -= SystemEvents_SessionSwitch;
+				}
 			deviceInformations = null;
 			if (oDevice != null)
 				{
