@@ -259,6 +259,10 @@ namespace ValreRia.Core.Device {
                             // retried on every loop pass.
                             if ( fstreamReceive == null && Dev.OpenFileEx( hid.TOpenExMode.omRead ) )
                                 fstreamReceive = new System.IO.FileStream( Dev.HidOverlappedRead, System.IO.FileAccess.Read, (int)Dev.Caps.InputReportByteLength, true );
+                            if ( fstreamReceive == null ) {
+                                Thread.Sleep( ThreadWaitTime );
+                                continue;
+                            }
                             var bufferOffset = 0;
                             int totalBytesToRead = Dev.Caps.InputReportByteLength;
                             var bytesRead = 0;
