@@ -485,7 +485,8 @@ namespace ValreRia.Core.Device
             try
             {
                 DateTime timestamp = DateTime.Now;
-                using StreamWriter logWriter = new StreamWriter(WaitAndOpenFile(LogFilePath, FileMode.Append, FileAccess.Write));
+                using StreamWriter logWriter = new StreamWriter(WaitAndOpenFile(LogFilePath, FileMode.Append, FileAccess.Write,
+                    timeOut: TimeSpan.FromSeconds(2), msWaitBetweenTries: 10));
                 // Milliseconds and the thread name are added only when the applicable level is
                 // Tracing or higher.
                 bool displayMs = LogLevel >= Level.Tracing || (topics.HasFlag(Topic.Error) && ErrorsLogLevel >= Level.Tracing) 
