@@ -155,9 +155,9 @@ namespace ValreRia.Core.Device
                     break;
 
                 case EnumDevices.USB_DEVICE_OLYMPUS_DS4000:
-                    // An exact repeat of the last message and WParam is swallowed, so a held or
+                    // An exact repeat of the last private message and WParam is swallowed, so a held or
                     // duplicated button produces one event.
-                    if (pDS4000.OldState == message.Msg && pDS4000.OldParam == (int)message.WParam)
+                    if (message.Msg >= WM_USER && pDS4000.OldState == message.Msg && pDS4000.OldParam == (int)message.WParam)
                     { 
                         message.Result = IntPtr.Zero;
                         return;
@@ -253,7 +253,7 @@ namespace ValreRia.Core.Device
 
                 case EnumDevices.USB_DEVICE_OLYMPUS_DS3300:
                     // Same duplicate suppression and mapping as the DS4000 branch.
-                    if (pDS3300.OldState == message.Msg && pDS3300.OldParam == (int)message.WParam)
+                    if (message.Msg >= WM_USER && pDS3300.OldState == message.Msg && pDS3300.OldParam == (int)message.WParam)
                     {
                         message.Result = IntPtr.Zero;
                         return;
