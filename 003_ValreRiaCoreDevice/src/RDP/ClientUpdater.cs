@@ -65,6 +65,10 @@ namespace ValreRia.Core.Device.RDP
         private SHA1 Hasher;
         private RemoteDeviceServer Server;
         private ManualResetEvent Finished;
+        // Responses that arrive before the update id is known are kept here and handled once it
+        // is set; null while no request is pending.
+        private List<RemoteDeviceServer.MessageReceivedEventArgs<UpdateClientResponse>> EarlyResponses;
+        private readonly object IdLock = new object();
 
         //---------------------------------------------------------------------
 
@@ -111,6 +115,7 @@ namespace ValreRia.Core.Device.RDP
 
                 // Handlers are attached before the request goes out, so a fast response or
                 // disconnect is not missed.
+                EarlyResponses = new List<RemoteDeviceServer.MessageReceivedEventArgs<UpdateClientResponse>>();
                 Server.UpdateClientResponse += ProcessUpdateClientResponse;
                 Server.Disconnected += Server_Disconnected;
                 var UpdateId = Server.ConnectAndUpdateClient(FileSet, null, null);
@@ -119,6 +124,8 @@ namespace ValreRia.Core.Device.RDP
                 // reference released.
                 if (UpdateId == null)
                 {
+                    lock (IdLock)
+                        EarlyResponses = null;
                     DetachFromServer();
                     Status = Progress.NoConnection;
                     return false;
@@ -126,9 +133,18 @@ namespace ValreRia.Core.Device.RDP
 
                 else
                 {
-                    this.UpdateId = UpdateId.Value;
-                    Status = Progress.Requested;
-                    LastActivity = DateTime.Now;
+                    lock (IdLock)
+                    {
+                        this.UpdateId = UpdateId.Value;
+                        var early = EarlyResponses;
+                        EarlyResponses = null;
+                        if (Status < Progress.Ended)
+                            Status = Progress.Requested;
+                        LastActivity = DateTime.Now;
+                        if (early != null)
+                            foreach (var response in early)
+                                ProcessUpdateClientResponse(Server, response);
+                    }
                     return true;
                 }
             }
@@ -225,6 +241,14 @@ namespace ValreRia.Core.Device.RDP
         {
             try
             {
+                lock (IdLock)
+                {
+                    if (EarlyResponses != null)
+                    {
+                        EarlyResponses.Add(e);
+                        return;
+                    }
+                }
                 // Responses for other updates reaching the shared server are ignored and do not
                 // count as activity.
                 if (e.Message.UpdateId != UpdateId)
@@ -325,7 +349,12 @@ namespace ValreRia.Core.Device.RDP
                     {
                         LastActivity = DateTime.Now;
                         Server.SendUpdatedFilesPackage(UpdateId, data);
-                        Status = Progress.FilesSent;
+                        // The peer may have answered already; its final state is kept.
+                        lock (IdLock)
+                        {
+                            if (Status < Progress.Ended)
+                                Status = Progress.FilesSent;
+                        }
                     }
 
                     // zipFile will be deleted by deleteOnClose flag
@@ -346,8 +375,11 @@ namespace ValreRia.Core.Device.RDP
             Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceWarning, "ClientUpdater.Server_Disconnected: (" + Status + ")");
             // A final state already reached is kept; only an update still in progress becomes
             // Failed.
-            if (Status < Progress.Ended)
-                Status = Progress.Failed;
+            lock (IdLock)
+            {
+                if (Status < Progress.Ended)
+                    Status = Progress.Failed;
+            }
             DetachFromServer();
         }
 

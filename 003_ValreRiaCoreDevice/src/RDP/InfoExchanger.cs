@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO.Compression;
 using System.Threading;
 using System.Timers;
@@ -54,6 +55,10 @@ namespace ValreRia.Core.Device.RDP
         private RemoteDeviceServer Server;
         private ManualResetEvent FinishedEvent;
         private System.Timers.Timer TimeOutTimer;
+        // Responses that arrive before the request id is known are kept here and handled once it
+        // is set; null while no request is pending.
+        private List<RemoteDeviceServer.MessageReceivedEventArgs<InfoExchangeResponse>> EarlyResponses;
+        private readonly object IdLock = new object();
 
         //---------------------------------------------------------------------
 
@@ -83,12 +88,15 @@ namespace ValreRia.Core.Device.RDP
                 TimeOut = timeOut;
                 Status = Progress.Started;
 
+                EarlyResponses = new List<RemoteDeviceServer.MessageReceivedEventArgs<InfoExchangeResponse>>();
                 Server.InfoExchangeResponse += ProcessInfoExchangeResponse;
                 Server.Disconnected += Server_Disconnected;
                 var RequestId = Server.ConnectAndExchangeInfo();
 
                 if (RequestId == null)
                 {
+                    lock (IdLock)
+                        EarlyResponses = null;
                     DetachFromServer();
                     // Without a connection, the session type decides the reported reason.
                     Status = RDS.IsSessionRemote() ? Progress.NoConnection : Progress.NoRemoteSession;
@@ -97,8 +105,16 @@ namespace ValreRia.Core.Device.RDP
 
                 else
                 {
-                    this.RequestId = RequestId.Value;
-                    Status = Progress.Requested;
+                    lock (IdLock)
+                    {
+                        this.RequestId = RequestId.Value;
+                        var early = EarlyResponses;
+                        EarlyResponses = null;
+                        if (Status < Progress.Ended)
+                            Status = Progress.Requested;
+                        foreach (var response in early)
+                            ProcessInfoExchangeResponse(Server, response);
+                    }
                     // A timer left from an earlier Start is disposed so it cannot later mark this
                     // request as timed out.
                     if (TimeOutTimer != null)
@@ -174,6 +190,14 @@ namespace ValreRia.Core.Device.RDP
         {
             try
             {
+                lock (IdLock)
+                {
+                    if (EarlyResponses != null)
+                    {
+                        EarlyResponses.Add(e);
+                        return;
+                    }
+                }
                 if (e.Message.RequestId != RequestId)
                     return;
 
@@ -198,8 +222,11 @@ namespace ValreRia.Core.Device.RDP
         private void Server_Disconnected(object sender, DisconnectedEventArgs e)
         {
             Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceWarning, "InfoExchanger.Server_Disconnected: (" + Status + ")");
-            if (Status < Progress.Ended)
-                Status = Progress.Failed;
+            lock (IdLock)
+            {
+                if (Status < Progress.Ended)
+                    Status = Progress.Failed;
+            }
             DetachFromServer();
         }
 
