@@ -357,10 +357,11 @@ namespace ValreRia.Core.Device.RDP
             }
             finally
             {
-                // Any message from the server during the open wait releases Open. If the device
-                // was not opened yet, UsedDevice is still USB_DEVICE_NONE and the open counts as
-                // failed.
-                SetOpeningEvent();
+                // Any message from the server about the device being opened releases Open during
+                // the open wait. If the device was not opened yet, UsedDevice is still
+                // USB_DEVICE_NONE and the open counts as failed.
+                if (e.Message == null || e.Message.Device == OpeningDevice || e.Message.Device == this.UsedDevice)
+                    SetOpeningEvent();
             }
         }
 
@@ -381,7 +382,8 @@ namespace ValreRia.Core.Device.RDP
             }
             finally
             {
-                SetOpeningEvent();
+                if (e.Message == null || e.Message.Device == OpeningDevice || e.Message.Device == this.UsedDevice)
+                    SetOpeningEvent();
             }
         }
 
@@ -411,7 +413,8 @@ namespace ValreRia.Core.Device.RDP
             }
             finally
             {
-                SetOpeningEvent();
+                if (e.Message == null || e.Message.Device == OpeningDevice || e.Message.Device == this.UsedDevice)
+                    SetOpeningEvent();
             }
         }
 
