@@ -169,6 +169,7 @@ namespace ValreRia.Core.Device.RDP
                         var imageSource = new System.Windows.Media.Imaging.BitmapImage();
                         imageSource.BeginInit();
                         imageSource.StreamSource = image;
+                        imageSource.CacheOption = System.Windows.Media.Imaging.BitmapCacheOption.OnLoad;
                         imageSource.EndInit();
                         TabUI.SetOpenDevice(deviceInfo.ShortDeviceName, imageSource);
                     }
@@ -576,7 +577,8 @@ namespace ValreRia.Core.Device.RDP
             HeartbeatTimeout = received + HeartbeatTimeoutInterval;
 
             if (dataFlags.HasFlag(DataParts.Last))
-                Task.Run(() => ProcessReceivedData((int)totalLength, received));
+                lock (ReceiveQueueLock)
+                    ReceiveQueue = ReceiveQueue.ContinueWith(t => ProcessReceivedData((int)totalLength, received), TaskScheduler.Default);
         }
 
         private void ProcessReceivedData(int totalBytesReceived, DateTime received)
@@ -1366,6 +1368,9 @@ namespace ValreRia.Core.Device.RDP
         private RemoteDeviceAddinTabControl   TabUI;
 
         private OpenDeviceCommand LastOpenDeviceCommand;
+
+        private readonly object ReceiveQueueLock = new object();
+        private Task ReceiveQueue = Task.FromResult(0);
 
         private FenmeLia FenmeLia;
 
