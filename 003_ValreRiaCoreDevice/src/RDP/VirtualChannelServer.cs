@@ -169,12 +169,15 @@ namespace ValreRia.Core.Device.RDP
             // overwrite it.
             DisconnectionReason context = DisconnectionReason.CommunicationError;
             Exception exception = null;
+            BlockAwareVirtualChannel channel = Channel;
+            if (channel is null)
+                return;
 
             try
             {
                 for (byte[] buffer; ;)
                 {
-                    buffer = await Channel.ReadDataBlockAsync();
+                    buffer = await channel.ReadDataBlockAsync();
                     if (buffer is null)
                     {
                         context = DisconnectionReason.EndOfStream;
@@ -193,7 +196,10 @@ namespace ValreRia.Core.Device.RDP
                 exception = ex;
             }
 
-            Disconnect(context, exception);
+            // Only the loop of the current channel may disconnect; a loop left over from an
+            // earlier connection ends quietly.
+            if (ReferenceEquals(Channel, channel))
+                Disconnect(context, exception);
         }
 
         private void HeartbeatTimer_Elapsed(object sender, ElapsedEventArgs e)
