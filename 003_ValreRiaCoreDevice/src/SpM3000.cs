@@ -123,9 +123,9 @@ namespace ValreRia.Core.Device
         protected override void HandleData()
         {
             DNDeviceMessageID ResultMessage = DNDeviceMessageID.None;
-            // A repeat of the last button byte is dropped before anything else is read, so an LFH
-            // number or status carried in a report with the same byte 2 is ignored as well.
-            if (OldState == ReceiveData.Bytes[2])
+            // A button report repeating the last button byte is dropped before anything else is
+            // read. Other reports are always handled, whatever their byte 2.
+            if (ReceiveData.Bytes[0] == 0x80 && OldState == ReceiveData.Bytes[2])
             {
                 return;
             }
