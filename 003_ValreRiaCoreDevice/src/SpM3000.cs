@@ -191,7 +191,7 @@ namespace ValreRia.Core.Device
                 OldState = ReceiveData.Bytes[2];
                 SendMessageToCaller(ResultMessage);
             }
-            else
+            else if (ReceiveData.Bytes[0] != 0x87 && ReceiveData.Bytes[0] != 0x8b)
             {
                 BatteryStatus = (spmBatteryStatus)ReceiveData.Bytes[1];
                 WirelessStatus = (spmWirelessStatus)ReceiveData.Bytes[3];

@@ -222,7 +222,7 @@ namespace ValreRia.Core.Device
                 // compares against the last report that was handled.
                 OldState = (int)newState;
             }
-            else
+            else if (ReceiveData.Bytes[0] != 0x87 && ReceiveData.Bytes[0] != 0x8b)
             {
                 BatteryStatus = (spmBatteryStatus)ReceiveData.Bytes[1];
                 WirelessStatus = (spmWirelessStatus)ReceiveData.Bytes[3];
