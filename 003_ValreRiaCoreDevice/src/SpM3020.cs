@@ -219,7 +219,7 @@ namespace ValreRia.Core.Device
                 // twice.
                 OldState = (int)newState;
             }
-            else
+            else if (ReceiveData.Bytes[0] != 0x87 && ReceiveData.Bytes[0] != 0x8b)
             {
                 BatteryStatus = (spmBatteryStatus)ReceiveData.Bytes[1];
                 WirelessStatus = (spmWirelessStatus)ReceiveData.Bytes[3];
