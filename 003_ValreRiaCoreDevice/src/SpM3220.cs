@@ -298,6 +298,10 @@ namespace ValreRia.Core.Device{
                             ToSend = DNDeviceMessageID.Listen_Off;
                             break;
 
+                        case spm3220FastRewindPressed:
+                            ToSend = DNDeviceMessageID.Rew_Off;
+                            break;
+
                         case spm3220StopPressed:
                         case spm3220KeyReleased:
                             ToSend = DNDeviceMessageID.Listen_On;
@@ -326,6 +330,9 @@ namespace ValreRia.Core.Device{
 
                         case spm3220FastRewindPressed:
                             ToSend = DNDeviceMessageID.Rew_Off; break;
+
+                        case spm3220FastForwardPressed:
+                            ToSend = DNDeviceMessageID.FF_Off; break;
 
                         case spm3220KeyReleased:
                         case spm3220PlayPressed:
