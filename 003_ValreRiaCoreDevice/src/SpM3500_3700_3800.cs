@@ -273,7 +273,8 @@ namespace ValreRia.Core.Device
             // update.
             if (ReceiveData.Bytes[0] != spmInstruction) return;
 
-            if (OldState == ReceiveData.Bytes[8]) return;
+            if (OldState == ReceiveData.Bytes[8]
+                && ReceiveData.Bytes[7] == (OldStateF_Tasten >= 0xA + 1946 ? OldStateF_Tasten - 0xA - 1946 : OldStateF_Tasten)) return;
             
             // Function keys are handled when byte 7 shows a press or a press is pending; otherwise
             // byte 8 is decoded. Example: an F1 press (byte 7 = 0x02) sends F1_On and stores 2 +
