@@ -301,6 +301,9 @@ namespace ValreRia.Core.Device
                 case spm3x10StopPressed:
                     switch (OldState)
                     {
+                        case spm3x10FastRewindPressed:
+                            message = DNDeviceMessageID.Rew_Off;
+                            break;
                         case spm3x10InsertPressed:
                             message = DNDeviceMessageID.InsOvwr_Off;
                             break;
@@ -323,6 +326,9 @@ namespace ValreRia.Core.Device
                 case spm3x10RecordPressed:
                     switch (OldState)
                     {
+                        case spm3x10FastRewindPressed:
+                            message = DNDeviceMessageID.Rew_Off;
+                            break;
                         case spm3x10InsertPressed:
                             message = DNDeviceMessageID.InsOvwr_Off;
                             break;
