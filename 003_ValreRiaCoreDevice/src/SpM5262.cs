@@ -10,9 +10,9 @@ namespace ValreRia.Core.Device
 #pragma warning restore SA1649 // File name must match first type name
     {
         /// <summary>
-        /// Holds the last code from byte 7. When that code is saved from a state at or below 1956,
-        /// 1956 is added to it. This offset lets a later zero byte tell a real release (above 1956)
-        /// apart from the idle state. For example, F2 is stored as 1958.
+        /// Holds the last code from byte 7. A press is saved with 1956 added to it. This offset
+        /// lets a later zero byte tell a real release (above 1956) apart from the idle state. For
+        /// example, F2 is stored as 1958.
         /// </summary>
         private int OldStateF_Tasten = spm5262FunctionsReleased;  /*!< Old State of function Keys F1..F4 */
         private uint OLDLEDSendWORD; /*!< Letztes Recout SetLEDState in trust Format */
@@ -284,10 +284,10 @@ namespace ValreRia.Core.Device
                             }
                             break;
                     }
-                    // The offset is added only when the stored state is at or below 1956. After a
-                    // release the state drops back to the raw 0, so the next press is offset
-                    // again.
-                    if (OldStateF_Tasten <= spm5262FunctionsReleased + 1956)
+                    // The offset is added to every press, including repeated reports while a key
+                    // is held. After a release the state drops back to the raw 0, so the next
+                    // press is offset again.
+                    if (ReceiveData.Bytes[7] != spm5262FunctionsReleased)
                     {
                         OldStateF_Tasten = ReceiveData.Bytes[7] + spm5262FunctionsReleased + 1956;
                     }
