@@ -380,6 +380,9 @@ namespace ValreRia.Core.Device {
                         // then Stop_Off pair.
                         case spm5272Function1Pressed:
                             switch (OldState) {
+                                case spm5272FastRewindPressed:
+                                    DevMsg = DNDeviceMessageID.Rew_Off;
+                                    break;
                                 case spm5272InsertPressed:
                                     DevMsg = DNDeviceMessageID.InsOvwr_Off;
                                     break;
