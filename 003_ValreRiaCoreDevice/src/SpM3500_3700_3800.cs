@@ -317,10 +317,9 @@ namespace ValreRia.Core.Device
                         break;
                 }
 
-                // A stored value of 1956 or less gets the offset added and a higher one is
-                // replaced by the raw byte, so a press and its release alternate between the
-                // offset form and the plain form.
-                if (OldStateF_Tasten <= 0xA + 1946)
+                // Every press is stored with the offset, including repeated reports while a key
+                // is held; a release stores the raw 0.
+                if (ReceiveData.Bytes[7] != spmFunctionsReleased)
                 {
                     OldStateF_Tasten = ReceiveData.Bytes[7] + 0xA + 1946;
                 }

@@ -291,7 +291,7 @@ namespace ValreRia.Core.Device {
                     // yield its Off message. Example: F2 reports 4 and is stored as 0x7A8; on
                     // release byte 7 is 0, 0x7A8 minus 0x7A4 is 4, F2_Off is sent and the stored
                     // value drops back to 0.
-                    if (OldStateF_Tasten <= 0x7A4)
+                    if (ReceiveData.Bytes[7] != spm5272FunctionsReleased)
                         OldStateF_Tasten = ReceiveData.Bytes[7] + 0x7A4; // +1956d is a constant filler
                     else
                         OldStateF_Tasten = ReceiveData.Bytes[7]; //special case: none function button is pressed (only wheel or spm5272Recordbutton)

@@ -34,9 +34,9 @@ namespace ValreRia.Core.Device
         private const int spmFunctionsReleased = 0x0000;
 
         /// <summary>
-        /// Holds the previous byte-7 value, with 1956 added when that value was stored while the
-        /// field was at or below 1956. Example: at the start the field is 0, and F2 pressed stores
-        /// 2 + 1956 = 1958. On the following release, 1958 - 1956 = 2 selects F2_Off.
+        /// Holds the previous byte-7 value, with 1956 added when a function key bit was present.
+        /// Example: at the start the field is 0, and F2 pressed stores 2 + 1956 = 1958. On the
+        /// following release, 1958 - 1956 = 2 selects F2_Off.
         /// </summary>
         private int OldStateF_Tasten;
 
@@ -244,10 +244,9 @@ namespace ValreRia.Core.Device
                         }
                         break;
                 }
-                // The offset is added only when the field holds 1956 or less. Once it is above
-                // 1956, the next report stores the raw byte instead, so the offset is present on
-                // every second update.
-                if (OldStateF_Tasten <= 1956)
+                // The offset is added whenever a function key bit is present. A release report
+                // stores the raw byte instead, so no release is pending afterwards.
+                if (ReceiveData.Bytes[7] != spmFunctionsReleased)
                 {
                     OldStateF_Tasten = ReceiveData.Bytes[7] + 1956;
                 }
