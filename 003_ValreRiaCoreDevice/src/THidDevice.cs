@@ -409,7 +409,7 @@ namespace ValreRia.Core.Device
 
         private void SetNumOverlappedBuffers(uint Num)
         {
-            if (Num != FNumInputBuffers && OpenFileEx(hid.TOpenExMode.omRead))
+            if (Num != FNumOverlappedBuffers && OpenFileEx(hid.TOpenExMode.omRead))
             {
                 hid.HidD_SetNumInputBuffers(HidOverlappedRead, Num);
                 hid.HidD_GetNumInputBuffers(HidOverlappedRead, ref FNumOverlappedBuffers);
