@@ -127,6 +127,7 @@ namespace ValreRia.Core.Device
                     var lastWin32Error = Marshal.GetLastWin32Error();
                     if (num == 0U || lastWin32Error != 122L) // ERROR_INSUFFICIENT_BUFFER
                     {
+                        index++;
                         continue;
                     }
 
@@ -143,6 +144,7 @@ namespace ValreRia.Core.Device
                     {
                         if (!hid.SetupDiGetDeviceInterfaceDetail(safeDeviceInfoSetHandle, deviceInterfaceData, safeUnmanagedPSPDeviceInterfaceDetailData, num, ref num, devData))
                         {
+                            index++;
                             continue;
                         }
 
@@ -262,7 +264,11 @@ namespace ValreRia.Core.Device
             var safeLocalAllocMemoryHandle = new SafeLocalAllocMemoryHandle(Marshal.AllocHGlobal(num2), true);
             try
             {
-                hid.SetupDiGetDeviceRegistryProperty(PnPHandle, DevData, (int)Prop, out num, safeLocalAllocMemoryHandle, num2, out _);
+                if (!hid.SetupDiGetDeviceRegistryProperty(PnPHandle, DevData, (int)Prop, out num, safeLocalAllocMemoryHandle, num2, out _))
+                {
+                    return string.Empty;
+                }
+
                 return Marshal.PtrToStringAnsi(safeLocalAllocMemoryHandle.DangerousGetHandle());
             }
             finally
@@ -279,7 +285,11 @@ namespace ValreRia.Core.Device
             var safeLocalAllocMemoryHandle = new SafeLocalAllocMemoryHandle(Marshal.AllocHGlobal(num2), true);
             try
             {
-                hid.SetupDiGetDeviceRegistryProperty(PnPHandle, DevData, (int)Prop, out num, safeLocalAllocMemoryHandle, num2, out _);
+                if (!hid.SetupDiGetDeviceRegistryProperty(PnPHandle, DevData, (int)Prop, out num, safeLocalAllocMemoryHandle, num2, out _))
+                {
+                    return 0U;
+                }
+
                 // Reads a signed int and reinterprets its bits as uint, so -1 comes back as
                 // 0xFFFFFFFF.
                 return (uint)(int)Marshal.PtrToStructure(safeLocalAllocMemoryHandle.DangerousGetHandle(), typeof(int));
