@@ -434,9 +434,15 @@ namespace ValreRia.Core.Device
             public string UINumberFormat;
         }
 
-        [DllImport("hid.dll", SetLastError = true)]
-        public static extern bool HidD_FreePreparsedData(
-            ref IntPtr PreparsedData);
+        public static bool HidD_FreePreparsedData(
+            ref IntPtr PreparsedData)
+        {
+            return HidD_FreePreparsedDataNative(PreparsedData);
+        }
+
+        [DllImport("hid.dll", EntryPoint = "HidD_FreePreparsedData", SetLastError = true)]
+        private static extern bool HidD_FreePreparsedDataNative(
+            IntPtr PreparsedData);
 
         /// <summary>
         /// Returns the native BOOLEAN widened to Int32, where nonzero means success.
