@@ -32,6 +32,8 @@ namespace NorroRa.Tests
         [Theory]
         [InlineData(EnumDevices.USB_DEVICE_SPEECHMIKE_3200, Philips, 0x0C1C, "80 0 0 0 0 0 0 0 1|80 0 0 0 0 0 0 0 1|80|8B 0 0 0 C 8A|80 0 0 0 0 0 0 0 20|80", "Record_On Record_Off EOL_On EOL_Off")]
         [InlineData(EnumDevices.USB_DEVICE_SPEECHMIKE_SMP4000, Philips, 0x0C1D, "9E|80 0 0 0 0 0 0 0 4|80|88 2 0 1|9E 0 0 0 0 0 0 0 1", "PickedUp Listen_On Listen_Off LaidDown")]
+        [InlineData(EnumDevices.USB_DEVICE_SPEECHMIKE_3500, Philips, 0x0C1C, "80 0 0 0 0 0 0 2|80|80 0 0 0 0 0 0 4|80 0 0 0 0 0 0 8|80", "F1_On F1_Off F2_On F3_On F3_Off")]
+        [InlineData(EnumDevices.USB_DEVICE_SPEECHMIKE_5272, Philips, 0x149A, "80 0 0 0 0 0 0 0 10|80 0 0 0 0 0 0 0 2", "Rew_On Rew_Off")]
         [InlineData(EnumDevices.USB_DEVICE_PHILIPS_ACC2320_FS, Philips, 0x0910, "4|0|1|0|2|0", "Rew_On Rew_Off FF_On FF_Off Listen_On Listen_Off")]
         [InlineData(EnumDevices.USB_DEVICE_OLYMPUS_RS31_FS, Olympus, 0x025F, "0 0 0 2|0|0 0 4|0", "EOL_On EOL_Off Rew_On Rew_Off")]
         [InlineData(EnumDevices.USB_DEVICE_PHILIPS_DPM9400, Philips, 0x24B8, "30|1|10|21", "Record_On Record_Off Listen_On Listen_Off Record_On")]
@@ -110,20 +112,26 @@ namespace NorroRa.Tests
             }
         }
 
-        [Fact]
-        public void BatteryAndWirelessStateComeWithStateUpdated()
+        /// <summary>
+        /// Battery low (byte 1), out of range (byte 3), docked (byte 5) where the device docks. The
+        /// SpeechMike Air reads a state report whatever its byte 2, which its button reports use.
+        /// </summary>
+        [Theory]
+        [InlineData(EnumDevices.USB_DEVICE_SPEECHMIKE_SMP4000, 0x0C1D, "88 2 0 1 0 1")]
+        [InlineData(EnumDevices.USB_DEVICE_SPEECHMIKE_AIR_3000, 0x0BB8, "88 2 0 1")]
+        public void BatteryAndWirelessStateComeWithStateUpdated(EnumDevices device, ushort product, string report)
         {
             using (var s = new StandIn())
             {
-                s.Hid("dev", Philips, 0x0C1D);
-                DNDevice dn = s.Open(EnumDevices.USB_DEVICE_SPEECHMIKE_SMP4000);
+                s.Hid("dev", Philips, product);
+                DNDevice dn = s.Open(device);
                 int updates = 0;
                 dn.StatefulDevice.StateUpdated += () => Interlocked.Increment(ref updates);
-                // Battery low (byte 1), out of range (byte 3), docked (byte 5).
-                Assert.True(StandIn.Until(() => updates > 0, () => s.Send("dev", "88 2 0 1 0 1")));
+                Assert.True(StandIn.Until(() => updates > 0, () => s.Send("dev", report)));
                 Assert.Equal(spmBatteryStatus.Low, dn.SpMWirelessDevice.GetBatteryStatus());
                 Assert.Equal(spmWirelessStatus.OutOfRange, dn.SpMWirelessDevice.GetWirelessStatus());
-                Assert.Equal(spmDockingStatus.Docked, dn.SpMDockableDevice.GetDockingStatus());
+                if (dn.SpMDockableDevice != null)
+                    Assert.Equal(spmDockingStatus.Docked, dn.SpMDockableDevice.GetDockingStatus());
             }
         }
 

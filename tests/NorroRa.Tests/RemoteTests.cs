@@ -44,6 +44,8 @@ namespace NorroRa.Tests
                     peer.Accept();
                     var open = peer.Expect<OpenDeviceCommand>();
                     Assert.Equal((Mike, (ushort)1000, (string)null), (open.Device, open.HeartBeatMs, open.COMPort));
+                    // Another device's message on the shared channel does not end the open wait.
+                    peer.Reply(new DeviceMessageNotification(EnumDevices.USB_DEVICE_PHILIPS_ACC2320_FS, DNDeviceMessageID.Rew_On));
                     peer.Reply(new OpenDeviceResponse(Mike, TimeSpan.Zero, OpenDeviceResponseFlags.IsLEDDevice | OpenDeviceResponseFlags.IsStatefulDevice | OpenDeviceResponseFlags.IsSpMWirelessDevice,
                         null, OpenDeviceResponseCode.NoError | OpenDeviceResponseCode.BypassedSDK));
                     Assert.True(opening.Wait(Wait));
