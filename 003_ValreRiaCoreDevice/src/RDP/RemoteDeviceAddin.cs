@@ -1,6 +1,5 @@
 using ValreRia.Core.Device.RDP;
 using RDPAddins.Common;
-using FenmeLia = ValreRia.Core.Device.DNDevice; using FenmeLiaMessageID = ValreRia.Core.Device.DNDeviceMessageID;
 using System;
 using System.Drawing;
 using System.IO;
@@ -156,8 +155,8 @@ namespace ValreRia.Core.Device.RDP
             }
             else
             {
-                var deviceInfo = FenmeLia.GetDeviceInformation(deviceId);
-                using (Stream image = FenmeLia.GetDevicePictureStream(deviceInfo.SmallPicture))
+                var deviceInfo = DNDevice.GetDeviceInformation(deviceId);
+                using (Stream image = DNDevice.GetDevicePictureStream(deviceInfo.SmallPicture))
                 {
                     if (image == null)
                     {
@@ -440,7 +439,7 @@ namespace ValreRia.Core.Device.RDP
                     Logging.LogLoggingState("NorroRa " + ClientUpdate.GetNorroRaVersionString() + ": ",
                         ("; " + (Environment.Is64BitProcess ? "64" : "32")) + "-bit");
 
-                    FenmeLia.EnableTracingGlobally = Logging.ErrorsLogLevel >= Logging.Level.Tracing;
+                    DNDevice.EnableTracingGlobally = Logging.ErrorsLogLevel >= Logging.Level.Tracing;
 
                     if (Logging.ErrorsLogLevel != Logging.Level.Off && prevErrorsLogLevel == Logging.Level.Off)
                         AppDomain.CurrentDomain.UnhandledException += AppDomain_UnhandledException;
@@ -671,9 +670,9 @@ namespace ValreRia.Core.Device.RDP
         {
             LastOpenDeviceCommand = command;
 
-            if (FenmeLia != null)
+            if (DNDevice != null)
                 Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceWarning,
-                    "RemoteDeviceAddin.ProcessOpenDeviceCommand: Closing previously open " + FenmeLia.UsedDevice + " because of received OpenDevice command.");
+                    "RemoteDeviceAddin.ProcessOpenDeviceCommand: Closing previously open " + DNDevice.UsedDevice + " because of received OpenDevice command.");
 
             //Ensure closing any previously open devices and then start fresh:
             Close();
@@ -682,7 +681,7 @@ namespace ValreRia.Core.Device.RDP
             if (Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDevice))
                 Logging.Log("RemoteDeviceAddin.ProcessOpenDeviceCommand: Received " + command + ", sent at " + command.Sent + " (server time)");
 
-            FenmeLia.EnumErrors openErrors;
+            DNDevice.EnumErrors openErrors;
             try { openErrors = OpenDevice_internal(command); }
             catch (Exception ex)
             {
@@ -696,7 +695,7 @@ namespace ValreRia.Core.Device.RDP
                 return;
             }
 
-            if (openErrors.HasFlag(FenmeLia.EnumErrors.ERROR_CANT_OPEN))
+            if (openErrors.HasFlag(DNDevice.EnumErrors.ERROR_CANT_OPEN))
             {
                 Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceWarning,
                     "RemoteDeviceAddin.ProcessOpenDeviceCommand: Failed to open " + command.Device +
@@ -713,18 +712,18 @@ namespace ValreRia.Core.Device.RDP
 
             Send(new OpenDeviceResponse(command.Device,
                 serverToClient: (received - command.Sent),
-                flags: (FenmeLia.LEDController == null ? 0 : OpenDeviceResponseFlags.IsLEDDevice)
-                       | (FenmeLia.StatefulDevice == null ? 0 : OpenDeviceResponseFlags.IsStatefulDevice)
-                       | (FenmeLia.SpMWirelessDevice == null ? 0 : OpenDeviceResponseFlags.IsSpMWirelessDevice)
-                       | (FenmeLia.SpMDockableDevice == null ? 0 : OpenDeviceResponseFlags.IsSpMDockableDevice),
-                deviceOpened: FenmeLia.UsedDevice,
-                (command.MessageVersion > 0 && openErrors.HasFlag(FenmeLia.EnumErrors.BypassedSDK)
+                flags: (DNDevice.LEDController == null ? 0 : OpenDeviceResponseFlags.IsLEDDevice)
+                       | (DNDevice.StatefulDevice == null ? 0 : OpenDeviceResponseFlags.IsStatefulDevice)
+                       | (DNDevice.SpMWirelessDevice == null ? 0 : OpenDeviceResponseFlags.IsSpMWirelessDevice)
+                       | (DNDevice.SpMDockableDevice == null ? 0 : OpenDeviceResponseFlags.IsSpMDockableDevice),
+                deviceOpened: DNDevice.UsedDevice,
+                (command.MessageVersion > 0 && openErrors.HasFlag(DNDevice.EnumErrors.BypassedSDK)
                     ? OpenDeviceResponseCode.BypassedSDK : OpenDeviceResponseCode.NoError)));
         }
 
-        private FenmeLia.EnumErrors OpenDevice_internal(OpenDeviceCommand command, EnumDevices? deviceToOpen = null)
+        private DNDevice.EnumErrors OpenDevice_internal(OpenDeviceCommand command, EnumDevices? deviceToOpen = null)
         {
-            FenmeLia = new FenmeLia
+            DNDevice = new DNDevice
             {
                 EnableSDK = command.UseSdk,
             };
@@ -733,28 +732,28 @@ namespace ValreRia.Core.Device.RDP
             HeartbeatTimeout = DateTime.Now + HeartbeatTimeoutInterval;
             EstablishConnectionDispatch(TimeSpan.FromMilliseconds(command.HeartBeatMs));
 
-            FenmeLia.DeviceMessageEvent += FenmeLiaMessageEvent;
+            DNDevice.DeviceMessageEvent += DNDeviceMessageEvent;
 
             var deviceIdToOpen = deviceToOpen ?? command.Device;
             if (Logging.Log(Logging.Level.Tracing, Logging.Topic.RDPDevice))
                 Logging.Log(string.Format("{0}.{1}: Ready to transmit; opening {2}",
                     nameof(RemoteDeviceAddin), nameof(OpenDevice_internal), deviceIdToOpen));
-            return FenmeLia.Open(deviceIdToOpen, command.COMPort);
+            return DNDevice.Open(deviceIdToOpen, command.COMPort);
         }
 
         private void OnDeviceOpened(EnumDevices device)
         {
-            var statefulDevice = FenmeLia.StatefulDevice;
+            var statefulDevice = DNDevice.StatefulDevice;
             if (statefulDevice != null)
                 statefulDevice.StateUpdated += DeviceStateUpdated;
 
-            SetOpenDevice(FenmeLia.UsedDevice);
+            SetOpenDevice(DNDevice.UsedDevice);
 
-            if (FenmeLia.UsedDevice != device)
+            if (DNDevice.UsedDevice != device)
             {
                 Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceWarning,
                     string.Format("{0}.{1}: {2} opened instead of {3}",
-                        nameof(RemoteDeviceAddin), nameof(OnDeviceOpened), FenmeLia.UsedDevice, device));
+                        nameof(RemoteDeviceAddin), nameof(OnDeviceOpened), DNDevice.UsedDevice, device));
             }
             else if (Logging.Log(Logging.Level.Tracing, Logging.Topic.RDPDevice))
             {
@@ -765,15 +764,15 @@ namespace ValreRia.Core.Device.RDP
 
         private void ProcessCloseDeviceCommand(CloseDeviceCommand command)
         {
-            if (FenmeLia == null)
+            if (DNDevice == null)
                 Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceWarning,
                     "RemoteDeviceAddin.ProcessCloseDeviceCommand: Despite no open device: received " + command);
-            else if (command.Device != FenmeLia.UsedDevice)
+            else if (command.Device != DNDevice.UsedDevice)
             {
                 Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceWarning,
-                    "RemoteDeviceAddin.ProcessCloseDeviceCommand: " + FenmeLia.UsedDevice + " is open; executing received " + command);
-                Send(new DeviceErrorNotification(FenmeLia.UsedDevice,
-                    "Closed device " + FenmeLia.UsedDevice + " differs from device in " + command,
+                    "RemoteDeviceAddin.ProcessCloseDeviceCommand: " + DNDevice.UsedDevice + " is open; executing received " + command);
+                Send(new DeviceErrorNotification(DNDevice.UsedDevice,
+                    "Closed device " + DNDevice.UsedDevice + " differs from device in " + command,
                     DeviceErrorFlags.DeviceClosed | DeviceErrorFlags.IsJustAWarning));
             }
             else if (Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDevice))
@@ -784,28 +783,28 @@ namespace ValreRia.Core.Device.RDP
 
         private ILEDDevice PreprocessLEDCommand(ServerMessage command, EnumDevices commandDevice)
         {
-            if (FenmeLia == null)
+            if (DNDevice == null)
             {
                 Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceWarning,
                     "RemoteDeviceAddin.PreprocessLEDCommand: No device is open: ignoring received " + command);
                 return null;
             }
-            if (commandDevice != FenmeLia.UsedDevice)
+            if (commandDevice != DNDevice.UsedDevice)
             {
                 Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceWarning,
-                    "RemoteDeviceAddin.PreprocessLEDCommand: " + FenmeLia.UsedDevice + " is open; ignoring received " + command);
-                if (FenmeLia.UsedDevice != EnumDevices.USB_DEVICE_NONE)
-                    Send(new DeviceErrorNotification(FenmeLia.UsedDevice,
-                        "Open device " + FenmeLia.UsedDevice + " differs from device in ignored " + command));
+                    "RemoteDeviceAddin.PreprocessLEDCommand: " + DNDevice.UsedDevice + " is open; ignoring received " + command);
+                if (DNDevice.UsedDevice != EnumDevices.USB_DEVICE_NONE)
+                    Send(new DeviceErrorNotification(DNDevice.UsedDevice,
+                        "Open device " + DNDevice.UsedDevice + " differs from device in ignored " + command));
                 return null;
             }
 
-            var ledController = FenmeLia.LEDController;
+            var ledController = DNDevice.LEDController;
             if (ledController == null)
             {
                 Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceWarning,
                     "RemoteDeviceAddin.PreprocessLEDCommand: Device does not support LED control; ignoring received " + command);
-                Send(new DeviceErrorNotification(FenmeLia.UsedDevice,
+                Send(new DeviceErrorNotification(DNDevice.UsedDevice,
                     "Device does not support LED control; ignoring " + command, DeviceErrorFlags.IsJustAWarning));
                 return ledController;
             }
@@ -842,12 +841,12 @@ namespace ValreRia.Core.Device.RDP
                 && heartbeat.OpenDevice != EnumDevices.USB_DEVICE_NONE)
             {
                 //Ensure that only one heartbeat at a time re-opens the device
-                if (heartbeat.OpenDevice != FenmeLia?.UsedDevice
+                if (heartbeat.OpenDevice != DNDevice?.UsedDevice
                     && Interlocked.Exchange(ref ProcessingHeartbeatLock, 1) == 0)
                 {
                         try
                         {
-                            var previousDevice = FenmeLia?.UsedDevice ?? EnumDevices.USB_DEVICE_NONE;
+                            var previousDevice = DNDevice?.UsedDevice ?? EnumDevices.USB_DEVICE_NONE;
 
                             if (LastOpenDeviceCommand == null)
                             {
@@ -871,7 +870,7 @@ namespace ValreRia.Core.Device.RDP
                                     string.Format("{0}.{1}: Device being opened, {2}, does not match device from last {3} {4}",
                                         nameof(RemoteDeviceAddin), nameof(ProcessServerHeartbeat), heartbeat.OpenDevice, nameof(OpenDeviceCommand), LastOpenDeviceCommand));
 
-                            FenmeLia.EnumErrors openErrors;
+                            DNDevice.EnumErrors openErrors;
                             try { openErrors = OpenDevice_internal(LastOpenDeviceCommand, heartbeat.OpenDevice); }
                             catch (Exception ex)
                             {
@@ -885,7 +884,7 @@ namespace ValreRia.Core.Device.RDP
                                 Close();
                                 return;
                             }
-                            if (openErrors.HasFlag(FenmeLia.EnumErrors.ERROR_CANT_OPEN))
+                            if (openErrors.HasFlag(DNDevice.EnumErrors.ERROR_CANT_OPEN))
                             {
                                 Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceError,
                                     string.Format("{0}.{1}: Failed to open {2}",
@@ -921,34 +920,34 @@ namespace ValreRia.Core.Device.RDP
                     nameof(RemoteDeviceAddin), nameof(ProcessServerHeartbeat), heartbeat));
         }
 
-        private void FenmeLiaMessageEvent(FenmeLiaMessageID Message)
+        private void DNDeviceMessageEvent(DNDeviceMessageID Message)
         {
-            var fenmeLia = FenmeLia;
-            if (fenmeLia == null)
+            var dnDevice = DNDevice;
+            if (dnDevice == null)
             {   //Should not happen unless events still arrive after the device was closed
                 Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceWarning,
-                    "RemoteDeviceAddin.FenmeLiaMessageEvent: Ignoring raised event with " + Message + " because no device is open.");
+                    "RemoteDeviceAddin.DNDeviceMessageEvent: Ignoring raised event with " + Message + " because no device is open.");
                 return;
             }
 
             if (Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDevice))
-                Logging.Log("RemoteDeviceAddin.FenmeLiaMessageEvent: Transmitting " + Message);
-            Send(new DeviceMessageNotification(fenmeLia.UsedDevice, Message));
+                Logging.Log("RemoteDeviceAddin.DNDeviceMessageEvent: Transmitting " + Message);
+            Send(new DeviceMessageNotification(dnDevice.UsedDevice, Message));
         }
 
         private void DeviceStateUpdated()
         {
-            FenmeLia fenmeLia = FenmeLia;
-            if (fenmeLia == null)
+            DNDevice dnDevice = DNDevice;
+            if (dnDevice == null)
             {   //Should not happen unless events still arrive after the device was closed
                 Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceWarning,
                     "RemoteDeviceAddin.DeviceStateUpdated: Ignoring raised event because no device is open.");
                 return;
             }
 
-            var notification = new DeviceStateNotification(fenmeLia.UsedDevice, DeviceStates.None);
+            var notification = new DeviceStateNotification(dnDevice.UsedDevice, DeviceStates.None);
 
-            ISpMWirelessDevice spMWireless = fenmeLia.SpMWirelessDevice;
+            ISpMWirelessDevice spMWireless = dnDevice.SpMWirelessDevice;
             if (spMWireless != null)
             {
                 notification.MembersPresent |= DeviceStates.SpMBattery | DeviceStates.SpMWireless;
@@ -956,7 +955,7 @@ namespace ValreRia.Core.Device.RDP
                 notification.SpMWirelessStatus = spMWireless.GetWirelessStatus();
             }
 
-            ISpMDockableDevice spMDockable = fenmeLia.SpMDockableDevice;
+            ISpMDockableDevice spMDockable = dnDevice.SpMDockableDevice;
             if (spMDockable != null)
             {
                 notification.MembersPresent |= DeviceStates.SpMDocking;
@@ -1261,7 +1260,7 @@ namespace ValreRia.Core.Device.RDP
         private void ProcessAutoDetectCommand(AutoDetectCommand command)
         {
             DateTime started = DateTime.Now;
-            var detector = FenmeLia.AutoDetectAll();
+            var detector = DNDevice.AutoDetectAll();
             var result = new AutoDetectionResult((DateTime.Now - started), detector.DetectedDevices, detector.DetectedButCantOpen, detector.LfhDetections);
             Logging.Log(Logging.Level.Off, Logging.Topic.RDPDevice, "RemoteDeviceAddin.ProcessAutoDetectCommand: Sending " + result);
             Send(result);
@@ -1317,9 +1316,9 @@ namespace ValreRia.Core.Device.RDP
         /// <summary>'Server has disconnected'.</summary>
         private void Channel_Disconnected(object sender, EventArgs e)
         {
-            if (FenmeLia != null)
+            if (DNDevice != null)
                 Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceWarning,
-                    "RemoteDeviceAddin.Channel_Disconnected: Closing " + FenmeLia.UsedDevice);
+                    "RemoteDeviceAddin.Channel_Disconnected: Closing " + DNDevice.UsedDevice);
             else
                 Logging.Log(Logging.Level.Basic, Logging.Topic.RDPDeviceWarning,
                     "RemoteDeviceAddin.Channel_Disconnected: Closing.");
@@ -1331,13 +1330,13 @@ namespace ValreRia.Core.Device.RDP
             var connectionDispatch = ConnectionDispatch;
             ConnectionDispatch = null;
 
-            var fenmeLia = this.FenmeLia;
-            this.FenmeLia = null;
+            var dnDevice = this.DNDevice;
+            this.DNDevice = null;
 
             SetOpenDevice(EnumDevices.USB_DEVICE_NONE);
 
             connectionDispatch?.BeginInvokeShutdown(DispatcherPriority.ApplicationIdle);
-            fenmeLia?.Dispose();
+            dnDevice?.Dispose();
         }
 
         [HandleProcessCorruptedStateExceptions, SecurityCritical]
@@ -1372,7 +1371,7 @@ namespace ValreRia.Core.Device.RDP
         private readonly object ReceiveQueueLock = new object();
         private Task ReceiveQueue = Task.FromResult(0);
 
-        private FenmeLia FenmeLia;
+        private DNDevice DNDevice;
 
         #region Send and queing
         private Dispatcher ConnectionDispatch;
