@@ -367,7 +367,7 @@ namespace ValreRia.Core.Device {
                                 case spm5272InstructionPressed:
                                     DevMsg = DNDeviceMessageID.Instruction_Off;
                                     break;
-                                case spm5272Function1Pressed:
+                                case spm5272KeyReleased:
                                     DevMsg = DNDeviceMessageID.Listen_On;
                                     SendMessageToCaller(DevMsg);
 
@@ -375,10 +375,9 @@ namespace ValreRia.Core.Device {
                                     break;
                             }
                             break;
-                        // Byte 8 value 2 equals spm5272KeyReleased. This case ends whatever
-                        // OldState holds. A release after play or record is reported as a Stop_On
-                        // then Stop_Off pair.
-                        case spm5272Function1Pressed:
+                        // A release ends whatever OldState holds. A release after play or record is
+                        // reported as a Stop_On then Stop_Off pair.
+                        case spm5272KeyReleased:
                             switch (OldState) {
                                 case spm5272FastRewindPressed:
                                     DevMsg = DNDeviceMessageID.Rew_Off;
@@ -409,9 +408,8 @@ namespace ValreRia.Core.Device {
                                     break;
                             }
                             break;
-                        // Record sends a Record_On/Record_Off pair only when the previous code was
-                        // 2. After insert, fast-forward, EOL or instruction it only ends that
-                        // state.
+                        // Record sends a Record_On/Record_Off pair only after a release. After
+                        // insert, fast-forward, EOL or instruction it only ends that state.
                         case spm5272RecordPressed:
                             switch (OldState) {
                                 case spm5272InsertPressed:
@@ -426,7 +424,7 @@ namespace ValreRia.Core.Device {
                                 case spm5272InstructionPressed:
                                     DevMsg = DNDeviceMessageID.Instruction_Off;
                                     break;
-                                case spm5272Function1Pressed:
+                                case spm5272KeyReleased:
                                     DevMsg = DNDeviceMessageID.Record_On;
                                     SendMessageToCaller(DevMsg);
 
