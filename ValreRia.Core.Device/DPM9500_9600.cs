@@ -91,7 +91,7 @@ namespace ValreRia.Core.Device
                     break;
             }
 
-            SetLEDStateEx(ledColor, ledMode, 0);
+            SetLEDStateEx(ledColor, ledMode, OperationMode.Neutral);
         }
 
         public override void SetLEDStateEx(byte LEDNr, EnumLEDColor Color, EnumLEDMode Mode, OperationMode mode = OperationMode.Neutral)

@@ -125,7 +125,7 @@ namespace ValreRia.Core.Device
                     // ERROR_INSUFFICIENT_BUFFER (122) and put the required byte count in num.
                     hid.SetupDiGetDeviceInterfaceDetail(safeDeviceInfoSetHandle, deviceInterfaceData, hid.SafeUnmanagedPSPDeviceInterfaceDetailData.Zero, 0U, ref num, devData);
                     var lastWin32Error = Marshal.GetLastWin32Error();
-                    if (num == 0U || lastWin32Error != 122L) // ERROR_INSUFFICIENT_BUFFER
+                    if (num == 0U || lastWin32Error != hid.ERROR_INSUFFICIENT_BUFFER)
                     {
                         index++;
                         continue;
