@@ -43,6 +43,8 @@ static struct {
     void (*gchandle_free)(uint32_t handle);
     P (*get_root_domain)(void); P (*thread_attach)(P domain); void (*thread_detach)(P thread);
     P (*image_loaded)(const char *name);
+    P (*enter_unsafe)(P *stack); void (*exit_unsafe)(P cookie, P *stack);
+    P (*enter_safe)(P *stack); void (*exit_safe)(P cookie, P *stack);
 } mono;
 static P m_open, m_handle, m_value, m_invalid, m_suppress, m_dispose;
 static pthread_once_t once = PTHREAD_ONCE_INIT;
@@ -55,12 +57,22 @@ static P method(const char *ns, const char *cls, const char *desc)
     return m;
 }
 
-/* A thread Mono didn't start (mono_domain_get is NULL there) is attached to the root domain for
-   one call and detached after it, so it never holds up the garbage collector while it waits
-   elsewhere. */
-static P attach(void)
+/* Calls into Mono need the thread in Mono's running (GC-unsafe) state. A thread Mono didn't start
+   (mono_domain_get is NULL there) is attached to the root domain for one call and detached after
+   it, so it never holds up the garbage collector while it waits elsewhere. A thread inside a
+   P/Invoke is in Mono's GC-safe state; it leaves that state for the call and goes back after it. */
+typedef struct { P thread, cookie, stack; } entry;
+
+static void enter(entry *e)
 {
-    return mono.domain_get() ? NULL : mono.thread_attach(mono.get_root_domain());
+    e->thread = mono.domain_get() ? NULL : mono.thread_attach(mono.get_root_domain());
+    e->cookie = e->thread ? NULL : mono.enter_unsafe(&e->stack);
+}
+
+static void leave(entry *e)
+{
+    if (e->thread) mono.thread_detach(e->thread);
+    else mono.exit_unsafe(e->cookie, &e->stack);
 }
 
 static void init(void)
@@ -69,19 +81,43 @@ static void init(void)
         "mono_method_desc_new", "mono_method_desc_search_in_class", "mono_method_desc_free",
         "mono_runtime_invoke", "mono_string_new", "mono_object_unbox", "mono_gchandle_new",
         "mono_gchandle_get_target", "mono_gchandle_free", "mono_get_root_domain", "mono_thread_attach",
-        "mono_thread_detach", "mono_image_loaded" };
+        "mono_thread_detach", "mono_image_loaded", "mono_threads_enter_gc_unsafe_region",
+        "mono_threads_exit_gc_unsafe_region", "mono_threads_enter_gc_safe_region",
+        "mono_threads_exit_gc_safe_region" };
     void **slot = (void **)&mono;
     for (size_t i = 0; i < sizeof names / sizeof *names; i++)
         if (!(slot[i] = dlsym(RTLD_DEFAULT, names[i]))) { mono.domain_get = NULL; return; }
     if (!mono.get_root_domain()) { mono.domain_get = NULL; return; }
-    P thread = attach();
+    entry e;
+    enter(&e);
     m_open = method("System.IO", "File", "System.IO.File:Open(string,System.IO.FileMode,System.IO.FileAccess,System.IO.FileShare)");
     m_handle = method("System.IO", "FileStream", "System.IO.FileStream:get_SafeFileHandle()");
     m_value = method("System.Runtime.InteropServices", "SafeHandle", "System.Runtime.InteropServices.SafeHandle:DangerousGetHandle()");
     m_invalid = method("System.Runtime.InteropServices", "SafeHandle", "System.Runtime.InteropServices.SafeHandle:SetHandleAsInvalid()");
     m_suppress = method("System", "GC", "System.GC:SuppressFinalize(object)");
     m_dispose = method("System.IO", "Stream", "System.IO.Stream:Dispose()");
+    leave(&e);
+}
+
+void *reader_begin(void)
+{
+    pthread_once(&once, init);
+    return mono.domain_get ? mono.thread_attach(mono.get_root_domain()) : NULL;
+}
+
+void reader_end(void *thread)
+{
     if (thread) mono.thread_detach(thread);
+}
+
+void *wait_begin(void **stack)
+{
+    return mono.domain_get ? mono.enter_safe(stack) : NULL;
+}
+
+void wait_end(void *cookie, void **stack)
+{
+    if (mono.domain_get) mono.exit_safe(cookie, stack);
 }
 
 void take_lines(int fd, char *buf, size_t size, size_t *len, void (*line)(void *ctx, char *text), void *ctx)
@@ -106,9 +142,11 @@ int mono_fd(int fd, uint32_t *keep)
     if (keep) *keep = 0;
     if (!mono.domain_get) return fd;
     int mode = 3, access = 3, share = 3; /* FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite */
+    entry e;
+    enter(&e);
     P exc = NULL, args[4] = { mono.string_new(mono.domain_get(), "/dev/null"), &mode, &access, &share };
     P stream = mono.runtime_invoke(m_open, NULL, args, &exc);
-    if (exc || !stream) { close(fd); errno = ERROR_GEN_FAILURE; return -1; }
+    if (exc || !stream) { leave(&e); close(fd); errno = ERROR_GEN_FAILURE; return -1; }
     P safe = mono.runtime_invoke(m_handle, stream, NULL, &exc);
     int num = (int)*(intptr_t *)mono.object_unbox(mono.runtime_invoke(m_value, safe, NULL, &exc));
     if (keep)
@@ -118,6 +156,7 @@ int mono_fd(int fd, uint32_t *keep)
         args[0] = stream;
         mono.runtime_invoke(m_suppress, NULL, args, &exc);
     }
+    leave(&e);
     dup3(fd, num, O_CLOEXEC);
     close(fd);
     return num;
@@ -126,9 +165,12 @@ int mono_fd(int fd, uint32_t *keep)
 void mono_close(uint32_t keep)
 {
     P exc = NULL;
+    entry e;
     if (!keep) return;
+    enter(&e);
     mono.runtime_invoke(m_dispose, mono.gchandle_get_target(keep), NULL, &exc);
     mono.gchandle_free(keep);
+    leave(&e);
 }
 
 void post_message(uint32_t hwnd, uint32_t msg, intptr_t wparam, intptr_t lparam)
@@ -137,7 +179,9 @@ void post_message(uint32_t hwnd, uint32_t msg, intptr_t wparam, intptr_t lparam)
     static P post;
     pthread_once(&once, init);
     if (!mono.domain_get) return;
-    P thread = attach(), exc = NULL;
+    P exc = NULL;
+    entry e;
+    enter(&e);
     pthread_mutex_lock(&lock);
     P image = post ? NULL : mono.image_loaded("System.Windows.Forms");
     P klass = image ? mono.class_from_name(image, "System.Windows.Forms", "XplatUI") : NULL;
@@ -151,5 +195,5 @@ void post_message(uint32_t hwnd, uint32_t msg, intptr_t wparam, intptr_t lparam)
     int32_t message = msg;
     P args[4] = { &window, &message, &wparam, &lparam };
     if (post) mono.runtime_invoke(post, NULL, args, &exc);
-    if (thread) mono.thread_detach(thread);
+    leave(&e);
 }

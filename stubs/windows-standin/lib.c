@@ -58,12 +58,17 @@ static void *read_lines(void *arg)
     struct lib *l = arg;
     char buf[256];
     size_t len = 0;
+    void *thread = reader_begin(), *stack, *cookie;
     for (;;) {
         struct pollfd pf[2] = { { l->wake[0], POLLIN, 0 }, { l->in, POLLIN, 0 } };
+        cookie = wait_begin(&stack);
         poll(pf, 2, -1);
-        if (pf[0].revents) return NULL;
+        wait_end(cookie, &stack);
+        if (pf[0].revents) break;
         take_lines(l->in, buf, sizeof buf, &len, l->line, l);
     }
+    reader_end(thread);
+    return NULL;
 }
 
 static void start_reading(struct lib *l)

@@ -44,6 +44,13 @@ void mono_close(uint32_t keep);
 /* Posts a window message to a Windows Forms window through Mono's message queue, from any
    thread (XplatUI.PostMessage); it reaches the window's WndProc when its thread pumps. */
 void post_message(uint32_t hwnd, uint32_t msg, intptr_t wparam, intptr_t lparam);
+/* A reader thread that posts messages is attached to Mono from reader_begin to reader_end and
+   waits between wait_begin and wait_end in Mono's GC-safe state (stack: a variable of the
+   waiting function), so the garbage collector never waits for it. Outside Mono they do nothing. */
+void *reader_begin(void);
+void reader_end(void *thread);
+void *wait_begin(void **stack);
+void wait_end(void *cookie, void **stack);
 
 /* Open a device of the folder for CreateFile; both return the handle or -1 with errno set. */
 int hid_open(const char *name, DWORD access);
