@@ -357,11 +357,7 @@ namespace ValreRia.Core.Device.RDP
             }
             finally
             {
-                // Any message from the server about the device being opened releases Open during
-                // the open wait. If the device was not opened yet, UsedDevice is still
-                // USB_DEVICE_NONE and the open counts as failed.
-                if (e.Message == null || e.Message.Device == OpeningDevice || e.Message.Device == this.UsedDevice)
-                    SetOpeningEvent();
+                SetOpeningEventFor(e.Message?.Device);
             }
         }
 
@@ -382,8 +378,7 @@ namespace ValreRia.Core.Device.RDP
             }
             finally
             {
-                if (e.Message == null || e.Message.Device == OpeningDevice || e.Message.Device == this.UsedDevice)
-                    SetOpeningEvent();
+                SetOpeningEventFor(e.Message?.Device);
             }
         }
 
@@ -413,8 +408,7 @@ namespace ValreRia.Core.Device.RDP
             }
             finally
             {
-                if (e.Message == null || e.Message.Device == OpeningDevice || e.Message.Device == this.UsedDevice)
-                    SetOpeningEvent();
+                SetOpeningEventFor(e.Message?.Device);
             }
         }
 
@@ -450,6 +444,17 @@ namespace ValreRia.Core.Device.RDP
         }
 
         #endregion Event Handlers
+
+        /// <summary>
+        /// Any message from the server about the device being opened releases Open during the open
+        /// wait. If the device was not opened yet, UsedDevice is still USB_DEVICE_NONE and the open
+        /// counts as failed.
+        /// </summary>
+        private void SetOpeningEventFor(EnumDevices? device)
+        {
+            if (device == null || device == OpeningDevice || device == this.UsedDevice)
+                SetOpeningEvent();
+        }
 
         private void SetOpeningEvent()
         {
