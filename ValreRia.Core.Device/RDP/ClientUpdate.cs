@@ -431,7 +431,18 @@ namespace ValreRia.Core.Device.RDP
             }
 
             // Prepend the target directory
-            return Path.GetFullPath(Path.Combine(TargetDirectory, relativePath));
+            string filePath = Path.GetFullPath(Path.Combine(TargetDirectory, relativePath));
+            if (!IsInDirectory(filePath, TargetDirectory))
+            {
+                throw new NotSupportedException("Paths leaving the target directory are not supported in paths of files to update: \"" + relativePath + "\"");
+            }
+
+            return filePath;
+        }
+
+        private static bool IsInDirectory(string fullPath, string directory)
+        {
+            return fullPath.StartsWith(Path.GetFullPath(directory).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase);
         }
 
         private bool NeedsUpdate(UpdateClientCommand.File fileUpdate, string filePath, bool compareVersions = true, bool compareContents = true)
@@ -1211,7 +1222,13 @@ namespace ValreRia.Core.Device.RDP
             }
 
             // Prepend the directory where the update files are stored
-            return Path.GetFullPath(Path.Combine(UpdateFilesDirectory, relativePath));
+            string filePath = Path.GetFullPath(Path.Combine(UpdateFilesDirectory, relativePath));
+            if (!IsInDirectory(filePath, UpdateFilesDirectory))
+            {
+                throw new NotSupportedException("Paths leaving the update files' directory are not supported in paths of zipped files to update: \"" + relativePath + "\"");
+            }
+
+            return filePath;
         }
 
         /// <returns>Result.Undefined when scanning up-front finds that nothing needs to be replaced, success or (partial) failure otherwise</returns>
@@ -1254,7 +1271,7 @@ namespace ValreRia.Core.Device.RDP
                         try
                         {
                             string srcFilePath = Path.Combine(sourceDirectory,  filesToReplace[i].RelativePath);
-                            string dstFilePath = Path.Combine(TargetDirectory,  filesToReplace[i].RelativePath);
+                            string dstFilePath = CheckFilePath(filesToReplace[i].RelativePath);
 
                             if (System.IO.File.Exists(dstFilePath))
                             {
@@ -1431,7 +1448,7 @@ namespace ValreRia.Core.Device.RDP
                         try
                         {
                             string srcFilePath = Path.Combine(sourceDirectory,  filesToUnreplace[i].RelativePath);
-                            string dstFilePath = Path.Combine(TargetDirectory,  filesToUnreplace[i].RelativePath);
+                            string dstFilePath = CheckFilePath(filesToUnreplace[i].RelativePath);
                             string bakFilePath = Path.Combine(backupDirectory,  filesToUnreplace[i].RelativePath);
 
                             if (filesToUnreplace[i].Files.Any(file => file.Progress == FileProgress.ReplacedAndBackedUp) && System.IO.File.Exists(bakFilePath))
