@@ -173,11 +173,9 @@ namespace ValreRia.Core.Device
                     SendMessageToCaller(DNDeviceMessageID.F2_Off);
                 if (released.HasFlag(Buttons.F3))
                     SendMessageToCaller(DNDeviceMessageID.F3_Off);
-                // Only one of FF and Rew sends an Off per report. If both are released together,
-                // FF wins.
                 if (released.HasFlag(Buttons.FF))
                     SendMessageToCaller(DNDeviceMessageID.FF_Off);
-                else if (released.HasFlag(Buttons.Rew))
+                if (released.HasFlag(Buttons.Rew))
                     SendMessageToCaller(DNDeviceMessageID.Rew_Off);
 
                 // Stop and Play send On and Off at once, so they have no release message. At most

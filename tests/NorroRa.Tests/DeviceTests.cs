@@ -34,6 +34,7 @@ namespace NorroRa.Tests
         [InlineData(EnumDevices.USB_DEVICE_SPEECHMIKE_SMP4000, Philips, 0x0C1D, "9E|80 0 0 0 0 0 0 0 4|80|88 2 0 1|9E 0 0 0 0 0 0 0 1", "PickedUp Listen_On Listen_Off LaidDown")]
         [InlineData(EnumDevices.USB_DEVICE_SPEECHMIKE_3500, Philips, 0x0C1C, "80 0 0 0 0 0 0 2|80|80 0 0 0 0 0 0 4|80 0 0 0 0 0 0 8|80", "F1_On F1_Off F2_On F3_On F3_Off")]
         [InlineData(EnumDevices.USB_DEVICE_SPEECHMIKE_5272, Philips, 0x149A, "80 0 0 0 0 0 0 0 10|80 0 0 0 0 0 0 0 2", "Rew_On Rew_Off")]
+        [InlineData(EnumDevices.USB_DEVICE_SPEECHMIKE_AIR_3020, Philips, 0x0BB8, "80 0 10|80 0 18|80", "Rew_On FF_On FF_Off Rew_Off")]
         [InlineData(EnumDevices.USB_DEVICE_PHILIPS_ACC2320_FS, Philips, 0x0910, "4|0|1|0|2|0", "Rew_On Rew_Off FF_On FF_Off Listen_On Listen_Off")]
         [InlineData(EnumDevices.USB_DEVICE_OLYMPUS_RS31_FS, Olympus, 0x025F, "0 0 0 2|0|0 0 4|0", "EOL_On EOL_Off Rew_On Rew_Off")]
         [InlineData(EnumDevices.USB_DEVICE_PHILIPS_DPM9400, Philips, 0x24B8, "30|1|10|21", "Record_On Record_Off Listen_On Listen_Off Record_On")]
