@@ -64,8 +64,8 @@ namespace ValreRia.Core.Device
 
 
         /// <summary>
-        /// Kept between messages, so a message that sets nothing resends the previous value for the
-        /// DS devices.
+        /// Set anew for each message; a message that sets nothing leaves None, which reaches no
+        /// caller.
         /// </summary>
         DNDeviceMessageID Message;
 
@@ -162,6 +162,7 @@ namespace ValreRia.Core.Device
                         message.Result = IntPtr.Zero;
                         return;
                     }
+                    Message = DNDeviceMessageID.None;
 
                         switch (message.Msg)
                     {
@@ -242,9 +243,12 @@ namespace ValreRia.Core.Device
                             break;
                     }
                     // Stored after the switch, so the REV check for PLAY above still sees the
-                    // previous message.
-                    pDS4000.OldState = message.Msg;
-                    pDS4000.OldParam = (int)message.WParam;
+                    // previous private message; other window messages leave it.
+                    if (message.Msg >= WM_USER)
+                    {
+                        pDS4000.OldState = message.Msg;
+                        pDS4000.OldParam = (int)message.WParam;
+                    }
                     pDS4000.SendMessageToCaller(Message);
                     // Pumps pending messages so the caller can react before the next button
                     // message is handled.
@@ -258,6 +262,7 @@ namespace ValreRia.Core.Device
                         message.Result = IntPtr.Zero;
                         return;
                     }
+                    Message = DNDeviceMessageID.None;
 
                     switch (message.Msg)
                     {
@@ -333,8 +338,11 @@ namespace ValreRia.Core.Device
                         default:
                             break;
                     }
-                    pDS3300.OldState = message.Msg;
-                    pDS3300.OldParam = (int)message.WParam;
+                    if (message.Msg >= WM_USER)
+                    {
+                        pDS3300.OldState = message.Msg;
+                        pDS3300.OldParam = (int)message.WParam;
+                    }
                     pDS3300.SendMessageToCaller(Message);
                     Application.DoEvents();
                     break;

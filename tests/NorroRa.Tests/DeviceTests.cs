@@ -220,9 +220,10 @@ namespace NorroRa.Tests
                 File.WriteAllText(Path.Combine(folder, "handle"), "4660");
                 DNDevice dn = s.Open(device);
                 Assert.Equal(device, dn.UsedDevice);
-                foreach (string line in new[] { "1532 1", "1531 1", "1531 2" })
+                // Rew from REV, a mouse move, then Play: the move sends nothing and Play still ends the rewind.
+                foreach (string line in new[] { "1532 1", "1531 1", "1531 2", "1539 1", "512 0", "1529 1" })
                     s.LibLine("OdiAPI.DLL", line);
-                Assert.Equal("Record_On Record_Off FF_On FF_Off", s.WaitMessages(4, pump: true));
+                Assert.Equal("Record_On Record_Off FF_On FF_Off Rew_On Rew_Off Listen_On Listen_Off", s.WaitMessages(8, pump: true));
                 dn.Close();
                 Assert.Equal(new[] { "open OlymDev alias olymdev1 notify shareable device change",
                     "changemode olymdev1 wait devicehandle 4660 mode 12", "changemode olymdev1 wait devicehandle 4660 mode 2",
