@@ -141,10 +141,10 @@ namespace ValreRia.Core.Device
                         try
                         {
                             var dev = SpMControl.get_DeviceInfoFromId(deviceId);
-                            // Only devices whose LFH number is in the interface's filter are
-                            // adopted. UsedDevice stays USB_DEVICE_NONE until at least one
-                            // matches.
-                            if (!Interface.LfhNumberFilter.Contains(dev.LFHNumber))
+                            // Only devices with the interface's fixed DeviceId, or else an LFH
+                            // number in its filter, are adopted. UsedDevice stays USB_DEVICE_NONE
+                            // until at least one matches.
+                            if (!IsInterfaceDevice(deviceId, dev.LFHNumber))
                                 continue;
                             UsedDevice = useDevice;
                             // Per-device state exists only for SlideSwitchRSP devices; all other
@@ -685,6 +685,12 @@ namespace ValreRia.Core.Device
         private HashSet<int> LfhNumberFilter => Interface.LfhNumberFilter;
 
         /// <summary>
+        /// A fixed DeviceId is the SDK id of its device (SetLeds addresses it so); other kinds
+        /// match by LFH number.
+        /// </summary>
+        private bool IsInterfaceDevice(int deviceId, int lfhNumber) => DeviceId is spmDeviceID devId ? deviceId == (int)devId : LfhNumberFilter.Contains(lfhNumber);
+
+        /// <summary>
         /// Tracks, per RSP device, the last known slide-switch position. It also holds which
         /// pressed events to swallow once after a fast-forward release.
         /// </summary>
@@ -780,7 +786,7 @@ namespace ValreRia.Core.Device
                 var di = SpMControl.get_DeviceInfoFromId(lDeviceID);
                 
                 var lfhNumber = di.LFHNumber;
-                if (!LfhNumberFilter.Contains(lfhNumber))
+                if (!IsInterfaceDevice(lDeviceID, lfhNumber))
                     return;
 
                 // A reconnect with an already known id replaces its state, which resets the
