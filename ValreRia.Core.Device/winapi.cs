@@ -590,7 +590,7 @@ namespace ValreRia.Core.Device
         [DllImport("kernel32.dll", SetLastError = true)]
         public extern static bool CancelIoEx(
           SafeFileHandle hFile,
-          ref OVERLAPPED lpOverlapped);
+          SafeUnmanagedOverlapped lpOverlapped);
 
         [DllImport("kernel32.dll", SetLastError = true)]
         public extern static bool WaitForSingleObject(
